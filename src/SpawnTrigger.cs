@@ -1,0 +1,55 @@
+using System.Collections;
+using UnityEngine;
+
+public class SpawnTrigger : ExtendedBehaviour
+{
+	// List of spawner to activate.
+	public GameObject[] Spawners;
+	
+	// Current Sector to set to when triggered.
+	public Game.Sector ActivateSector;
+	
+	// Has the trigger been triggered?
+	private bool Triggered = false;
+	
+	private void OnTriggerEnter(Collider other)
+	{
+		if(!Triggered)
+			if(other.name == "Player")
+		{
+			StartCoroutine(ActivateTrigger());
+			if(ActivateSector != Game.Sector.None)
+				Game.currentSector = ActivateSector;
+		}
+	}
+	
+	/// <summary>
+	/// Spawners are activated half a second apart so they do not all spawn in the same frame.
+	/// </summary>
+	private IEnumerator ActivateTrigger()
+	{
+		Triggered = true;
+		int cnt = 0;
+		while(cnt < Spawners.Length)
+		{
+			Spawners[cnt].GetComponent<SpawnFactory>().Activate();
+			yield return new WaitForSeconds(0.5f);
+			cnt++;
+		}
+	}
+	
+	public void ResetTrigger()
+	{
+		Triggered = false;
+	}
+	
+	public void ManualActivation()
+	{
+		if(!Triggered)
+		{
+			StartCoroutine(ActivateTrigger());
+			if(ActivateSector != Game.Sector.None)
+				Game.currentSector = ActivateSector;
+		}
+	}
+}
