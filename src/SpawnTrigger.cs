@@ -18,7 +18,7 @@ public class SpawnTrigger : ExtendedBehaviour
 			if(other.name == "Player")
 		{
 			StartCoroutine(ActivateTrigger());
-			if(ActivateSector != Game.Sector.None)
+			if(ActivateSector != Game.Sector.NONE)
 				Game.currentSector = ActivateSector;
 		}
 	}
@@ -48,7 +48,7 @@ public class SpawnTrigger : ExtendedBehaviour
 		if(!Triggered)
 		{
 			StartCoroutine(ActivateTrigger());
-			if(ActivateSector != Game.Sector.None)
+			if(ActivateSector != Game.Sector.NONE)
 				Game.currentSector = ActivateSector;
 		}
 	}

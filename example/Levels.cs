@@ -1,0 +1,37 @@
+// The levels that the code loads by name, built in code as the engine would load them: objects,
+// components, field values and blank placeholder assets; no game logic.
+using UnityEngine;
+
+public static partial class Levels
+{
+	public static void Register()
+	{
+		EngineHost.RegisterLevel("MainMenu", MainMenu);
+		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
+	}
+
+	/// <summary>The materials that the code loads from Resources, blank at the size of the atlas it indexes.</summary>
+	static void Materials()
+	{
+		EngineHost.AddResource("Materials/MainMenu", EngineHost.BlankMaterial("MainMenu", 1024, 512));
+		foreach (string name in new string[] { "UberMaterial", "NewWeaponDisplayBackground", "HUDMaterial", "LoadingBackground", "GameOvermaterial" })
+		{
+			EngineHost.AddResource("Materials/" + name, EngineHost.BlankMaterial(name, 1024, 1024));
+		}
+	}
+
+	static GameObject MainCamera(string name)
+	{
+		GameObject camera = new GameObject(name, typeof(Camera), typeof(AudioSource), typeof(AudioListener));
+		camera.tag = "MainCamera";
+		return camera;
+	}
+
+	static void MainMenu()
+	{
+		Materials();
+		GameObject camera = MainCamera("Main Camera");
+		camera.AddComponent<MainMenu>().Sound_ButtonClick = EngineHost.SilentClip("ButtonClick", 0.2f);
+		camera.AddComponent<KZSpriteCamera>();
+	}
+}

@@ -1,0 +1,62 @@
+// Stand-in for the engine's Application: level loading through the host's level builders, URLs and quitting.
+namespace UnityEngine
+{
+	public static class Application
+	{
+		public static int loadedLevel = -1;
+
+		public static string loadedLevelName = "";
+
+		internal static float levelLoadTime;
+
+		public static string dataPath = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data");
+
+		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
+
+		/// <summary>Loads the level at the end of the frame.</summary>
+		public static void LoadLevel(string name)
+		{
+			Runtime.pendingLevel = name;
+		}
+
+		public static void LoadLevel(int index)
+		{
+			LoadLevel(Runtime.levels[index]);
+		}
+
+		/// <summary>Streamed levels are always there in full.</summary>
+		public static float GetStreamProgressForLevel(string levelName)
+		{
+			return Runtime.builders.ContainsKey(levelName) ? 1f : 0f;
+		}
+
+		public static bool CanStreamedLevelBeLoaded(string levelName)
+		{
+			return Runtime.builders.ContainsKey(levelName);
+		}
+
+		public static void OpenURL(string url)
+		{
+			Debug.Output("[url] " + url);
+		}
+
+		public static void Quit()
+		{
+			Debug.Output("[quit]");
+			EngineHost.quit = true;
+		}
+	}
+
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		OSXWebPlayer = 3,
+		OSXDashboardPlayer = 4,
+		WindowsWebPlayer = 5,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		LinuxPlayer = 13
+	}
+}

@@ -1,0 +1,82 @@
+// Stand-in for the engine's Color: RGBA floats, nominally 0..1.
+using System;
+
+namespace UnityEngine
+{
+	public struct Color
+	{
+		public float r;
+		public float g;
+		public float b;
+		public float a;
+
+		public Color(float r, float g, float b, float a)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			this.a = a;
+		}
+
+		public Color(float r, float g, float b)
+		{
+			this.r = r;
+			this.g = g;
+			this.b = b;
+			a = 1f;
+		}
+
+		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
+		public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
+		public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
+		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
+		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
+		public static Color yellow { get { return new Color(1f, 0.92f, 0.016f, 1f); } }
+		public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
+		public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
+		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
+		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
+
+		public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
+
+		public static Color Lerp(Color a, Color b, float t)
+		{
+			t = Mathf.Clamp01(t);
+			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
+		}
+
+		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
+		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
+		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
+		public static Color operator *(Color a, float f) { return new Color(a.r * f, a.g * f, a.b * f, a.a * f); }
+		public static Color operator *(float f, Color a) { return new Color(a.r * f, a.g * f, a.b * f, a.a * f); }
+		public static Color operator /(Color a, float f) { return new Color(a.r / f, a.g / f, a.b / f, a.a / f); }
+
+		// Equal when the four components, taken as a vector, differ by less than 1e-5.
+		public static bool operator ==(Color a, Color b)
+		{
+			float dr = a.r - b.r, dg = a.g - b.g, db = a.b - b.b, da = a.a - b.a;
+			return dr * dr + dg * dg + db * db + da * da < 1e-10f;
+		}
+
+		public static bool operator !=(Color a, Color b) { return !(a == b); }
+
+		public override bool Equals(object other)
+		{
+			if (!(other is Color))
+			{
+				return false;
+			}
+			Color c = (Color)other;
+			return r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
+		}
+
+		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
+
+		public override string ToString()
+		{
+			return "RGBA(" + Mathf.Format(r, "F3") + ", " + Mathf.Format(g, "F3") + ", " + Mathf.Format(b, "F3") + ", " + Mathf.Format(a, "F3") + ")";
+		}
+	}
+}

@@ -1,0 +1,185 @@
+// Stand-in for the engine's Mathf: float maths helpers as the engine documents them.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+	public struct Mathf
+	{
+		public const float PI = (float)Math.PI;
+		public const float Infinity = float.PositiveInfinity;
+		public const float NegativeInfinity = float.NegativeInfinity;
+		public const float Deg2Rad = PI / 180f;
+		public const float Rad2Deg = 180f / PI;
+		public const float Epsilon = float.Epsilon;
+
+		public static float Sin(float f) { return (float)Math.Sin(f); }
+		public static float Cos(float f) { return (float)Math.Cos(f); }
+		public static float Tan(float f) { return (float)Math.Tan(f); }
+		public static float Asin(float f) { return (float)Math.Asin(f); }
+		public static float Acos(float f) { return (float)Math.Acos(f); }
+		public static float Atan(float f) { return (float)Math.Atan(f); }
+		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
+		public static float Exp(float p) { return (float)Math.Exp(p); }
+		public static float Log(float f) { return (float)Math.Log(f); }
+		public static float Log10(float f) { return (float)Math.Log10(f); }
+
+		public static float Abs(float f) { return Math.Abs(f); }
+		public static int Abs(int value) { return Math.Abs(value); }
+
+		public static float Min(float a, float b) { return a < b ? a : b; }
+		public static int Min(int a, int b) { return a < b ? a : b; }
+		public static float Max(float a, float b) { return a > b ? a : b; }
+		public static int Max(int a, int b) { return a > b ? a : b; }
+
+		public static float Min(params float[] values)
+		{
+			if (values.Length == 0)
+			{
+				return 0f;
+			}
+			float m = values[0];
+			for (int i = 1; i < values.Length; i++)
+			{
+				if (values[i] < m)
+				{
+					m = values[i];
+				}
+			}
+			return m;
+		}
+
+		public static float Max(params float[] values)
+		{
+			if (values.Length == 0)
+			{
+				return 0f;
+			}
+			float m = values[0];
+			for (int i = 1; i < values.Length; i++)
+			{
+				if (values[i] > m)
+				{
+					m = values[i];
+				}
+			}
+			return m;
+		}
+
+		// Rounding goes to the nearest even number on a tie, as the engine's does.
+		public static float Round(float f) { return (float)Math.Round(f); }
+		public static float Floor(float f) { return (float)Math.Floor(f); }
+		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
+		public static int RoundToInt(float f) { return (int)Math.Round(f); }
+		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
+		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+
+		// 1 for zero and positive numbers, -1 for negative ones.
+		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
+
+		public static float Clamp(float value, float min, float max)
+		{
+			if (value < min)
+			{
+				return min;
+			}
+			if (value > max)
+			{
+				return max;
+			}
+			return value;
+		}
+
+		public static int Clamp(int value, int min, int max)
+		{
+			if (value < min)
+			{
+				return min;
+			}
+			if (value > max)
+			{
+				return max;
+			}
+			return value;
+		}
+
+		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+
+		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
+
+		public static float InverseLerp(float from, float to, float value)
+		{
+			if (from == to)
+			{
+				return 0f;
+			}
+			return Clamp01((value - from) / (to - from));
+		}
+
+		public static float LerpAngle(float a, float b, float t)
+		{
+			return a + DeltaAngle(a, b) * Clamp01(t);
+		}
+
+		public static float MoveTowards(float current, float target, float maxDelta)
+		{
+			if (Math.Abs(target - current) <= maxDelta)
+			{
+				return target;
+			}
+			return current + Sign(target - current) * maxDelta;
+		}
+
+		public static float MoveTowardsAngle(float current, float target, float maxDelta)
+		{
+			return MoveTowards(current, current + DeltaAngle(current, target), maxDelta);
+		}
+
+		public static float SmoothStep(float from, float to, float t)
+		{
+			t = Clamp01(t);
+			t = t * t * (3f - 2f * t);
+			return from + (to - from) * t;
+		}
+
+		public static float Repeat(float t, float length)
+		{
+			return Clamp(t - Floor(t / length) * length, 0f, length);
+		}
+
+		public static float PingPong(float t, float length)
+		{
+			t = Repeat(t, length * 2f);
+			return length - Math.Abs(t - length);
+		}
+
+		// Shortest signed difference between two angles in degrees, in [-180, 180].
+		public static float DeltaAngle(float current, float target)
+		{
+			float delta = Repeat(target - current, 360f);
+			if (delta > 180f)
+			{
+				delta -= 360f;
+			}
+			return delta;
+		}
+
+		// Formats like the engine's ToString: invariant, and no minus sign on a value that shows as zero.
+		internal static string Format(float value, string format)
+		{
+			string s = value.ToString(format, CultureInfo.InvariantCulture);
+			if (s.StartsWith("-") && s.IndexOfAny("123456789".ToCharArray()) < 0)
+			{
+				s = s.Substring(1);
+			}
+			return s;
+		}
+
+		public static bool Approximately(float a, float b)
+		{
+			return Math.Abs(b - a) < Max(1e-6f * Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
+		}
+	}
+}

@@ -1,0 +1,645 @@
+// Stand-in for the engine's rendering: cameras, renderers, materials, textures and meshes keep their values and draw nothing.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class Camera : Behaviour
+	{
+		public float fieldOfView = 60f;
+
+		public float nearClipPlane = 0.3f;
+
+		public float farClipPlane = 1000f;
+
+		public bool orthographic;
+
+		public float orthographicSize = 5f;
+
+		public float depth;
+
+		public int cullingMask = -1;
+
+		public Color backgroundColor = Color.black;
+
+		public CameraClearFlags clearFlags;
+
+		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
+
+		public Rect rect = new Rect(0f, 0f, 1f, 1f);
+
+		public static Camera main
+		{
+			get
+			{
+				foreach (GameObject go in Runtime.Objects())
+				{
+					Camera camera = go.GetComponent<Camera>();
+					if (go.activeFlag && go.tag == "MainCamera" && camera != null && camera.enabledFlag)
+					{
+						return camera;
+					}
+				}
+				return null;
+			}
+		}
+
+		public static Camera mainCamera
+		{
+			get { return main; }
+		}
+
+		public float aspect
+		{
+			get { return (float)Screen.width / Screen.height; }
+		}
+
+		Matrix4x4 ViewProjection()
+		{
+			Matrix4x4 view = Matrix4x4.TRS(transform.position, transform.rotation, new Vector3(1f, 1f, -1f)).inverse;
+			return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane) * view;
+		}
+
+		public Vector3 WorldToViewportPoint(Vector3 position)
+		{
+			Vector3 eye = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse.MultiplyPoint(position);
+			Matrix4x4 m = ViewProjection();
+			float w = m.m30 * position.x + m.m31 * position.y + m.m32 * position.z + m.m33;
+			Vector3 clip = m.MultiplyPoint3x4(position);
+			return new Vector3((clip.x / w + 1f) * 0.5f, (clip.y / w + 1f) * 0.5f, eye.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 v = WorldToViewportPoint(position);
+			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
+		}
+
+		public Vector3 ViewportToWorldPoint(Vector3 position)
+		{
+			Ray ray = ViewportPointToRay(position);
+			Vector3 forward = transform.forward;
+			return ray.origin + ray.direction * (position.z / Vector3.Dot(ray.direction, forward));
+		}
+
+		public Ray ViewportPointToRay(Vector3 position)
+		{
+			float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			Vector3 local = new Vector3((position.x * 2f - 1f) * tan * aspect, (position.y * 2f - 1f) * tan, 1f);
+			return new Ray(transform.position, transform.TransformDirection(local));
+		}
+
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			return ViewportPointToRay(new Vector3(position.x / Screen.width, position.y / Screen.height, 0f));
+		}
+
+		/// <summary>After each enabled camera has rendered, sends OnPostRender, then OnRenderImage to the image effects, on its object.</summary>
+		internal static void Render()
+		{
+			foreach (GameObject go in Runtime.Objects())
+			{
+				Camera camera = go.GetComponent<Camera>();
+				if (go.activeFlag && camera != null && camera.enabledFlag)
+				{
+					foreach (string message in new string[] { "OnPostRender", "OnRenderImage" })
+					{
+						foreach (Component c in go.components.ToArray())
+						{
+							if (c is MonoBehaviour && ((Behaviour)c).enabledFlag && c.awoken)
+							{
+								Runtime.Call(c, message, null);
+							}
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public enum CameraClearFlags
+	{
+		Skybox = 1,
+		SolidColor = 2,
+		Depth = 3,
+		Nothing = 4
+	}
+
+	public enum RenderingPath
+	{
+		UsePlayerSettings = -1,
+		VertexLit = 0,
+		Forward = 1,
+		DeferredLighting = 2
+	}
+
+	public class Renderer : Component
+	{
+		internal bool enabledFlag = true;
+
+		internal Material[] materialList = new Material[1];
+
+		public bool castShadows = true;
+
+		public bool receiveShadows = true;
+
+		public bool isVisible;
+
+		public bool enabled
+		{
+			get { return enabledFlag; }
+			set { enabledFlag = value; }
+		}
+
+		public Material material
+		{
+			get { return materialList.Length == 0 ? null : materialList[0]; }
+			set
+			{
+				if (materialList.Length == 0)
+				{
+					materialList = new Material[1];
+				}
+				materialList[0] = value;
+			}
+		}
+
+		public Material sharedMaterial
+		{
+			get { return material; }
+			set { material = value; }
+		}
+
+		public Material[] materials
+		{
+			get { return materialList; }
+			set { materialList = value; }
+		}
+
+		public Material[] sharedMaterials
+		{
+			get { return materialList; }
+			set { materialList = value; }
+		}
+
+		public Bounds bounds
+		{
+			get { return new Bounds(transform.position, transform.lossyScale); }
+		}
+
+		internal override void CopiedFrom(Component original)
+		{
+			materialList = (Material[])((Renderer)original).materialList.Clone();
+		}
+	}
+
+	public sealed class MeshRenderer : Renderer
+	{
+	}
+
+	public sealed class SkinnedMeshRenderer : Renderer
+	{
+	}
+
+	public sealed class MeshFilter : Component
+	{
+		public Mesh mesh;
+
+		public Mesh sharedMesh
+		{
+			get { return mesh; }
+			set { mesh = value; }
+		}
+	}
+
+	public sealed class Mesh : Object
+	{
+		public Vector3[] vertices = new Vector3[0];
+
+		public Vector3[] normals = new Vector3[0];
+
+		public Vector2[] uv = new Vector2[0];
+
+		public Color[] colors = new Color[0];
+
+		public int[] triangles = new int[0];
+
+		public BoneWeight[] boneWeights = new BoneWeight[0];
+
+		public Matrix4x4[] bindposes = new Matrix4x4[0];
+
+		public int subMeshCount = 1;
+
+		public Bounds bounds;
+
+		public int vertexCount
+		{
+			get { return vertices.Length; }
+		}
+
+		public void Clear()
+		{
+			vertices = new Vector3[0];
+			normals = new Vector3[0];
+			uv = new Vector2[0];
+			colors = new Color[0];
+			triangles = new int[0];
+		}
+
+		public void RecalculateNormals()
+		{
+		}
+
+		public void RecalculateBounds()
+		{
+			if (vertices.Length == 0)
+			{
+				bounds = new Bounds();
+				return;
+			}
+			Bounds b = new Bounds(vertices[0], Vector3.zero);
+			foreach (Vector3 v in vertices)
+			{
+				b.Encapsulate(v);
+			}
+			bounds = b;
+		}
+
+		public void Optimize()
+		{
+		}
+	}
+
+	public struct BoneWeight
+	{
+		public int boneIndex0;
+
+		public int boneIndex1;
+
+		public int boneIndex2;
+
+		public int boneIndex3;
+
+		public float weight0;
+
+		public float weight1;
+
+		public float weight2;
+
+		public float weight3;
+	}
+
+	public sealed class Shader : Object
+	{
+		public static Shader Find(string name)
+		{
+			Shader shader = new Shader();
+			shader.name = name;
+			return shader;
+		}
+	}
+
+	public class Material : Object
+	{
+		Dictionary<string, object> properties = new Dictionary<string, object>();
+
+		public Shader shader;
+
+		public Material(Shader shader)
+		{
+			this.shader = shader;
+			color = Color.white;
+		}
+
+		public Material(Material source)
+		{
+			shader = source.shader;
+			name = source.name;
+			properties = new Dictionary<string, object>(source.properties);
+		}
+
+		public Material(string contents)
+		{
+			shader = Shader.Find(contents);
+			color = Color.white;
+		}
+
+		public Color color
+		{
+			get { return GetColor("_Color"); }
+			set { SetColor("_Color", value); }
+		}
+
+		public Texture mainTexture
+		{
+			get { return GetTexture("_MainTex"); }
+			set { SetTexture("_MainTex", value); }
+		}
+
+		public Vector2 mainTextureOffset
+		{
+			get { return Get("_MainTex_Offset", Vector2.zero); }
+			set { properties["_MainTex_Offset"] = value; }
+		}
+
+		public Vector2 mainTextureScale
+		{
+			get { return Get("_MainTex_Scale", Vector2.one); }
+			set { properties["_MainTex_Scale"] = value; }
+		}
+
+		T Get<T>(string name, T fallback)
+		{
+			object value;
+			return properties.TryGetValue(name, out value) && value is T ? (T)value : fallback;
+		}
+
+		public bool HasProperty(string propertyName)
+		{
+			return properties.ContainsKey(propertyName);
+		}
+
+		public Color GetColor(string propertyName)
+		{
+			return Get(propertyName, Color.clear);
+		}
+
+		public void SetColor(string propertyName, Color color)
+		{
+			properties[propertyName] = color;
+		}
+
+		public float GetFloat(string propertyName)
+		{
+			return Get(propertyName, 0f);
+		}
+
+		public void SetFloat(string propertyName, float value)
+		{
+			properties[propertyName] = value;
+		}
+
+		public Texture GetTexture(string propertyName)
+		{
+			return Get<Texture>(propertyName, null);
+		}
+
+		public void SetTexture(string propertyName, Texture texture)
+		{
+			properties[propertyName] = texture;
+		}
+
+		public bool SetPass(int pass)
+		{
+			return true;
+		}
+	}
+
+	public class Texture : Object
+	{
+		internal int pixelWidth;
+
+		internal int pixelHeight;
+
+		public TextureWrapMode wrapMode;
+
+		public FilterMode filterMode;
+
+		public virtual int width
+		{
+			get { return pixelWidth; }
+			set { pixelWidth = value; }
+		}
+
+		public virtual int height
+		{
+			get { return pixelHeight; }
+			set { pixelHeight = value; }
+		}
+	}
+
+	public sealed class Texture2D : Texture
+	{
+		public Texture2D(int width, int height)
+		{
+			pixelWidth = width;
+			pixelHeight = height;
+		}
+
+		public void Apply()
+		{
+		}
+	}
+
+	public sealed class MovieTexture : Texture
+	{
+		public bool loop;
+
+		public bool isPlaying
+		{
+			get { return false; }
+		}
+
+		public bool isReadyToPlay
+		{
+			get { return true; }
+		}
+
+		public float duration
+		{
+			get { return 0f; }
+		}
+
+		public AudioClip audioClip
+		{
+			get { return null; }
+		}
+
+		public void Play()
+		{
+		}
+
+		public void Stop()
+		{
+		}
+
+		public void Pause()
+		{
+		}
+	}
+
+	public enum TextureWrapMode
+	{
+		Repeat = 0,
+		Clamp = 1
+	}
+
+	public enum FilterMode
+	{
+		Point = 0,
+		Bilinear = 1,
+		Trilinear = 2
+	}
+
+	public sealed class Light : Behaviour
+	{
+		public Color color = Color.white;
+
+		public float intensity = 1f;
+
+		public float range = 10f;
+	}
+
+	public sealed class LensFlare : Behaviour
+	{
+		public float brightness = 1f;
+
+		public Color color = Color.white;
+	}
+
+	public sealed class Projector : Behaviour
+	{
+		public Material material;
+
+		public float nearClipPlane = 0.1f;
+
+		public float farClipPlane = 100f;
+
+		public float fieldOfView = 60f;
+
+		public bool orthographic;
+
+		public float orthographicSize = 10f;
+
+		public int ignoreLayers;
+	}
+
+	public static class GL
+	{
+		public const int QUADS = 7;
+
+		public static void PushMatrix()
+		{
+		}
+
+		public static void PopMatrix()
+		{
+		}
+
+		public static void LoadOrtho()
+		{
+		}
+
+		public static void Begin(int mode)
+		{
+		}
+
+		public static void End()
+		{
+		}
+
+		public static void TexCoord2(float x, float y)
+		{
+		}
+
+		public static void Vertex3(float x, float y, float z)
+		{
+		}
+
+		public static void Color(Color c)
+		{
+		}
+	}
+
+	public static class GUI
+	{
+		public static bool Button(Rect position, string text)
+		{
+			return false;
+		}
+	}
+
+	public static class Gizmos
+	{
+		public static Color color;
+
+		public static void DrawIcon(Vector3 center, string name)
+		{
+		}
+
+		public static void DrawLine(Vector3 from, Vector3 to)
+		{
+		}
+
+		public static void DrawWireSphere(Vector3 center, float radius)
+		{
+		}
+	}
+
+	public static class QualitySettings
+	{
+		public static QualityLevel currentLevel = QualityLevel.Good;
+
+		public static float shadowDistance = 40f;
+
+		public static void IncreaseLevel()
+		{
+			if (currentLevel < QualityLevel.Fantastic)
+			{
+				currentLevel++;
+			}
+		}
+
+		public static void DecreaseLevel()
+		{
+			if (currentLevel > QualityLevel.Fastest)
+			{
+				currentLevel--;
+			}
+		}
+	}
+
+	public enum QualityLevel
+	{
+		Fastest = 0,
+		Fast = 1,
+		Simple = 2,
+		Good = 3,
+		Beautiful = 4,
+		Fantastic = 5
+	}
+
+	public static class SystemInfo
+	{
+		public static int graphicsMemorySize = 512;
+
+		public static int graphicsPixelFillrate = 4000;
+
+		public static int graphicsShaderLevel = 30;
+
+		public static int processorCount = System.Environment.ProcessorCount;
+	}
+
+	public static class Resources
+	{
+		public static Object Load(string path)
+		{
+			Object asset;
+			return EngineHost.resources.TryGetValue(path, out asset) ? asset : null;
+		}
+
+		public static Object Load(string path, System.Type systemTypeInstance)
+		{
+			Object asset = Load(path);
+			return asset != null && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
+		}
+
+		public static void UnloadUnusedAssets()
+		{
+		}
+	}
+}
