@@ -435,43 +435,6 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class MovieTexture : Texture
-	{
-		public bool loop;
-
-		public bool isPlaying
-		{
-			get { return false; }
-		}
-
-		public bool isReadyToPlay
-		{
-			get { return true; }
-		}
-
-		public float duration
-		{
-			get { return 0f; }
-		}
-
-		public AudioClip audioClip
-		{
-			get { return null; }
-		}
-
-		public void Play()
-		{
-		}
-
-		public void Stop()
-		{
-		}
-
-		public void Pause()
-		{
-		}
-	}
-
 	public enum TextureWrapMode
 	{
 		Repeat = 0,
