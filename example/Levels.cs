@@ -8,6 +8,14 @@ public static partial class Levels
 	{
 		EngineHost.RegisterLevel("MainMenu", MainMenu);
 		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
+		EngineHost.RegisterLevel("MuckingtonTest", MuckingtonTest);
+		EngineHost.RegisterLevel("ProgramTest", ProgramTest);
+		EngineHost.RegisterLevel("EventSystem", EventSystem);
+		EngineHost.RegisterLevel("ParticleEffects", ParticleEffects);
+		EngineHost.RegisterLevel("LegacyParticles", LegacyParticles);
+		EngineHost.RegisterLevel("SceneHelpers", SceneHelpers);
+		EngineHost.RegisterLevel("SurfaceHelpers", SurfaceHelpers);
+		EngineHost.RegisterLevel("Triggers", Triggers);
 	}
 
 	/// <summary>The materials that the code loads from Resources, blank at the size of the atlas it indexes.</summary>

@@ -3,7 +3,7 @@ using System;
 using System.IO;
 using UnityEngine;
 
-public static class Program
+public static class Host
 {
 	public static int Main(string[] args)
 	{

@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Levels whose jobs print what a player would see: the test reads standard output.</summary>
+public abstract class PrintingLevelTest : LevelTest
+{
+	protected static string Printed(string script)
+	{
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try
+		{
+			Play(script);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return printed.ToString();
+	}
+
+	protected static GameObject[] Named(string name)
+	{
+		List<GameObject> found = new List<GameObject>();
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType(typeof(Transform)))
+		{
+			if (t.name == name)
+			{
+				found.Add(t.gameObject);
+			}
+		}
+		return found.ToArray();
+	}
+}
+
+public class EventSystemTests : PrintingLevelTest
+{
+	[Fact]
+	public void EventGraphMovesTintsAndSpawnsItsFocusObjectsThenCompletes()
+	{
+		Load("EventSystem");
+		GameObject crate = GameObject.Find("Crate");
+		Assert.Equal("", Printed("seconds 0.5"));
+		Assert.InRange(crate.transform.position.z, 1.8f, 2.2f);
+		Assert.InRange(crate.renderer.material.color.g, 0.4f, 0.6f);
+
+		Assert.Equal("Event System Completed!" + Environment.NewLine, Printed("seconds 2.5"));
+		Assert.Equal(new Vector3(0f, 0f, 4f), crate.transform.position);
+		Assert.Equal(Color.red, crate.renderer.material.color);
+		Assert.Equal(90f, crate.transform.eulerAngles.y, 3);
+		Assert.Equal(new Vector3(2f, 2f, 2f), crate.transform.localScale);
+		Assert.True(crate.animation.IsPlaying("Open") || crate.animation["Open"].time > 0f);
+		Transform blob = crate.transform.Find("MuckBlob(Clone)");
+		Assert.Equal(new Vector3(0f, 3f, 4f), blob.position);
+		Assert.Empty(Named("Spark(Clone)"));
+	}
+}
+
+public class TestComponentTests : PrintingLevelTest
+{
+	[Fact]
+	public void ProgramSpawnsEachCharacterItIsCalledForAtTheWaypoints()
+	{
+		Load("ProgramTest");
+		Play("frames 2");
+		Transform characters = GameObject.Find("Characters").transform;
+		Assert.Equal(12, characters.childCount);
+		Vector3[] waypoints = Array.ConvertAll(GameObject.FindGameObjectsWithTag("waypoint"), w => w.transform.position);
+		foreach (Transform character in characters)
+		{
+			if (character.name == "Player")
+			{
+				Assert.Equal(9, character.gameObject.layer);
+				continue;
+			}
+			Assert.Contains(character.position, waypoints);
+			bool friend = character.name.StartsWith("Roland") || character.name.StartsWith("Jessie") || character.name.StartsWith("Takoda");
+			Assert.Equal(friend ? "Friendly" : "Enemy", character.tag);
+		}
+		Assert.NotNull(characters.Find("WelkCommander(Clone)"));
+		Assert.NotNull(characters.Find("GeneralMuckington(Clone)"));
+	}
+
+	[Fact]
+	public void MuckingtonTestDropsACanisterEveryTenSecondsOverItsArena()
+	{
+		Load("MuckingtonTest");
+		Play("seconds 9.9");
+		Assert.Empty(Named("WaterCanister(Clone)"));
+		Play("seconds 0.2");
+		GameObject canister = GameObject.Find("WaterCanister(Clone)");
+		Assert.Equal(14.4f, canister.transform.position.y, 3);
+		Assert.InRange(canister.transform.position.x, -4.8f, 39.7f);
+		Assert.InRange(canister.transform.position.z, 73.8f, 118f);
+		Play("seconds 10");
+		Assert.Equal(2, Named("WaterCanister(Clone)").Length);
+	}
+}
+
+public class ParticleEffectTests : PrintingLevelTest
+{
+	static GameObject[] Particles(string emitter)
+	{
+		Transform container = GameObject.Find(emitter + "Instances_ID").transform;
+		GameObject[] particles = new GameObject[container.childCount];
+		for (int i = 0; i < particles.Length; i++)
+		{
+			particles[i] = container.GetChild(i).gameObject;
+		}
+		return particles;
+	}
+
+	[Fact]
+	public void EmitterSpawnsAgesAndKillsParticlesThatLeaveAnEffectAndFollowTheAttractor()
+	{
+		Load("ParticleEffects");
+		Play("seconds 0.45");
+		GameObject[] drops = Particles("MuckSpray");
+		Assert.InRange(drops.Length, 6, 10);
+		Assert.All(drops, d => Assert.Equal("KZParticle", d.tag));
+		Assert.Contains(drops, d => d.transform.localScale.x < 0.9f);
+		Assert.Contains(drops, d => d.transform.position.x > 0.5f);
+		GameObject first = drops[0];
+		Play("seconds 0.1");
+		Assert.True(first == null);
+		Assert.NotEmpty(Named("Puff(Clone)_MuckSpray"));
+		Play("seconds 0.4");
+		Assert.InRange(Particles("MuckSpray").Length, 6, 12);
+	}
+
+	[Fact]
+	public void RemovedEmitterStopsAndOneShotEmitterRemovesItself()
+	{
+		Load("ParticleEffects");
+		Play("seconds 0.3");
+		Assert.Equal(5, Particles("Burst").Length);
+		Assert.All(Particles("Fountain"), d => Assert.Equal(Color.blue, d.renderer.material.color));
+		Play("seconds 0.3");
+		Assert.Null(GameObject.Find("Burst"));
+		Assert.Null(GameObject.Find("BurstInstances_ID"));
+		Play("seconds 1");
+		Assert.Null(GameObject.Find("Fountain").GetComponent<KZ_ParticleEmitter>());
+		Assert.Empty(Particles("Fountain"));
+	}
+
+	[Fact]
+	public void FlareFadesAndDimsWithCameraDistance()
+	{
+		Load("ParticleEffects");
+		LensFlare flare = GameObject.Find("StreetLightFlare").GetComponent<LensFlare>();
+		Play("seconds 0.5");
+		Assert.Equal(Mathf.SmoothStep(1f, 0f, Time.time / 2f) - 0.5f, flare.brightness, 3);
+		Play("seconds 1.5");
+		Assert.Equal(-0.5f, flare.brightness, 3);
+		Play("seconds 1");
+		Assert.InRange(flare.brightness, -0.1f, 0.1f);
+	}
+
+	[Fact]
+	public void ParticleManagerSpawnsTheEffectItNames()
+	{
+		Load("ParticleEffects");
+		KZ_ParticleManager manager = GameObject.FindGameObjectWithTag("ParticleManager").GetComponent<KZ_ParticleManager>();
+		GameObject caster = GameObject.Find("MuckSpray");
+		manager.PlayParticle(new Vector3(1f, 2f, 3f), KZ_ParticleManager.Particles.killShot);
+		manager.AttachParticle(caster, KZ_ParticleManager.Particles.Stun);
+		GameObject gas = manager.InstantiateParticle(KZ_ParticleManager.Particles.sg_damage_1);
+		Play("frames 1");
+		Assert.Equal(new Vector3(1f, 2f, 3f), GameObject.Find("killShot(Clone)").transform.position);
+		Assert.Equal(caster.transform, GameObject.Find("Stun(Clone)").transform.parent);
+		Assert.Equal("sg_damage_1(Clone)", gas.name);
+	}
+}
+
+public class SceneHelperTests : PrintingLevelTest
+{
+	[Fact]
+	public void MeshMergerJoinsTheChildMeshesIntoOne()
+	{
+		Load("SceneHelpers");
+		Assert.Equal("8" + Environment.NewLine, Printed("frames 1"));
+		Mesh merged = GameObject.Find("MergedTiles").GetComponent<MeshFilter>().mesh;
+		Assert.Equal(new int[] { 0, 2, 1, 0, 3, 2, 4, 6, 5, 4, 7, 6 }, merged.triangles);
+		Assert.Equal(1, merged.boneWeights[5].boneIndex0);
+		Assert.False(GameObject.Find("Tile1").renderer.enabled);
+	}
+
+	[Fact]
+	public void EventGraphDrivesTheCartAndHidesTheWaypointMarkers()
+	{
+		Load("SceneHelpers");
+		Play("seconds 0.5");
+		Assert.NotNull(GameObject.Find("WaypointMarker0"));
+		Assert.InRange(GameObject.Find("CartLamp").transform.position.x, -3.5f, -2.5f);
+		Play("seconds 1");
+		Assert.Equal(Vector3.zero, GameObject.Find("CartLamp").transform.position);
+		Assert.Null(GameObject.Find("WaypointMarker0"));
+	}
+
+	[Fact]
+	public void HelpersTurnPlaceFaceAndSpawn()
+	{
+		Load("SceneHelpers");
+		Play("seconds 1.2");
+		Assert.Equal(54f, GameObject.Find("Windmill").transform.eulerAngles.y, 1);
+		Transform rock = GameObject.Find("Rock").transform;
+		Assert.InRange(rock.position.x, 2f, 4f);
+		Assert.InRange(rock.localScale.y, 1f, 2f);
+		Assert.Equal(1f, rock.localScale.x);
+		Transform billboard = GameObject.Find("Billboard").transform;
+		Assert.True(Vector3.Angle(billboard.forward, Camera.main.transform.position - billboard.position) < 0.1f);
+		Assert.NotNull(GameObject.Find("Firework(Clone)"));
+		Assert.Null(GameObject.Find("DelayedFirework"));
+	}
+}
