@@ -16,6 +16,7 @@ public static partial class Levels
 		EngineHost.RegisterLevel("SceneHelpers", SceneHelpers);
 		EngineHost.RegisterLevel("SurfaceHelpers", SurfaceHelpers);
 		EngineHost.RegisterLevel("Triggers", Triggers);
+		EngineHost.RegisterLevel("AssetBundles", AssetBundles);
 	}
 
 	/// <summary>The materials that the code loads from Resources, blank at the size of the atlas it indexes.</summary>

@@ -45,7 +45,7 @@ public static partial class Levels
 	/// </summary>
 	static GameObject Player(Vector3 position)
 	{
-		GameObject player = new GameObject("Player", typeof(BoxCollider), typeof(Rigidbody));
+		GameObject player = new GameObject("Player");
 		player.tag = "Player";
 		player.transform.position = position;
 		player.AddComponent<AnimController>().enabled = false;
@@ -161,7 +161,9 @@ public static partial class Levels
 		Materials();
 		MainCamera("Main Camera").transform.position = new Vector3(0f, 5f, -15f);
 		new GameObject("Characters");
-		Player(new Vector3(0f, 12f, 0f));
+		GameObject player = Player(new Vector3(0f, 12f, 0f));
+		player.AddComponent<BoxCollider>();
+		player.AddComponent<Rigidbody>();
 
 		GameObject ambush = EngineHost.Prefab(new GameObject("AmbushEvent"));
 		ambush.AddComponent<DestroyObject>().DestroyTime = 1f;
@@ -185,5 +187,19 @@ public static partial class Levels
 		factory.spawnSourceObject = door.transform;
 		factory.RoamingWaypoints = new GameObject[0];
 		pad.AddComponent<KZ_Trigger>().triggerType = KZ_Trigger.TriggerType.SPAWNER;
+	}
+
+	/// <summary>
+	/// The asset bundle loader streams the placeholder bundles shipped beside the data path,
+	/// behind a loading screen that pauses the player until the first two are in.
+	/// </summary>
+	static void AssetBundles()
+	{
+		Materials();
+		MainCamera("Main Camera");
+		Player(Vector3.zero);
+		AssetBundleLoader loader = new GameObject("AssetBundleLoader").AddComponent<AssetBundleLoader>();
+		loader.bundlesUrls = new string[] { "Buildings", "Props", "Decals" };
+		loader.requiredIndex = 1;
 	}
 }

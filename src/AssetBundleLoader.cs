@@ -88,6 +88,7 @@ public class AssetBundleLoader : MonoBehaviour {
 			loadingScreen = Camera.mainCamera.gameObject.AddComponent<LoadingScreen>();
 			loadingScreen.isLoading = true;
 			loadingScreen.postLoadWait = 5;
+			loadingScreen.Init();
 		}
 
 		// Strictly greater than requiredIndex, so the screen stays up until the bundle after index

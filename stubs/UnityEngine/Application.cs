@@ -9,7 +9,7 @@ namespace UnityEngine
 
 		internal static float levelLoadTime;
 
-		public static string dataPath = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data");
+		public static string dataPath = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Assets");
 
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
