@@ -19,11 +19,6 @@ namespace UnityEngine
 			Runtime.pendingLevel = name;
 		}
 
-		public static void LoadLevel(int index)
-		{
-			LoadLevel(Runtime.levels[index]);
-		}
-
 		/// <summary>Streamed levels are always there in full.</summary>
 		public static float GetStreamProgressForLevel(string levelName)
 		{

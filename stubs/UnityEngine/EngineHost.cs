@@ -22,6 +22,12 @@ namespace UnityEngine
 			get { return quit; }
 		}
 
+		/// <summary>The quads that the cameras' scripts drew in the last frame.</summary>
+		public static int QuadsDrawn
+		{
+			get { return GL.quads; }
+		}
+
 		/// <summary>Registers the builder of a level; its index is the order of registration.</summary>
 		public static void RegisterLevel(string name, Action builder)
 		{

@@ -114,26 +114,6 @@ namespace UnityEngine
 			return GetKeyDown(Named(name));
 		}
 
-		public static bool GetKeyUp(string name)
-		{
-			return GetKeyUp(Named(name));
-		}
-
-		public static bool GetMouseButton(int button)
-		{
-			return GetKey(KeyCode.Mouse0 + button);
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return GetKeyDown(KeyCode.Mouse0 + button);
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return GetKeyUp(KeyCode.Mouse0 + button);
-		}
-
 		public static float GetAxis(string axisName)
 		{
 			float value;
@@ -143,11 +123,6 @@ namespace UnityEngine
 		public static bool anyKey
 		{
 			get { return held.Count > 0; }
-		}
-
-		public static bool anyKeyDown
-		{
-			get { return pressed.Count > 0; }
 		}
 	}
 }

@@ -7,25 +7,9 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60f;
 
-		public float nearClipPlane = 0.3f;
-
-		public float farClipPlane = 1000f;
-
-		public bool orthographic;
-
-		public float orthographicSize = 5f;
-
-		public float depth;
-
-		public int cullingMask = -1;
-
 		public Color backgroundColor = Color.black;
 
-		public CameraClearFlags clearFlags;
-
 		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
-
-		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		public static Camera main
 		{
@@ -48,24 +32,17 @@ namespace UnityEngine
 			get { return main; }
 		}
 
-		public float aspect
+		float aspect
 		{
 			get { return (float)Screen.width / Screen.height; }
 		}
 
-		Matrix4x4 ViewProjection()
-		{
-			Matrix4x4 view = Matrix4x4.TRS(transform.position, transform.rotation, new Vector3(1f, 1f, -1f)).inverse;
-			return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane) * view;
-		}
-
+		/// <summary>x and y from 0 at the bottom left to 1 at the top right of the view, z the distance in front of the camera.</summary>
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
-			Vector3 eye = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse.MultiplyPoint(position);
-			Matrix4x4 m = ViewProjection();
-			float w = m.m30 * position.x + m.m31 * position.y + m.m32 * position.z + m.m33;
-			Vector3 clip = m.MultiplyPoint3x4(position);
-			return new Vector3((clip.x / w + 1f) * 0.5f, (clip.y / w + 1f) * 0.5f, eye.z);
+			Vector3 eye = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			return new Vector3((eye.x / (eye.z * tan * aspect) + 1f) * 0.5f, (eye.y / (eye.z * tan) + 1f) * 0.5f, eye.z);
 		}
 
 		public Vector3 WorldToScreenPoint(Vector3 position)
@@ -74,33 +51,10 @@ namespace UnityEngine
 			return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		}
 
-		public Vector3 ScreenToWorldPoint(Vector3 position)
-		{
-			return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
-		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 position)
-		{
-			Ray ray = ViewportPointToRay(position);
-			Vector3 forward = transform.forward;
-			return ray.origin + ray.direction * (position.z / Vector3.Dot(ray.direction, forward));
-		}
-
-		public Ray ViewportPointToRay(Vector3 position)
-		{
-			float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
-			Vector3 local = new Vector3((position.x * 2f - 1f) * tan * aspect, (position.y * 2f - 1f) * tan, 1f);
-			return new Ray(transform.position, transform.TransformDirection(local));
-		}
-
-		public Ray ScreenPointToRay(Vector3 position)
-		{
-			return ViewportPointToRay(new Vector3(position.x / Screen.width, position.y / Screen.height, 0f));
-		}
-
 		/// <summary>After each enabled camera has rendered, sends OnPostRender, then OnRenderImage to the image effects, on its object.</summary>
 		internal static void Render()
 		{
+			GL.quads = 0;
 			foreach (GameObject go in Runtime.Objects())
 			{
 				Camera camera = go.GetComponent<Camera>();
@@ -119,14 +73,6 @@ namespace UnityEngine
 				}
 			}
 		}
-	}
-
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
 	}
 
 	public enum RenderingPath
@@ -315,19 +261,6 @@ namespace UnityEngine
 			color = Color.white;
 		}
 
-		public Material(Material source)
-		{
-			shader = source.shader;
-			name = source.name;
-			properties = new Dictionary<string, object>(source.properties);
-		}
-
-		public Material(string contents)
-		{
-			shader = Shader.Find(contents);
-			color = Color.white;
-		}
-
 		public Color color
 		{
 			get { return GetColor("_Color"); }
@@ -336,20 +269,8 @@ namespace UnityEngine
 
 		public Texture mainTexture
 		{
-			get { return GetTexture("_MainTex"); }
-			set { SetTexture("_MainTex", value); }
-		}
-
-		public Vector2 mainTextureOffset
-		{
-			get { return Get("_MainTex_Offset", Vector2.zero); }
-			set { properties["_MainTex_Offset"] = value; }
-		}
-
-		public Vector2 mainTextureScale
-		{
-			get { return Get("_MainTex_Scale", Vector2.one); }
-			set { properties["_MainTex_Scale"] = value; }
+			get { return Get<Texture>("_MainTex", null); }
+			set { properties["_MainTex"] = value; }
 		}
 
 		T Get<T>(string name, T fallback)
@@ -373,24 +294,9 @@ namespace UnityEngine
 			properties[propertyName] = color;
 		}
 
-		public float GetFloat(string propertyName)
-		{
-			return Get(propertyName, 0f);
-		}
-
 		public void SetFloat(string propertyName, float value)
 		{
 			properties[propertyName] = value;
-		}
-
-		public Texture GetTexture(string propertyName)
-		{
-			return Get<Texture>(propertyName, null);
-		}
-
-		public void SetTexture(string propertyName, Texture texture)
-		{
-			properties[propertyName] = texture;
 		}
 
 		public bool SetPass(int pass)
@@ -405,20 +311,14 @@ namespace UnityEngine
 
 		internal int pixelHeight;
 
-		public TextureWrapMode wrapMode;
-
-		public FilterMode filterMode;
-
-		public virtual int width
+		public int width
 		{
 			get { return pixelWidth; }
-			set { pixelWidth = value; }
 		}
 
-		public virtual int height
+		public int height
 		{
 			get { return pixelHeight; }
-			set { pixelHeight = value; }
 		}
 	}
 
@@ -429,23 +329,6 @@ namespace UnityEngine
 			pixelWidth = width;
 			pixelHeight = height;
 		}
-
-		public void Apply()
-		{
-		}
-	}
-
-	public enum TextureWrapMode
-	{
-		Repeat = 0,
-		Clamp = 1
-	}
-
-	public enum FilterMode
-	{
-		Point = 0,
-		Bilinear = 1,
-		Trilinear = 2
 	}
 
 	public sealed class Light : Behaviour
@@ -481,9 +364,14 @@ namespace UnityEngine
 		public int ignoreLayers;
 	}
 
+	/// <summary>Draws nothing; counts the quads drawn since the cameras began to render this frame.</summary>
 	public static class GL
 	{
 		public const int QUADS = 7;
+
+		internal static int quads;
+
+		static int vertices;
 
 		public static void PushMatrix()
 		{
@@ -499,10 +387,12 @@ namespace UnityEngine
 
 		public static void Begin(int mode)
 		{
+			vertices = 0;
 		}
 
 		public static void End()
 		{
+			quads += vertices / 4;
 		}
 
 		public static void TexCoord2(float x, float y)
@@ -511,18 +401,17 @@ namespace UnityEngine
 
 		public static void Vertex3(float x, float y, float z)
 		{
-		}
-
-		public static void Color(Color c)
-		{
+			vertices++;
 		}
 	}
 
 	public static class GUI
 	{
+		/// <summary>True on the frame that the left mouse button is let go over the button; GUI positions start at the top left.</summary>
 		public static bool Button(Rect position, string text)
 		{
-			return false;
+			Vector3 mouse = Input.mousePosition;
+			return Input.GetKeyUp(KeyCode.Mouse0) && position.Contains(new Vector2(mouse.x, Screen.height - mouse.y));
 		}
 	}
 
@@ -543,6 +432,7 @@ namespace UnityEngine
 		}
 	}
 
+	/// <summary>The player starts at the default level, Good, with its shadow distance.</summary>
 	public static class QualitySettings
 	{
 		public static QualityLevel currentLevel = QualityLevel.Good;
@@ -576,11 +466,15 @@ namespace UnityEngine
 		Fantastic = 5
 	}
 
+	/// <summary>
+	/// What a player's machine reports: a shader model 3 graphics card with 512 MB whose fill rate the
+	/// engine does not know (-1), and the machine's processors.
+	/// </summary>
 	public static class SystemInfo
 	{
 		public static int graphicsMemorySize = 512;
 
-		public static int graphicsPixelFillrate = 4000;
+		public static int graphicsPixelFillrate = -1;
 
 		public static int graphicsShaderLevel = 30;
 
@@ -593,16 +487,6 @@ namespace UnityEngine
 		{
 			Object asset;
 			return EngineHost.resources.TryGetValue(path, out asset) ? asset : null;
-		}
-
-		public static Object Load(string path, System.Type systemTypeInstance)
-		{
-			Object asset = Load(path);
-			return asset != null && systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
-		}
-
-		public static void UnloadUnusedAssets()
-		{
 		}
 	}
 }

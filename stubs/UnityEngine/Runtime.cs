@@ -72,6 +72,8 @@ namespace UnityEngine
 			Type type;
 			if (!types.TryGetValue(name, out type))
 			{
+				// Loads the game's scripts, which no code may have touched yet.
+				Type.GetType(name + ", Assembly-CSharp");
 				foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 				{
 					type = assembly.GetType(name) ?? assembly.GetType("UnityEngine." + name);

@@ -9,10 +9,7 @@ namespace UnityEngine
 
 		public static bool lockCursor;
 
-		public static bool showCursor = true;
-
-		public static bool fullScreen;
-
+		/// <summary>The player runs in a window, so the desktop's resolution is the window's size.</summary>
 		public static Resolution currentResolution
 		{
 			get
@@ -20,7 +17,6 @@ namespace UnityEngine
 				Resolution r = new Resolution();
 				r.width = width;
 				r.height = height;
-				r.refreshRate = 60;
 				return r;
 			}
 		}
@@ -31,7 +27,5 @@ namespace UnityEngine
 		public int width;
 
 		public int height;
-
-		public int refreshRate;
 	}
 }
