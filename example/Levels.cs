@@ -33,5 +33,9 @@ public static partial class Levels
 		GameObject camera = MainCamera("Main Camera");
 		camera.AddComponent<MainMenu>().Sound_ButtonClick = EngineHost.SilentClip("ButtonClick", 0.2f);
 		camera.AddComponent<KZSpriteCamera>();
+		camera.AddComponent<SetupPostEffects>();
+		camera.AddComponent<BloomAndFlares>();
+		camera.AddComponent<Vignetting>();
+		camera.AddComponent<ColorCorrectionCurves>();
 	}
 }
