@@ -7,8 +7,6 @@ namespace UnityEngine
 
 		public static string loadedLevelName = "";
 
-		internal static float levelLoadTime;
-
 		public static string dataPath = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data");
 
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;

@@ -89,8 +89,8 @@ namespace UnityEngine
 		static MethodInfo FindMethod(Type type, string name)
 		{
 			string key = type.FullName + ":" + name;
-			MethodInfo found;
-			if (methods.TryGetValue(key, out found))
+			MethodInfo found = null;
+			if (!typeof(MonoBehaviour).IsAssignableFrom(type) || methods.TryGetValue(key, out found))
 			{
 				return found;
 			}

@@ -17,16 +17,6 @@ namespace UnityEngine
 
 		public static int frameCount;
 
-		public static float timeSinceLevelLoad
-		{
-			get { return time - Application.levelLoadTime; }
-		}
-
-		public static float smoothDeltaTime
-		{
-			get { return deltaTime; }
-		}
-
 		internal static void Reset()
 		{
 			time = deltaTime = fixedTime = realtimeSinceStartup = 0f;
