@@ -216,4 +216,19 @@ public class SceneHelperTests : PrintingLevelTest
 		Assert.NotNull(GameObject.Find("Firework(Clone)"));
 		Assert.Null(GameObject.Find("DelayedFirework"));
 	}
+
+	[Fact]
+	public void QualityButtonsStepTheLevelAndStopAtTheBottom()
+	{
+		Load("SceneHelpers");
+		for (int i = 0; i < 6; i++)
+		{
+			Play("click 425 355");
+		}
+		Assert.Equal(QualityLevel.Fastest, QualitySettings.currentLevel);
+		Play("click 425 385");
+		Assert.Equal(QualityLevel.Fast, QualitySettings.currentLevel);
+		Play("click 425 385\nclick 425 385");
+		Assert.Equal(QualityLevel.Good, QualitySettings.currentLevel);
+	}
 }

@@ -72,6 +72,8 @@ namespace UnityEngine
 			Type type;
 			if (!types.TryGetValue(name, out type))
 			{
+				// Loads the game's scripts, which no code may have touched yet.
+				Type.GetType(name + ", Assembly-CSharp");
 				foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 				{
 					type = assembly.GetType(name) ?? assembly.GetType("UnityEngine." + name);
@@ -89,8 +91,8 @@ namespace UnityEngine
 		static MethodInfo FindMethod(Type type, string name)
 		{
 			string key = type.FullName + ":" + name;
-			MethodInfo found;
-			if (methods.TryGetValue(key, out found))
+			MethodInfo found = null;
+			if (!typeof(MonoBehaviour).IsAssignableFrom(type) || methods.TryGetValue(key, out found))
 			{
 				return found;
 			}
