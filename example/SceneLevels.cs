@@ -153,8 +153,8 @@ public static partial class Levels
 	}
 
 	/// <summary>
-	/// The player falls through an event trigger, a hint trigger and a puddle onto a spawner's
-	/// trigger, which opens the spawner's door.
+	/// The player falls through a trigger that spawns an event graph, a hint trigger and a puddle
+	/// onto a spawner's trigger, which opens the spawner's door.
 	/// </summary>
 	static void Triggers()
 	{
@@ -165,8 +165,13 @@ public static partial class Levels
 		player.AddComponent<BoxCollider>();
 		player.AddComponent<Rigidbody>();
 
-		GameObject ambush = EngineHost.Prefab(new GameObject("AmbushEvent"));
-		ambush.AddComponent<DestroyObject>().DestroyTime = 1f;
+		KZ_EventData spawnAmbusher = Node(0, "INSTANTIATE", 1);
+		spawnAmbusher.TargetObject = EngineHost.Prefab(new GameObject("Ambusher"));
+		KZ_EventData leap = Node(1, "MOVER");
+		leap.MoveType = KZ_EventData.MoveTypes.SET;
+		leap.Translate = new Vector3(2f, 0f, 2f);
+		leap.Duration = 0.5f;
+		GameObject ambush = EngineHost.Prefab(EventGraph("AmbushEvent", spawnAmbusher, leap).gameObject);
 		TriggerVolume("AmbushTrigger", new Vector3(0f, 9f, 0f), new Vector3(4f, 1f, 4f)).AddComponent<SpawnEvent>().eventPrefab = ambush;
 
 		HintDisplay hints = new GameObject("HintDisplay").AddComponent<HintDisplay>();
