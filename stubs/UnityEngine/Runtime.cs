@@ -72,6 +72,13 @@ namespace UnityEngine
 			Type type;
 			if (!types.TryGetValue(name, out type))
 			{
+				try
+				{
+					Assembly.Load("Assembly-CSharp");
+				}
+				catch (System.IO.IOException)
+				{
+				}
 				foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 				{
 					type = assembly.GetType(name) ?? assembly.GetType("UnityEngine." + name);
