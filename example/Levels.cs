@@ -6,8 +6,11 @@ public static partial class Levels
 {
 	public static void Register()
 	{
+		Layers();
 		EngineHost.RegisterLevel("MainMenu", MainMenu);
 		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
+		EngineHost.RegisterLevel("Controllers", Controllers);
+		EngineHost.RegisterLevel("Props", Props);
 	}
 
 	/// <summary>The materials that the code loads from Resources, blank at the size of the atlas it indexes.</summary>

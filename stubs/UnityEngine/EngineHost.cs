@@ -36,6 +36,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			Runtime.Reset();
+			Physics.Reset();
 			Time.Reset();
 			Input.Reset();
 			resources.Clear();

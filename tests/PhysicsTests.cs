@@ -1,0 +1,80 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The stand-in physics as the game's components use it.</summary>
+public class PhysicsTests : LevelTest
+{
+	[Fact]
+	public void ControllerLandsOnTheFloorAndStopsAtTheWall()
+	{
+		Load("Controllers");
+		Play("frames 10");
+		CharacterController pc = GameObject.Find("Player").GetComponent<CharacterController>();
+		Assert.Equal(CollisionFlags.Below, pc.collisionFlags);
+		Assert.InRange(pc.transform.position.y, 0f, 0.02f);
+		Play("axis Vertical 1\nseconds 3");
+		Assert.Equal(CollisionFlags.Below | CollisionFlags.Sides, pc.collisionFlags);
+		Assert.InRange(pc.transform.position.z, 6.95f, 7f);
+		Assert.True(pc.animation.IsPlaying("run"));
+	}
+
+	[Fact]
+	public void SpawnTriggerFiresOnEnteringNotWhileInside()
+	{
+		Game.currentSector = Game.Sector.NONE;
+		Load("Controllers");
+		Play("frames 10\naxis Vertical 1\nseconds 0.8\naxis Vertical 0\nframes 2");
+		Assert.Equal(Game.Sector.TWO, Game.currentSector);
+		Game.currentSector = Game.Sector.NONE;
+		GameObject.Find("SpawnTrigger").GetComponent<SpawnTrigger>().ResetTrigger();
+		Play("seconds 0.5");
+		Assert.Equal(Game.Sector.NONE, Game.currentSector);
+		Play("axis Vertical -1\nseconds 1.2\naxis Vertical 1\nseconds 1.2");
+		Assert.Equal(Game.Sector.TWO, Game.currentSector);
+	}
+
+	static Crate Crate(string name)
+	{
+		return GameObject.Find(name).GetComponent<Crate>();
+	}
+
+	[Fact]
+	public void BarrelBlastReachesDestructiblesOnItsLayerInRange()
+	{
+		Load("Props");
+		Play("frames 30");
+		Barrel barrel = GameObject.Find("Barrel").GetComponent<Barrel>();
+		barrel.ApplyDamage(1, barrel.transform.position);
+		Play("seconds 0.5");
+		Assert.Equal(12, Crate("Crate").hitPoints);
+		Assert.Equal(20, Crate("Crate on Default").hitPoints);
+		Assert.Equal(20, Crate("Far Crate").hitPoints);
+	}
+
+	[Fact]
+	public void CrateFallsOntoTheFloorAndIsPushedAlongIt()
+	{
+		Load("Props");
+		Play("seconds 1");
+		Crate crate = Crate("Crate");
+		Assert.InRange(crate.transform.position.y, 0.5f, 0.52f);
+		crate.ApplyDamage(5, crate.transform.position + Vector3.left);
+		Play("seconds 0.5");
+		Assert.InRange(crate.transform.position.x, 6f, 20f);
+		Assert.InRange(crate.transform.position.y, 0.5f, 0.52f);
+		Play("seconds 5");
+		Assert.Equal(Vector3.zero, crate.rigidbody.velocity);
+	}
+
+	[Fact]
+	public void DropFallsPastLayersOutsideItsMaskOntoTheGround()
+	{
+		Load("Props");
+		DropableMover drop = GameObject.Find("Drop").GetComponent<DropableMover>();
+		drop.Bounce(Vector3.zero);
+		Play("seconds 2");
+		Assert.False(drop.enabled);
+		Assert.InRange(drop.transform.position.y, 0.75f, 0.9f);
+	}
+}
