@@ -11,6 +11,8 @@ public static partial class Levels
 		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
 		EngineHost.RegisterLevel("Controllers", Controllers);
 		EngineHost.RegisterLevel("Props", Props);
+		EngineHost.RegisterLevel("PathAroundWall", PathAroundWall);
+		EngineHost.RegisterLevel("PathWalledIn", PathWalledIn);
 	}
 
 	/// <summary>The materials that the code loads from Resources, blank at the size of the atlas it indexes.</summary>

@@ -72,4 +72,52 @@ public static partial class Levels
 		drop.transform.position = new Vector3(10f, 4f, 10f);
 		drop.AddComponent<DropableMover>().collisionMask = (1 << LayerMask.NameToLayer("Ground")) | (1 << LayerMask.NameToLayer("Scenery"));
 	}
+
+	static GameObject Creature(string name, string tag, Vector3 position, string[] clips)
+	{
+		GameObject creature = new GameObject(name);
+		creature.tag = tag;
+		creature.transform.position = position;
+		Animation animation = creature.AddComponent<Animation>();
+		foreach (string clip in clips)
+		{
+			animation.AddClip(EngineHost.Clip(clip, 1f), clip);
+		}
+		creature.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
+		return creature;
+	}
+
+	/// <summary>A muck critter and, across a floor, a citizen held still that it chases: a wall stands between them, or a ring of walls around the citizen.</summary>
+	static void Chase(bool walledIn)
+	{
+		Block("Floor", "Ground", new Vector3(0f, -0.5f, 0f), new Vector3(60f, 1f, 60f));
+		GameObject critter = Creature("Critter", "Enemy", Vector3.zero, new string[] { "combat_idle", "dazed", "death", "hit", "melee_attack1", "range_attack1", "run", "walk", "stumble", "knockdown", "recovery" });
+		AI_MuckCritter ai = critter.AddComponent<AI_MuckCritter>();
+		ai.AnimStateFilePath = "MuckCritter";
+		ai.AggroRange = 40f;
+		ai.ChaseDistance = 3f;
+		ai.MuckTossRange = 0f;
+		Creature("Citizen", "Friendly", new Vector3(0f, 0f, 12f), new string[] { "idle", "walk", "run" }).AddComponent<AIController>().ActionState = AIController.ActionStates.REMOTE;
+		if (walledIn)
+		{
+			Block("Ring West", "Scenery", new Vector3(-3f, 1.5f, 12f), new Vector3(1f, 3f, 7f));
+			Block("Ring East", "Scenery", new Vector3(3f, 1.5f, 12f), new Vector3(1f, 3f, 7f));
+			Block("Ring South", "Scenery", new Vector3(0f, 1.5f, 9f), new Vector3(7f, 3f, 1f));
+			Block("Gate", "Scenery", new Vector3(0f, 1.5f, 15f), new Vector3(7f, 3f, 1f));
+		}
+		else
+		{
+			Block("Wall", "Scenery", new Vector3(0f, 1.5f, 6f), new Vector3(10f, 3f, 1f));
+		}
+	}
+
+	static void PathAroundWall()
+	{
+		Chase(false);
+	}
+
+	static void PathWalledIn()
+	{
+		Chase(true);
+	}
 }

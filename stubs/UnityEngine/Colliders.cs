@@ -348,7 +348,7 @@ namespace UnityEngine
 			{
 				if (Math.Abs(d[i]) < 1e-9f)
 				{
-					if (Math.Abs(o[i]) > extents[i])
+					if (Math.Abs(o[i]) >= extents[i])
 					{
 						return false;
 					}
