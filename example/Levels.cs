@@ -8,6 +8,8 @@ public static partial class Levels
 	{
 		EngineHost.RegisterLevel("MainMenu", MainMenu);
 		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
+		EngineHost.RegisterLevel("AnimatedCharacter", AnimatedCharacter);
+		EngineHost.RegisterLevel("Sparks", Sparks);
 	}
 
 	/// <summary>The materials that the code loads from Resources, blank at the size of the atlas it indexes.</summary>

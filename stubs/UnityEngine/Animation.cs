@@ -1,4 +1,5 @@
-// Stand-in for the engine's legacy Animation: states by clip name, their time, speed, weight and layer.
+// Stand-in for the engine's legacy Animation: states by clip name that advance in the frame by their
+// speed, wrap, fade their weights and stop; no pose is sampled.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -8,13 +9,14 @@ namespace UnityEngine
 	{
 		internal List<AnimationState> states = new List<AnimationState>();
 
+		internal List<int> syncedLayers = new List<int>();
+
 		public AnimationClip clip;
 
 		public bool playAutomatically = true;
 
+		/// <summary>The wrap mode of the states whose own mode is Default.</summary>
 		public WrapMode wrapMode = WrapMode.Default;
-
-		public bool animatePhysics;
 
 		public AnimationState this[string name]
 		{
@@ -38,7 +40,7 @@ namespace UnityEngine
 			AnimationState state = new AnimationState();
 			state.clip = clip;
 			state.name = newName;
-			state.wrapMode = wrapMode;
+			state.wrapMode = clip == null ? WrapMode.Default : clip.wrapMode;
 			states.Add(state);
 		}
 
@@ -47,25 +49,24 @@ namespace UnityEngine
 			states.RemoveAll(s => s.name == clipName);
 		}
 
-		public void RemoveClip(AnimationClip clip)
-		{
-			states.RemoveAll(s => s.clip == clip);
-		}
-
 		public AnimationClip GetClip(string name)
 		{
 			AnimationState state = this[name];
 			return state == null ? null : state.clip;
 		}
 
-		public int GetClipCount()
-		{
-			return states.Count;
-		}
-
+		/// <summary>Plays the default clip, which is one of the states as the inspector lists it.</summary>
 		public bool Play()
 		{
-			return clip != null && Play(clip.name);
+			if (clip == null)
+			{
+				return false;
+			}
+			if (this[clip.name] == null)
+			{
+				AddClip(clip, clip.name);
+			}
+			return Play(clip.name);
 		}
 
 		public bool Play(string animation)
@@ -73,6 +74,7 @@ namespace UnityEngine
 			return Play(animation, PlayMode.StopSameLayer);
 		}
 
+		/// <summary>Stops the others at once; a state that is already playing goes on from where it is.</summary>
 		public bool Play(string animation, PlayMode mode)
 		{
 			AnimationState state = this[animation];
@@ -84,7 +86,7 @@ namespace UnityEngine
 			{
 				if (other != state && (mode == PlayMode.StopAll || other.layer == state.layer))
 				{
-					other.enabled = false;
+					other.Stop();
 				}
 			}
 			state.enabled = true;
@@ -119,14 +121,22 @@ namespace UnityEngine
 			CrossFade(animation, fadeLength, PlayMode.StopSameLayer);
 		}
 
+		/// <summary>Fades the state in and the others of its layer (or all) out over fadeLength; those stop when faded out.</summary>
 		public void CrossFade(string animation, float fadeLength, PlayMode mode)
 		{
-			Play(animation, mode);
-		}
-
-		public void Blend(string animation)
-		{
-			Blend(animation, 1f, 0.3f);
+			AnimationState state = this[animation];
+			if (state == null)
+			{
+				return;
+			}
+			foreach (AnimationState other in states)
+			{
+				if (other != state && other.enabled && (mode == PlayMode.StopAll || other.layer == state.layer))
+				{
+					other.FadeTo(0f, fadeLength, true);
+				}
+			}
+			state.FadeTo(1f, fadeLength, false);
 		}
 
 		public void Blend(string animation, float targetWeight)
@@ -134,13 +144,13 @@ namespace UnityEngine
 			Blend(animation, targetWeight, 0.3f);
 		}
 
+		/// <summary>Fades the state's weight towards targetWeight; the other states are left as they are.</summary>
 		public void Blend(string animation, float targetWeight, float fadeLength)
 		{
 			AnimationState state = this[animation];
 			if (state != null)
 			{
-				state.enabled = true;
-				state.weight = targetWeight;
+				state.FadeTo(targetWeight, fadeLength, false);
 			}
 		}
 
@@ -148,8 +158,7 @@ namespace UnityEngine
 		{
 			foreach (AnimationState state in states)
 			{
-				state.enabled = false;
-				state.time = 0f;
+				state.Stop();
 			}
 		}
 
@@ -158,26 +167,17 @@ namespace UnityEngine
 			AnimationState state = this[name];
 			if (state != null)
 			{
-				state.enabled = false;
-				state.time = 0f;
+				state.Stop();
 			}
 		}
 
-		public void Rewind(string name)
-		{
-			AnimationState state = this[name];
-			if (state != null)
-			{
-				state.time = 0f;
-			}
-		}
-
-		public void Sample()
-		{
-		}
-
+		/// <summary>From now on the playing states of the layer keep one normalized time, weighted by their weights.</summary>
 		public void SyncLayer(int layer)
 		{
+			if (!syncedLayers.Contains(layer))
+			{
+				syncedLayers.Add(layer);
+			}
 		}
 
 		public IEnumerator GetEnumerator()
@@ -185,31 +185,108 @@ namespace UnityEngine
 			return states.ToArray().GetEnumerator();
 		}
 
+		void Awake()
+		{
+			if (playAutomatically && enabledFlag)
+			{
+				Play();
+			}
+		}
+
 		internal override void CopiedFrom(Component original)
 		{
 			states = new List<AnimationState>();
 			foreach (AnimationState state in ((Animation)original).states)
 			{
-				AnimationState copy = (AnimationState)state.MemberwiseCopy();
-				states.Add(copy);
+				states.Add(state.Copy());
 			}
 		}
 
-		/// <summary>Advances the playing states of every running Animation by a frame.</summary>
+		void Advance(float deltaTime)
+		{
+			List<AnimationState> playing = states.FindAll(s => s.enabled);
+			foreach (AnimationState state in playing)
+			{
+				state.time += deltaTime * state.speed;
+			}
+			foreach (int layer in syncedLayers)
+			{
+				Sync(playing, layer);
+			}
+			foreach (AnimationState state in playing)
+			{
+				state.Fade(deltaTime);
+				WrapMode mode = state.wrapMode == WrapMode.Default ? wrapMode : state.wrapMode;
+				bool once = mode == WrapMode.Once || mode == WrapMode.Default;
+				if (state.enabled && once && (state.speed < 0f ? state.time <= 0f : state.time >= state.length))
+				{
+					state.Stop();
+				}
+			}
+		}
+
+		static void Sync(List<AnimationState> playing, int layer)
+		{
+			float total = 0f;
+			float sum = 0f;
+			foreach (AnimationState state in playing)
+			{
+				if (state.layer == layer && state.length > 0f)
+				{
+					total += state.weight;
+					sum += state.weight * state.normalizedTime;
+				}
+			}
+			if (total <= 0f)
+			{
+				return;
+			}
+			foreach (AnimationState state in playing)
+			{
+				if (state.layer == layer && state.length > 0f)
+				{
+					state.normalizedTime = sum / total;
+				}
+			}
+		}
+
+		/// <summary>Advances the playing states of every enabled Animation on an active object of the scene.</summary>
 		internal static void Step(float deltaTime)
 		{
+			foreach (GameObject go in Runtime.Objects())
+			{
+				if (!go.activeFlag)
+				{
+					continue;
+				}
+				foreach (Component c in go.components.ToArray())
+				{
+					Animation animation = c as Animation;
+					if (animation != null && animation.enabledFlag && !animation.destroyed)
+					{
+						animation.Advance(deltaTime);
+					}
+				}
+			}
 		}
 	}
 
+	/// <summary>A clip on an Animation: its time runs on past the length while it loops (as the engine documents it).</summary>
 	public sealed class AnimationState : TrackedReference
 	{
+		float weightValue;
+
+		float targetWeight;
+
+		float fadeSpeed;
+
+		bool stopWhenFaded;
+
 		public AnimationClip clip;
 
 		public string name;
 
 		public bool enabled;
-
-		public float weight;
 
 		public float time;
 
@@ -219,7 +296,17 @@ namespace UnityEngine
 
 		public WrapMode wrapMode;
 
-		public AnimationBlendMode blendMode;
+		/// <summary>Setting the weight ends a fade that was under way.</summary>
+		public float weight
+		{
+			get { return weightValue; }
+			set
+			{
+				weightValue = value;
+				fadeSpeed = 0f;
+				stopWhenFaded = false;
+			}
+		}
 
 		public float length
 		{
@@ -232,23 +319,51 @@ namespace UnityEngine
 			set { time = value * length; }
 		}
 
-		public float normalizedSpeed
-		{
-			get { return length == 0f ? 0f : speed / length; }
-			set { speed = value * length; }
-		}
-
 		public void AddMixingTransform(Transform mix)
 		{
 		}
 
-		public void AddMixingTransform(Transform mix, bool recursive)
+		internal void FadeTo(float target, float fadeLength, bool stop)
 		{
+			if (!enabled)
+			{
+				enabled = true;
+				weightValue = 0f;
+			}
+			targetWeight = target;
+			stopWhenFaded = stop;
+			fadeSpeed = fadeLength > 0f ? Mathf.Max(Mathf.Abs(target - weightValue), 0.0001f) / fadeLength : float.PositiveInfinity;
+			Fade(0f);
 		}
 
-		internal object MemberwiseCopy()
+		internal void Fade(float deltaTime)
 		{
-			return MemberwiseClone();
+			if (fadeSpeed == 0f)
+			{
+				return;
+			}
+			weightValue = float.IsPositiveInfinity(fadeSpeed) ? targetWeight : Mathf.MoveTowards(weightValue, targetWeight, fadeSpeed * deltaTime);
+			if (weightValue == targetWeight)
+			{
+				fadeSpeed = 0f;
+				if (stopWhenFaded)
+				{
+					Stop();
+				}
+			}
+		}
+
+		internal void Stop()
+		{
+			enabled = false;
+			time = 0f;
+			fadeSpeed = 0f;
+			stopWhenFaded = false;
+		}
+
+		internal AnimationState Copy()
+		{
+			return (AnimationState)MemberwiseClone();
 		}
 	}
 
@@ -270,22 +385,11 @@ namespace UnityEngine
 		{
 			get { return lengthSeconds; }
 		}
-
-		public void AddEvent(AnimationEvent evt)
-		{
-		}
 	}
 
+	/// <summary>The argument of the game's animation event receivers.</summary>
 	public sealed class AnimationEvent
 	{
-		public string functionName;
-
-		public float time;
-
-		public float floatParameter;
-
-		public int intParameter;
-
 		public string stringParameter;
 	}
 
@@ -309,11 +413,5 @@ namespace UnityEngine
 		Stop = 0,
 		Queue = 1,
 		Mix = 2
-	}
-
-	public enum AnimationBlendMode
-	{
-		Blend = 0,
-		Additive = 1
 	}
 }

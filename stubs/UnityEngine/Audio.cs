@@ -1,10 +1,19 @@
-// Stand-in for the engine's audio: an AudioSource plays its clip for the clip's length and makes no sound.
+// Stand-in for the engine's audio: an AudioSource plays its clip for the clip's length at its pitch and
+// makes no sound; each clip started is printed as `[sound] NAME`.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public sealed class AudioSource : Behaviour
 	{
+		internal float position;
+
+		internal bool playing;
+
+		internal bool paused;
+
+		internal List<float> oneShots = new List<float>();
+
 		public AudioClip clip;
 
 		public float volume = 1f;
@@ -23,45 +32,119 @@ namespace UnityEngine
 
 		public AudioRolloffMode rolloffMode;
 
-		public float time;
-
+		/// <summary>The clip, not the one-shots played beside it.</summary>
 		public bool isPlaying
 		{
-			get { return false; }
+			get { return playing && !paused; }
 		}
 
+		/// <summary>Plays the clip from its start, or goes on where Pause left it.</summary>
 		public void Play()
 		{
-		}
-
-		public void Play(ulong delay)
-		{
-			Play();
+			if (paused)
+			{
+				paused = false;
+				if (playing)
+				{
+					return;
+				}
+			}
+			if (clip == null)
+			{
+				return;
+			}
+			position = 0f;
+			playing = true;
+			Debug.Output("[sound] " + clip.name);
 		}
 
 		public void Pause()
 		{
+			paused = true;
 		}
 
 		public void Stop()
 		{
-		}
-
-		public void PlayOneShot(AudioClip clip)
-		{
+			playing = false;
+			paused = false;
+			position = 0f;
+			oneShots.Clear();
 		}
 
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
+			if (clip != null)
+			{
+				oneShots.Add(clip.length);
+				Debug.Output("[sound] " + clip.name);
+			}
 		}
 
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+		void OnEnable()
 		{
+			if (playOnAwake)
+			{
+				Play();
+			}
 		}
 
-		/// <summary>Advances every playing source by a frame.</summary>
+		void OnDisable()
+		{
+			Stop();
+		}
+
+		void Advance(float deltaTime)
+		{
+			if (paused)
+			{
+				return;
+			}
+			float played = deltaTime * Mathf.Abs(pitch);
+			if (playing)
+			{
+				float length = clip == null ? 0f : clip.length;
+				position += played;
+				if (position >= length)
+				{
+					if (loop && length > 0f)
+					{
+						position %= length;
+					}
+					else
+					{
+						playing = false;
+						position = 0f;
+					}
+				}
+			}
+			for (int i = oneShots.Count - 1; i >= 0; i--)
+			{
+				oneShots[i] -= played;
+				if (oneShots[i] <= 0f)
+				{
+					oneShots.RemoveAt(i);
+				}
+			}
+		}
+
+		/// <summary>Advances every enabled source on an active object of the scene by a frame of real time.</summary>
 		internal static void Step(float deltaTime)
 		{
+			foreach (GameObject go in Runtime.Objects())
+			{
+				if (!go.activeFlag)
+				{
+					continue;
+				}
+				foreach (Component c in go.components.ToArray())
+				{
+					AudioSource source = c as AudioSource;
+					if (source != null && source.enabledFlag && !source.destroyed)
+					{
+						source.Advance(deltaTime);
+					}
+				}
+			}
 		}
 	}
 
@@ -73,18 +156,10 @@ namespace UnityEngine
 		{
 			get { return lengthSeconds; }
 		}
-
-		public bool isReadyToPlay
-		{
-			get { return true; }
-		}
 	}
 
 	public sealed class AudioListener : Behaviour
 	{
-		public static float volume = 1f;
-
-		public static bool pause;
 	}
 
 	public enum AudioRolloffMode

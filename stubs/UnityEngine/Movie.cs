@@ -1,40 +1,34 @@
-// Stand-in for the engine's MovieTexture: a movie that plays for its length and shows nothing.
+// Stand-in for the engine's MovieTexture: a movie that shows nothing. No video is decoded, so every
+// movie has the length of a blank placeholder, none: it stops as soon as it starts unless it loops.
 namespace UnityEngine
 {
 	public sealed class MovieTexture : Texture
 	{
+		internal WWW source;
+
+		bool playing;
+
 		public bool loop;
 
 		public bool isPlaying
 		{
-			get { return false; }
+			get { return playing && loop; }
 		}
 
+		/// <summary>A movie from a WWW is ready once its data is read.</summary>
 		public bool isReadyToPlay
 		{
-			get { return true; }
-		}
-
-		public float duration
-		{
-			get { return 0f; }
-		}
-
-		public AudioClip audioClip
-		{
-			get { return null; }
+			get { return source == null || source.isDone; }
 		}
 
 		public void Play()
 		{
+			playing = true;
 		}
 
 		public void Stop()
 		{
-		}
-
-		public void Pause()
-		{
+			playing = false;
 		}
 	}
 }

@@ -1,4 +1,7 @@
-// Stand-in for the engine's legacy particles: emitters keep their particles, which nothing draws.
+// Stand-in for the engine's legacy particles: an emitter emits, ages and moves its particles in the
+// frame, a ParticleAnimator pushes them and removes the spent effect; nothing draws them.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
 	public struct Particle
@@ -13,16 +16,16 @@ namespace UnityEngine
 
 		public float size;
 
-		public float rotation;
-
-		public float angularVelocity;
-
 		public Color color;
 	}
 
 	public class ParticleEmitter : Component
 	{
 		internal Particle[] particleList = new Particle[0];
+
+		internal float owed;
+
+		internal bool emitted;
 
 		public bool emit = true;
 
@@ -36,11 +39,10 @@ namespace UnityEngine
 
 		public float maxEnergy = 3f;
 
+		/// <summary>Particles a second while emit is on.</summary>
 		public float minEmission = 50f;
 
 		public float maxEmission = 50f;
-
-		public float emitterVelocityScale = 0.05f;
 
 		public Vector3 worldVelocity;
 
@@ -48,64 +50,123 @@ namespace UnityEngine
 
 		public Vector3 rndVelocity;
 
+		/// <summary>Off: positions are in the emitter's own space.</summary>
 		public bool useWorldSpace = true;
 
+		/// <summary>A copy; setting it replaces the particles, and those with no energy left die in the next frame.</summary>
 		public Particle[] particles
 		{
 			get { return (Particle[])particleList.Clone(); }
 			set { particleList = (Particle[])value.Clone(); }
 		}
 
-		public int particleCount
-		{
-			get { return particleList.Length; }
-		}
-
-		public void Emit()
-		{
-		}
-
 		public void Emit(int count)
 		{
+			if (count <= 0)
+			{
+				return;
+			}
+			Particle[] list = new Particle[particleList.Length + count];
+			particleList.CopyTo(list, 0);
+			for (int i = particleList.Length; i < list.Length; i++)
+			{
+				Particle p = new Particle();
+				p.position = Origin();
+				p.velocity = worldVelocity + transform.TransformDirection(localVelocity) + Vector3.Scale(rndVelocity, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)));
+				p.energy = p.startEnergy = Random.Range(minEnergy, maxEnergy);
+				p.size = Random.Range(minSize, maxSize);
+				p.color = Color.white;
+				list[i] = p;
+			}
+			particleList = list;
+			emitted = true;
 		}
 
-		public void Emit(Vector3 pos, Vector3 velocity, float size, float energy, Color color)
+		/// <summary>Where a new particle starts.</summary>
+		internal virtual Vector3 Origin()
 		{
+			return useWorldSpace ? transform.position : Vector3.zero;
 		}
 
-		public void ClearParticles()
+		void Advance(float deltaTime)
 		{
-			particleList = new Particle[0];
+			ParticleAnimator animator = gameObject.GetComponent<ParticleAnimator>();
+			List<Particle> alive = new List<Particle>(particleList.Length);
+			foreach (Particle particle in particleList)
+			{
+				Particle p = particle;
+				p.energy -= deltaTime;
+				if (p.energy <= 0f)
+				{
+					continue;
+				}
+				if (animator != null)
+				{
+					Vector3 rnd = Vector3.Scale(animator.rndForce, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)));
+					p.velocity = (p.velocity + (animator.force + rnd) * deltaTime) * animator.damping;
+				}
+				p.position += p.velocity * deltaTime;
+				alive.Add(p);
+			}
+			particleList = alive.ToArray();
+			if (emit)
+			{
+				owed += Random.Range(minEmission, maxEmission) * deltaTime;
+				int count = (int)owed;
+				owed -= count;
+				Emit(count);
+			}
+			if (animator != null && animator.autodestruct && emitted && particleList.Length == 0)
+			{
+				Object.Destroy(gameObject);
+			}
 		}
 
-		/// <summary>Emits, ages and moves the particles of every emitter by a frame.</summary>
+		/// <summary>Emits, ages and moves the particles of every enabled emitter on an active object of the scene.</summary>
 		internal static void Step(float deltaTime)
 		{
+			foreach (GameObject go in Runtime.Objects())
+			{
+				if (!go.activeFlag)
+				{
+					continue;
+				}
+				foreach (Component c in go.components.ToArray())
+				{
+					ParticleEmitter emitter = c as ParticleEmitter;
+					if (emitter != null && emitter.enabled && !emitter.destroyed)
+					{
+						emitter.Advance(deltaTime);
+					}
+				}
+			}
 		}
 	}
 
 	public sealed class EllipsoidParticleEmitter : ParticleEmitter
 	{
+		/// <summary>The size of the region where particles start, around the emitter.</summary>
 		public Vector3 ellipsoid = Vector3.one;
+
+		internal override Vector3 Origin()
+		{
+			Vector3 offset = transform.TransformDirection(Vector3.Scale(Random.insideUnitSphere, ellipsoid * 0.5f));
+			return base.Origin() + offset;
+		}
 	}
 
 	public sealed class ParticleAnimator : Component
 	{
+		/// <summary>Added to the particles' velocity every second.</summary>
 		public Vector3 force;
 
 		public Vector3 rndForce;
 
-		public bool autodestruct;
-
-		public bool doesAnimateColor = true;
-
-		public Vector3 worldRotationAxis;
-
-		public Vector3 localRotationAxis;
-
-		public float sizeGrow;
-
+		/// <summary>The share of velocity a particle keeps every frame; 1 keeps it all.</summary>
 		public float damping = 1f;
+
+		/// <summary>Destroys the object once the emitter has emitted and no particle is left.</summary>
+		public bool autodestruct;
 	}
 
 	public class ParticleRenderer : Renderer

@@ -81,6 +81,11 @@ namespace UnityEngine
 					}
 					type = null;
 				}
+				if (type == null)
+				{
+					Type game = Type.GetType(name + ", Assembly-CSharp");
+					type = game != null && typeof(Component).IsAssignableFrom(game) ? game : null;
+				}
 				types[name] = type;
 			}
 			return type;
@@ -507,7 +512,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			RunInvocations();
 			Animation.Step(frameDelta);
-			AudioSource.Step(frameDelta);
+			AudioSource.Step(1f / 60f);
 			ParticleEmitter.Step(frameDelta);
 			Broadcast("LateUpdate", null, false);
 			Camera.Render();

@@ -1,27 +1,60 @@
-// Stand-in for the engine's WWW: downloads of file:// and http(s):// addresses, movies and asset bundles.
+// Stand-in for the engine's WWW: reads file:// addresses at once and http(s):// addresses in the
+// background; gives the data, a movie or an asset bundle once read.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
 namespace UnityEngine
 {
 	public sealed class WWW
 	{
+		static HttpClient client;
+
+		byte[] data = new byte[0];
+
+		string failure;
+
+		volatile bool done;
+
+		MovieTexture movieTexture;
+
+		AssetBundle bundle;
+
 		public string url;
-
-		public string error;
-
-		public byte[] bytes = new byte[0];
 
 		public WWW(string url)
 		{
 			this.url = url;
+			if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+			{
+				Read(Uri.UnescapeDataString(url.Substring("file://".Length)));
+			}
+			else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase))
+			{
+				Task.Run(Download);
+			}
+			else
+			{
+				failure = "Unsupported URL: " + url;
+				done = true;
+			}
 		}
 
 		public bool isDone
 		{
-			get { return true; }
+			get { return done; }
 		}
 
-		public float progress
+		/// <summary>Null while reading and after a good read.</summary>
+		public string error
 		{
-			get { return 1f; }
+			get { return done ? failure : null; }
+		}
+
+		public byte[] bytes
+		{
+			get { return done ? data : new byte[0]; }
 		}
 
 		public string text
@@ -29,32 +62,87 @@ namespace UnityEngine
 			get { return System.Text.Encoding.UTF8.GetString(bytes); }
 		}
 
+		/// <summary>The movie in the data; it is ready to play once the data is read.</summary>
 		public MovieTexture movie
 		{
-			get { return new MovieTexture(); }
+			get
+			{
+				if (movieTexture == null)
+				{
+					movieTexture = new MovieTexture();
+					movieTexture.source = this;
+				}
+				return movieTexture;
+			}
 		}
 
+		/// <summary>Null until read or when the read failed; its main asset is a blank object named after the file.</summary>
 		public AssetBundle assetBundle
 		{
-			get { return new AssetBundle(); }
+			get
+			{
+				if (bundle == null && done && failure == null)
+				{
+					string name = Path.GetFileNameWithoutExtension(new Uri(url).AbsolutePath);
+					GameObject main = new GameObject(Uri.UnescapeDataString(name));
+					main.isAsset = true;
+					bundle = new AssetBundle();
+					bundle.name = main.name;
+					bundle.mainAsset = main;
+				}
+				return bundle;
+			}
 		}
 
 		public static string EscapeURL(string s)
 		{
-			return System.Uri.EscapeDataString(s);
+			return Uri.EscapeDataString(s);
 		}
 
-		public void Dispose()
+		void Read(string path)
 		{
+			try
+			{
+				data = File.ReadAllBytes(path);
+			}
+			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
+			{
+				failure = "Couldn't open file " + path;
+			}
+			done = true;
+		}
+
+		async Task Download()
+		{
+			try
+			{
+				if (client == null)
+				{
+					client = new HttpClient();
+				}
+				using (HttpResponseMessage response = await client.GetAsync(url))
+				{
+					byte[] body = await response.Content.ReadAsByteArrayAsync();
+					if (response.IsSuccessStatusCode)
+					{
+						data = body;
+					}
+					else
+					{
+						failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+					}
+				}
+			}
+			catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException || e is InvalidOperationException)
+			{
+				failure = e.Message;
+			}
+			done = true;
 		}
 	}
 
 	public sealed class AssetBundle : Object
 	{
 		public Object mainAsset;
-
-		public void Unload(bool unloadAllLoadedObjects)
-		{
-		}
 	}
 }
