@@ -7,8 +7,6 @@ namespace UnityEngine
 
 		public static string loadedLevelName = "";
 
-		internal static float levelLoadTime;
-
 		public static string dataPath = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data");
 
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
@@ -17,11 +15,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name)
 		{
 			Runtime.pendingLevel = name;
-		}
-
-		public static void LoadLevel(int index)
-		{
-			LoadLevel(Runtime.levels[index]);
 		}
 
 		/// <summary>Streamed levels are always there in full.</summary>
