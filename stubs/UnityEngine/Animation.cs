@@ -185,9 +185,9 @@ namespace UnityEngine
 			return states.ToArray().GetEnumerator();
 		}
 
-		void Awake()
+		internal override void Message(string name)
 		{
-			if (playAutomatically && enabledFlag)
+			if (name == "Awake" && playAutomatically && enabledFlag)
 			{
 				Play();
 			}

@@ -80,17 +80,16 @@ namespace UnityEngine
 			}
 		}
 
-		void OnEnable()
+		internal override void Message(string name)
 		{
-			if (playOnAwake)
+			if (name == "OnEnable" && playOnAwake)
 			{
 				Play();
 			}
-		}
-
-		void OnDisable()
-		{
-			Stop();
+			else if (name == "OnDisable")
+			{
+				Stop();
+			}
 		}
 
 		void Advance(float deltaTime)

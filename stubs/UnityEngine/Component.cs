@@ -158,6 +158,11 @@ namespace UnityEngine
 		internal virtual void CopiedFrom(Component original)
 		{
 		}
+
+		/// <summary>Where the engine's own components, which get no script messages, follow Awake, OnEnable and OnDisable.</summary>
+		internal virtual void Message(string name)
+		{
+		}
 	}
 
 	public class Behaviour : Component

@@ -83,11 +83,6 @@ namespace UnityEngine
 					}
 					type = null;
 				}
-				if (type == null)
-				{
-					Type game = Type.GetType(name + ", Assembly-CSharp");
-					type = game != null && typeof(Component).IsAssignableFrom(game) ? game : null;
-				}
 				types[name] = type;
 			}
 			return type;
@@ -148,6 +143,7 @@ namespace UnityEngine
 		/// <summary>Sends a message: a method that returns IEnumerator runs as a coroutine.</summary>
 		internal static void Call(Component component, string name, object value)
 		{
+			component.Message(name);
 			IEnumerator routine = CallRaw(component, name, value) as IEnumerator;
 			if (routine != null && component is MonoBehaviour)
 			{
