@@ -7,7 +7,7 @@ namespace UnityEngine
 
 		public static string loadedLevelName = "";
 
-		public static string dataPath = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data");
+		public static string dataPath = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Assets");
 
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 
