@@ -9,6 +9,8 @@ public static partial class Levels
 		Layers();
 		EngineHost.RegisterLevel("MainMenu", MainMenu);
 		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
+		EngineHost.RegisterLevel("AnimatedCharacter", AnimatedCharacter);
+		EngineHost.RegisterLevel("Sparks", Sparks);
 		EngineHost.RegisterLevel("Controllers", Controllers);
 		EngineHost.RegisterLevel("Props", Props);
 		EngineHost.RegisterLevel("PathAroundWall", PathAroundWall);
@@ -38,5 +40,9 @@ public static partial class Levels
 		GameObject camera = MainCamera("Main Camera");
 		camera.AddComponent<MainMenu>().Sound_ButtonClick = EngineHost.SilentClip("ButtonClick", 0.2f);
 		camera.AddComponent<KZSpriteCamera>();
+		camera.AddComponent<SetupPostEffects>();
+		camera.AddComponent<BloomAndFlares>();
+		camera.AddComponent<Vignetting>();
+		camera.AddComponent<ColorCorrectionCurves>();
 	}
 }

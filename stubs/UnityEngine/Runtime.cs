@@ -72,13 +72,8 @@ namespace UnityEngine
 			Type type;
 			if (!types.TryGetValue(name, out type))
 			{
-				try
-				{
-					Assembly.Load("Assembly-CSharp");
-				}
-				catch (System.IO.IOException)
-				{
-				}
+				// Loads the game's scripts, which no code may have touched yet.
+				Type.GetType(name + ", Assembly-CSharp");
 				foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 				{
 					type = assembly.GetType(name) ?? assembly.GetType("UnityEngine." + name);
@@ -96,8 +91,8 @@ namespace UnityEngine
 		static MethodInfo FindMethod(Type type, string name)
 		{
 			string key = type.FullName + ":" + name;
-			MethodInfo found;
-			if (methods.TryGetValue(key, out found))
+			MethodInfo found = null;
+			if (!typeof(MonoBehaviour).IsAssignableFrom(type) || methods.TryGetValue(key, out found))
 			{
 				return found;
 			}
@@ -148,6 +143,7 @@ namespace UnityEngine
 		/// <summary>Sends a message: a method that returns IEnumerator runs as a coroutine.</summary>
 		internal static void Call(Component component, string name, object value)
 		{
+			component.Message(name);
 			IEnumerator routine = CallRaw(component, name, value) as IEnumerator;
 			if (routine != null && component is MonoBehaviour)
 			{
@@ -514,7 +510,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			RunInvocations();
 			Animation.Step(frameDelta);
-			AudioSource.Step(frameDelta);
+			AudioSource.Step(1f / 60f);
 			ParticleEmitter.Step(frameDelta);
 			Broadcast("LateUpdate", null, false);
 			Camera.Render();
