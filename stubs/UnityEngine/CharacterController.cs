@@ -13,14 +13,6 @@ namespace UnityEngine
 
 		public Vector3 center = Vector3.zero;
 
-		public float slopeLimit = 45f;
-
-		public float stepOffset = 0.3f;
-
-		public bool detectCollisions = true;
-
-		public Vector3 velocity;
-
 		CollisionFlags flags;
 
 		float fallSpeed;
@@ -70,7 +62,6 @@ namespace UnityEngine
 			List<Physics.Contact> contacts = new List<Physics.Contact>();
 			Vector3 end = Physics.Slide(this, null, start, new Vector3(r, half + r, r), half, r, motion, contacts);
 			transform.position = end - Offset;
-			velocity = Time.deltaTime > 0f ? (end - start) / Time.deltaTime : Vector3.zero;
 			flags = CollisionFlags.None;
 			foreach (Physics.Contact contact in contacts)
 			{
@@ -90,12 +81,10 @@ namespace UnityEngine
 			foreach (Physics.Contact contact in contacts)
 			{
 				ControllerColliderHit hit = new ControllerColliderHit();
-				hit.controller = this;
 				hit.collider = contact.collider;
 				hit.point = contact.point;
 				hit.normal = contact.normal;
 				hit.moveDirection = contact.direction;
-				hit.moveLength = motion.magnitude;
 				gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
 			}
 			return flags;
@@ -120,31 +109,13 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller;
-
 		public Collider collider;
 
 		public Vector3 point;
 
 		public Vector3 normal;
 
+		/// <summary>Which way the controller was moving when it met the collider.</summary>
 		public Vector3 moveDirection;
-
-		public float moveLength;
-
-		public Rigidbody rigidbody
-		{
-			get { return collider == null ? null : collider.attachedRigidbody; }
-		}
-
-		public GameObject gameObject
-		{
-			get { return collider == null ? null : collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return collider == null ? null : collider.transform; }
-		}
 	}
 }

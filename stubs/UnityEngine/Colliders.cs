@@ -16,9 +16,7 @@ namespace UnityEngine
 			set { enabledFlag = value; }
 		}
 
-		public PhysicMaterial material;
-
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get
 			{
@@ -54,10 +52,6 @@ namespace UnityEngine
 		{
 			return Math.Max(Math.Abs(a), Math.Abs(b));
 		}
-	}
-
-	public class PhysicMaterial : Object
-	{
 	}
 
 	public sealed class BoxCollider : Collider
@@ -120,23 +114,17 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A mesh collider is taken as the box of its mesh's bounds (the MeshFilter's mesh when it has none), or as the renderer's bounds.</summary>
+	/// <summary>A mesh collider is taken as the box of its MeshFilter's mesh bounds, or as the renderer's bounds.</summary>
 	public sealed class MeshCollider : Collider
 	{
-		public Mesh sharedMesh;
-
 		public bool convex;
 
 		internal override Shape Shape
 		{
 			get
 			{
-				Mesh mesh = sharedMesh;
 				MeshFilter filter = GetComponent<MeshFilter>();
-				if (mesh == null && filter != null)
-				{
-					mesh = filter.sharedMesh;
-				}
+				Mesh mesh = filter == null ? null : filter.sharedMesh;
 				if (mesh != null)
 				{
 					Bounds local = mesh.bounds;

@@ -8,9 +8,7 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-
-		public const int kDefaultRaycastLayers = -5;
+		internal static readonly Vector3 gravity = new Vector3(0f, -9.81f, 0f);
 
 		/// <summary>The gap a mover keeps from what it stops at; a move that ends within it still touches.</summary>
 		internal const float Skin = 0.01f;
@@ -68,7 +66,6 @@ namespace UnityEngine
 			ignored = new bool[32, 32];
 			triggers.Clear();
 			touching.Clear();
-			gravity = new Vector3(0f, -9.81f, 0f);
 		}
 
 		/// <summary>The live colliders of the scene, in creation order.</summary>
@@ -108,7 +105,7 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
-			RaycastHit[] hits = RaycastAll(origin, direction, distance, layerMask);
+			List<RaycastHit> hits = RaycastAll(origin, direction, distance, layerMask);
 			foreach (RaycastHit hit in hits)
 			{
 				if (hitInfo.collider == null || hit.distance < hitInfo.distance)
@@ -119,12 +116,12 @@ namespace UnityEngine
 			return hitInfo.collider != null;
 		}
 
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask)
+		static List<RaycastHit> RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
 			if (direction.sqrMagnitude < 1e-12f)
 			{
-				return hits.ToArray();
+				return hits;
 			}
 			direction = direction.normalized;
 			foreach (Collider c in Colliders())
@@ -141,7 +138,7 @@ namespace UnityEngine
 					hits.Add(hit);
 				}
 			}
-			return hits.ToArray();
+			return hits;
 		}
 
 		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
@@ -168,19 +165,6 @@ namespace UnityEngine
 				}
 			}
 			return found.ToArray();
-		}
-
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask)
-		{
-			Shape sphere = Shape.Capsule(position, position, radius);
-			foreach (Collider c in Colliders())
-			{
-				if (InMask(c, layerMask) && Shape.Distance(sphere, c.Shape) <= 0f)
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		public static void IgnoreLayerCollision(int layer1, int layer2)
@@ -236,9 +220,8 @@ namespace UnityEngine
 			List<Shape> grown = new List<Shape>();
 			foreach (Collider c in Colliders())
 			{
-				CharacterController controller = c as CharacterController;
 				if (c.isTrigger || c.transform.IsChildOf(self.transform) || (body != null && c.attachedRigidbody == body)
-					|| Ignored(self, c) || (controller != null && !controller.detectCollisions) || !c.bounds.Intersects(region))
+					|| Ignored(self, c) || !c.bounds.Intersects(region))
 				{
 					continue;
 				}
@@ -401,11 +384,6 @@ namespace UnityEngine
 		public float distance;
 
 		public Collider collider;
-
-		public Transform transform
-		{
-			get { return collider == null ? null : collider.transform; }
-		}
 	}
 
 	public struct LayerMask
@@ -442,19 +420,9 @@ namespace UnityEngine
 			collider = other;
 		}
 
-		public Rigidbody rigidbody
-		{
-			get { return collider == null ? null : collider.attachedRigidbody; }
-		}
-
 		public GameObject gameObject
 		{
 			get { return collider == null ? null : collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return collider == null ? null : collider.transform; }
 		}
 	}
 }
