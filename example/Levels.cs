@@ -6,13 +6,14 @@ public static partial class Levels
 {
 	public static void Register()
 	{
+		Materials();
 		EngineHost.RegisterLevel("MainMenu", MainMenu);
 		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
 		EngineHost.RegisterLevel("AnimatedCharacter", AnimatedCharacter);
 		EngineHost.RegisterLevel("Sparks", Sparks);
 	}
 
-	/// <summary>The materials that the code loads from Resources, blank at the size of the atlas it indexes.</summary>
+	/// <summary>The materials that the code loads from Resources, there from the start, blank at the size of the atlas it indexes.</summary>
 	static void Materials()
 	{
 		EngineHost.AddResource("Materials/MainMenu", EngineHost.BlankMaterial("MainMenu", 1024, 512));
@@ -31,7 +32,6 @@ public static partial class Levels
 
 	static void MainMenu()
 	{
-		Materials();
 		GameObject camera = MainCamera("Main Camera");
 		camera.AddComponent<MainMenu>().Sound_ButtonClick = EngineHost.SilentClip("ButtonClick", 0.2f);
 		camera.AddComponent<KZSpriteCamera>();

@@ -11,6 +11,8 @@ public abstract class LevelTest
 	{
 		EngineHost.Reset();
 		Levels.Register();
+		MenuDisplay.current_menu = "none";
+		MenuDisplay.switchFrame = false;
 	}
 
 	protected static void Load(string level)

@@ -18,7 +18,6 @@ public class MenuTests : LevelTest
 	public MenuTests()
 	{
 		Load("MainMenu");
-		MenuDisplay.current_menu = "none";
 		Play("frames 10");
 	}
 
