@@ -6,6 +6,7 @@ public static partial class Levels
 {
 	public static void Register()
 	{
+		Materials();
 		Layers();
 		EngineHost.RegisterLevel("MainMenu", MainMenu);
 		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
@@ -17,7 +18,7 @@ public static partial class Levels
 		EngineHost.RegisterLevel("PathWalledIn", PathWalledIn);
 	}
 
-	/// <summary>The materials that the code loads from Resources, blank at the size of the atlas it indexes.</summary>
+	/// <summary>The materials that the code loads from Resources, there from the start, blank at the size of the atlas it indexes.</summary>
 	static void Materials()
 	{
 		EngineHost.AddResource("Materials/MainMenu", EngineHost.BlankMaterial("MainMenu", 1024, 512));
@@ -36,7 +37,6 @@ public static partial class Levels
 
 	static void MainMenu()
 	{
-		Materials();
 		GameObject camera = MainCamera("Main Camera");
 		camera.AddComponent<MainMenu>().Sound_ButtonClick = EngineHost.SilentClip("ButtonClick", 0.2f);
 		camera.AddComponent<KZSpriteCamera>();
