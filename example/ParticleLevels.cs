@@ -90,8 +90,8 @@ public static partial class Levels
 	}
 
 	/// <summary>
-	/// Legacy particles: gravity added to an emitter's particles, an attractor pulling another's, a
-	/// fire beam laid out towards its target, and an emitter that stops emitting after half a second.
+	/// Legacy particles: gravity added to an emitter's particles, an attractor pulling another's and a
+	/// fire beam laid out towards its target.
 	/// </summary>
 	static void LegacyParticles()
 	{
@@ -116,9 +116,5 @@ public static partial class Levels
 		shooter.firebeamTarget = target.transform;
 		shooter.dots = 20f;
 		shooter.burst = 1f;
-
-		GameObject smoke = new GameObject("DyingSmoke", typeof(EllipsoidParticleEmitter), typeof(ParticleAnimator), typeof(ParticleRenderer));
-		smoke.transform.position = new Vector3(-8f, 0f, 0f);
-		smoke.AddComponent<RemovEmitter>().DestroyTime = 0.5f;
 	}
 }

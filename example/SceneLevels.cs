@@ -24,17 +24,9 @@ public static partial class Levels
 		return quad;
 	}
 
-	static GameObject Solid(string name, Vector3 position, Vector3 size)
-	{
-		GameObject solid = new GameObject(name, typeof(BoxCollider));
-		solid.transform.position = position;
-		((BoxCollider)solid.collider).size = size;
-		return solid;
-	}
-
 	static GameObject TriggerVolume(string name, Vector3 position, Vector3 size)
 	{
-		GameObject volume = Solid(name, position, size);
+		GameObject volume = Block(name, "Default", position, size);
 		volume.collider.isTrigger = true;
 		return volume;
 	}
@@ -129,14 +121,13 @@ public static partial class Levels
 	/// </summary>
 	static void SurfaceHelpers()
 	{
-		EngineHost.SetLayer("Ground", 8);
 		MainCamera("Main Camera").transform.position = new Vector3(0f, 5f, -10f);
-		Solid("Ground", new Vector3(0f, -1f, 0f), new Vector3(40f, 1f, 40f)).layer = 8;
-		Solid("Wall", new Vector3(0f, 5f, -1f), new Vector3(10f, 10f, 1f));
+		Block("Ground", "Ground", new Vector3(0f, -1f, 0f), new Vector3(40f, 1f, 40f));
+		Block("Wall", "Scenery", new Vector3(0f, 5f, -1f), new Vector3(10f, 10f, 1f));
 
 		Box("Sign", new Vector3(0f, 4f, 0f)).AddComponent<AlignToSurfaceNormal>().Range = 2f;
 
-		Box("Pickup", Vector3.zero).AddComponent<DropableMover>().collisionMask = 1 << 8;
+		Box("Pickup", Vector3.zero).AddComponent<DropableMover>().collisionMask = 1 << LayerMask.NameToLayer("Ground");
 
 		SpawnCracks cracks = new GameObject("CrackSpawner").AddComponent<SpawnCracks>();
 		cracks.transform.position = new Vector3(5f, 1f, 0f);
@@ -146,7 +137,7 @@ public static partial class Levels
 		cracks.spriteLifetime = 1f;
 		cracks.randomOffset = new Vector3(0.5f, 0f, 0.5f);
 
-		GameObject barrel = Solid("Barrel", new Vector3(-5f, 1f, 0f), new Vector3(1f, 2f, 1f));
+		GameObject barrel = Block("Barrel", "Default", new Vector3(-5f, 1f, 0f), new Vector3(1f, 2f, 1f));
 		GameObject shadow = QuadObject("BlobShadow", barrel.transform.position);
 		shadow.transform.parent = barrel.transform;
 		shadow.AddComponent<BlobShadowController>();
@@ -158,7 +149,6 @@ public static partial class Levels
 	/// </summary>
 	static void Triggers()
 	{
-		Materials();
 		MainCamera("Main Camera").transform.position = new Vector3(0f, 5f, -15f);
 		new GameObject("Characters");
 		GameObject player = Player(new Vector3(0f, 12f, 0f));
@@ -186,7 +176,7 @@ public static partial class Levels
 		GameObject door = new GameObject("SpawnDoor", typeof(Animation));
 		door.animation.AddClip(EngineHost.Clip("open", 1f), "open");
 		door.animation.AddClip(EngineHost.Clip("close", 1f), "close");
-		GameObject pad = Solid("SpawnPad", Vector3.zero, new Vector3(4f, 1f, 4f));
+		GameObject pad = Block("SpawnPad", "Spawners", Vector3.zero, new Vector3(4f, 1f, 4f));
 		SpawnFactory factory = pad.AddComponent<SpawnFactory>();
 		factory.spawnSource = SpawnFactory.SpawnSource.Door;
 		factory.spawnSourceObject = door.transform;
@@ -200,7 +190,6 @@ public static partial class Levels
 	/// </summary>
 	static void AssetBundles()
 	{
-		Materials();
 		MainCamera("Main Camera");
 		Player(Vector3.zero);
 		AssetBundleLoader loader = new GameObject("AssetBundleLoader").AddComponent<AssetBundleLoader>();

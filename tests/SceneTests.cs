@@ -48,12 +48,15 @@ public class EventSystemTests : PrintingLevelTest
 		Assert.InRange(crate.transform.position.z, 1.8f, 2.2f);
 		Assert.InRange(crate.renderer.material.color.g, 0.4f, 0.6f);
 
-		Assert.Equal("Event System Completed!" + Environment.NewLine, Printed("seconds 2.5"));
+		Assert.Equal("[sound] CrateOpen" + Environment.NewLine, Printed("seconds 1.3"));
 		Assert.Equal(new Vector3(0f, 0f, 4f), crate.transform.position);
 		Assert.Equal(Color.red, crate.renderer.material.color);
 		Assert.Equal(90f, crate.transform.eulerAngles.y, 3);
 		Assert.Equal(new Vector3(2f, 2f, 2f), crate.transform.localScale);
-		Assert.True(crate.animation.IsPlaying("Open") || crate.animation["Open"].time > 0f);
+		Assert.True(crate.animation.IsPlaying("Open"));
+		Assert.NotEmpty(Named("Spark(Clone)"));
+
+		Assert.Equal("Event System Completed!" + Environment.NewLine, Printed("seconds 1"));
 		Transform blob = crate.transform.Find("MuckBlob(Clone)");
 		Assert.Equal(new Vector3(0f, 3f, 4f), blob.position);
 		Assert.Empty(Named("Spark(Clone)"));
@@ -230,5 +233,26 @@ public class SceneHelperTests : PrintingLevelTest
 		Assert.Equal(QualityLevel.Fast, QualitySettings.currentLevel);
 		Play("click 425 385\nclick 425 385");
 		Assert.Equal(QualityLevel.Good, QualitySettings.currentLevel);
+	}
+}
+
+public class AssetBundleTests : PrintingLevelTest
+{
+	[Fact]
+	public void LoaderInstantiatesEachBundlesMainAssetBehindTheLoadingScreen()
+	{
+		Load("AssetBundles");
+		string printed = Printed("frames 3");
+		Assert.Contains("Buildings Loaded", printed);
+		Assert.Contains("Props Loaded", printed);
+		foreach (string bundle in new string[] { "Buildings", "Props", "Decals" })
+		{
+			Assert.Equal(Vector3.zero, GameObject.Find(bundle + "(Clone)").transform.position);
+		}
+		Assert.Null(GameObject.Find("AssetBundleLoader"));
+		Assert.True(Game.loadingScreenActive);
+		Play("seconds 5");
+		Assert.False(Game.loadingScreenActive);
+		Assert.Null(Camera.main.GetComponent<LoadingScreen>());
 	}
 }
