@@ -164,6 +164,23 @@ public class ParticleEffectTests : PrintingLevelTest
 	}
 
 	[Fact]
+	public void LegacyParticlesFallAreDrawnInAndLineTheFirebeamUntilItBurnsOut()
+	{
+		Load("LegacyParticles");
+		Play("seconds 0.5");
+		Particle[] drips = GameObject.Find("GooDrips").particleEmitter.particles;
+		Assert.Contains(drips, p => p.velocity.y < -5f);
+		float[] pull = Array.ConvertAll(GameObject.Find("GooSwirl").particleEmitter.particles, p => Vector3.Dot(p.velocity, new Vector3(4f, 3f, 0f) - p.position));
+		Assert.All(pull, d => Assert.True(d >= 0f));
+		Assert.Contains(pull, d => d > 0f);
+		ParticleEmitter beam = GameObject.Find("Firebeam").particleEmitter;
+		Assert.Equal(20, beam.particles.Length);
+		Assert.True(Vector3.Distance(new Vector3(-2f, 0f, 4f), beam.particles[10].position) <= 0.11f);
+		Play("seconds 0.6");
+		Assert.Empty(beam.particles);
+	}
+
+	[Fact]
 	public void ParticleManagerSpawnsTheEffectItNames()
 	{
 		Load("ParticleEffects");
@@ -254,5 +271,46 @@ public class AssetBundleTests : PrintingLevelTest
 		Play("seconds 5");
 		Assert.False(Game.loadingScreenActive);
 		Assert.Null(Camera.main.GetComponent<LoadingScreen>());
+	}
+}
+
+public class PhysicsHelperTests : PrintingLevelTest
+{
+	[Fact]
+	public void HelpersAlignDropAndCrackAgainstTheSurfaces()
+	{
+		Load("SurfaceHelpers");
+		Play("seconds 0.5");
+		Transform sign = GameObject.Find("Sign").transform;
+		Assert.True(sign.up == Vector3.forward);
+		Assert.Equal("Wall", sign.parent.name);
+		GameObject pickup = GameObject.Find("Pickup");
+		Assert.False(pickup.GetComponent<DropableMover>().enabled);
+		Assert.InRange(pickup.transform.position.y, 0.25f, 0.5f);
+		GameObject[] cracks = Named("Crack(Clone)");
+		Assert.Equal(3, cracks.Length);
+		Assert.All(cracks, c => Assert.Equal(-0.4f, c.transform.position.y, 3));
+		Transform shadow = GameObject.Find("BlobShadow").transform;
+		Assert.Equal(new Vector3(-5f, 3f, 0f), shadow.position);
+		Assert.True(shadow.forward == Vector3.down);
+		Play("seconds 1");
+		Assert.Empty(Named("Crack(Clone)"));
+		Assert.Null(GameObject.Find("CrackSpawner").GetComponent<SpawnCracks>());
+	}
+
+	[Fact]
+	public void FallingPlayerSetsOffEventHintSplashAndSpawnerTriggers()
+	{
+		Load("Triggers");
+		Assert.Equal("Event System Completed!" + Environment.NewLine, Printed("seconds 1.6"));
+		Assert.Null(GameObject.Find("AmbushTrigger"));
+		Assert.Equal(new Vector3(2f, 0f, 2f), GameObject.Find("Ambusher(Clone)").transform.position);
+		Assert.True(HintDisplay.HintDisplayed);
+		Assert.NotEmpty(Named("WaterSplash(Clone)"));
+		Animation door = GameObject.Find("SpawnDoor").animation;
+		Assert.True(door.IsPlaying("open"));
+		Play("seconds 3.6");
+		Assert.False(HintDisplay.HintDisplayed);
+		Assert.True(door.IsPlaying("close"));
 	}
 }
