@@ -61,6 +61,17 @@ public class EventSystemTests : PrintingLevelTest
 		Assert.Equal(new Vector3(0f, 3f, 4f), blob.position);
 		Assert.Empty(Named("Spark(Clone)"));
 	}
+
+	[Fact]
+	public void EventGraphPrefabSpawnedTwiceRunsTwoGraphs()
+	{
+		Load("Triggers");
+		GameObject graph = GameObject.Find("AmbushTrigger").GetComponent<SpawnEvent>().eventPrefab;
+		UnityEngine.Object.Instantiate(graph);
+		UnityEngine.Object.Instantiate(graph);
+		Assert.Equal(2, Printed("seconds 0.6").Split("Event System Completed!").Length - 1);
+		Assert.Equal(2, Named("Ambusher(Clone)").Length);
+	}
 }
 
 public class TestComponentTests : PrintingLevelTest

@@ -598,9 +598,11 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Of generic collections the engine saves only List; a copy keeps its own dictionaries.</summary>
 		static bool Serialized(FieldInfo f)
 		{
-			return !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+			Type type = f.FieldType;
+			return !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && (!type.IsGenericType || type.GetGenericTypeDefinition() == typeof(List<>));
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
