@@ -8,6 +8,9 @@ public static partial class Levels
 	{
 		EngineHost.RegisterLevel("MainMenu", MainMenu);
 		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
+		EngineHost.RegisterLevel("IntroVideo", IntroVideo);
+		EngineHost.RegisterLevel("GameLevel", GameLevel);
+		EngineHost.RegisterLevel("OutroVideo", OutroVideo);
 	}
 
 	/// <summary>The materials that the code loads from Resources, blank at the size of the atlas it indexes.</summary>

@@ -499,7 +499,7 @@ namespace UnityEngine
 			{
 				Time.fixedTime += Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				Broadcast("FixedUpdate", null, false);
+				Broadcast("FixedUpdate", null, true);
 				Physics.Step(Time.fixedDeltaTime);
 			}
 			Time.deltaTime = frameDelta;
@@ -509,7 +509,7 @@ namespace UnityEngine
 			Animation.Step(frameDelta);
 			AudioSource.Step(frameDelta);
 			ParticleEmitter.Step(frameDelta);
-			Broadcast("LateUpdate", null, false);
+			Broadcast("LateUpdate", null, true);
 			Camera.Render();
 			Broadcast("OnGUI", null, false);
 			RunCoroutines(true);
