@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game level of the example, reached from the main menu or loaded as the program does with
+/// the level's Game settings, and played through its input.
+/// </summary>
+public class GameLevelTests : LevelTest
+{
+	/// <summary>The game's statics as a new run of the program has them.</summary>
+	public GameLevelTests()
+	{
+		WeaponBoxingStaff.Initialized = false;
+		WeaponGakBlaster.Initialized = false;
+		WeaponHeatray.Initialized = false;
+		WeaponSplashGloves.Initialized = false;
+		if (PickupManager.Initialized)
+		{
+			PickupManager.Shutdown();
+		}
+		Game.okToPlayTutorial = false;
+		HintDisplay.HintDisplayed = false;
+		GlobalRegistry.CurrentAttackIsSpecial = false;
+		Levels.GameSettings.Clear();
+	}
+
+	/// <summary>Loads the game level and plays until its opening loading screen has closed.</summary>
+	static KZMainCharacter Begin(params string[] settings)
+	{
+		Levels.GameSettings.AddRange(settings);
+		Load("GameLevel");
+		Play("seconds 10.5");
+		return Game.player;
+	}
+
+	static Vector3 Flat(Vector3 v)
+	{
+		return new Vector3(v.x, 0f, v.z);
+	}
+
+	[Fact]
+	public void PlayOnTheMainMenuShowsTheIntroMovieThenStartsSectorOne()
+	{
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try
+		{
+			Load("MainMenu");
+			Play("frames 30\nclick 204 190\nseconds 3");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		string[] levels = Array.FindAll(printed.ToString().Split('\n'), line => line.StartsWith("[level]"));
+		Assert.Equal(new[] { "[level] MainMenu", "[level] IntroVideo", "[level] GameLevel" }, Array.ConvertAll(levels, line => line.Trim()));
+		Assert.Equal(Game.Sector.ONE, Game.currentSector);
+		Assert.Same(Game.player.BoxingStaff, Game.player.CurrentWeapon);
+	}
+
+	[Fact]
+	public void KeysWalkAndStrafeAlongTheCameraThatTheMouseTurns()
+	{
+		KZMainCharacter player = Begin();
+		Transform camera = Camera.main.transform;
+		Vector3 start = player.transform.position;
+		Play("press W\nseconds 1\nrelease W\nframes 1");
+		Vector3 walked = Flat(player.transform.position - start);
+		Assert.InRange(walked.magnitude, 6.5f, 7.5f);
+		Assert.InRange(Vector3.Angle(walked, Flat(camera.forward)), 0f, 3f);
+
+		float yaw = camera.eulerAngles.y;
+		Play("axis Mouse X 1\nseconds 1\naxis Mouse X 0\nframes 1");
+		Assert.InRange(Mathf.DeltaAngle(yaw, camera.eulerAngles.y), 60f, 75f);
+
+		start = player.transform.position;
+		Play("press D\nseconds 0.5\nrelease D\nframes 1");
+		Assert.InRange(Vector3.Angle(Flat(player.transform.position - start), Flat(camera.right)), 0f, 3f);
+	}
+
+	[Fact]
+	public void SpaceJumpsAndAgainInTheAirDoubleJumps()
+	{
+		KZMainCharacter player = Begin();
+		float y = player.transform.position.y;
+		Play("tap Space\nframes 4");
+		Assert.True(player.transform.position.y > y + 0.3f);
+		Assert.Equal(AnimController.eJumpState.MIDAIR, player.AnimController.jumpState);
+		Play("tap Space");
+		Assert.Equal("wep_bs_jump_flip", player.AnimStateManager.CurrentState.name);
+	}
+
+	[Fact]
+	public void StrafeKeyTappedTwiceDashesAtTwoAndAHalfTimesWalkingSpeed()
+	{
+		KZMainCharacter player = Begin();
+		Play("tap D\npress D\nframes 1");
+		Assert.Equal("wep_bs_dash_right", player.AnimStateManager.CurrentState.name);
+		Vector3 start = player.transform.position;
+		Play("seconds 0.4\nrelease D");
+		Vector3 dashed = Flat(player.transform.position - start);
+		Assert.InRange(dashed.magnitude, 6f, 7.5f);
+		Assert.InRange(Vector3.Angle(dashed, Flat(Camera.main.transform.right)), 0f, 3f);
+	}
+
+	[Fact]
+	public void LeftClickStandingSwingsTheStaffFinisher()
+	{
+		KZMainCharacter player = Begin();
+		Play("tap Mouse0");
+		Assert.Equal("wep_bs_attack4", player.AnimStateManager.CurrentState.name);
+		Assert.True(player.BoxingstaffTrail.active);
+	}
+
+	[Fact(Skip = "Attack states end by their clip's time, which the stand-in animation does not advance yet")]
+	public void NumberKeysSwitchWeaponsThatFireTheirShotsAndSpecials()
+	{
+		KZMainCharacter player = Begin("StartWithGakblaster", "StartWithHeatray", "StartWithSplashgloves");
+		Assert.Same(player.SplashGloves, player.CurrentWeapon);
+
+		Play("tap Alpha2\ntap Mouse0");
+		Assert.Same(player.GakBlaster, player.CurrentWeapon);
+		Assert.NotNull(GameObject.Find("Mortar(Clone)"));
+		Assert.Equal(9, player.GakBlaster.CurrentAmo);
+		player.GakBlaster.CurrentSkillEnergy = player.GakBlaster.RequiredSkillEnergy;
+		Play("seconds 1\ntap Mouse1");
+		Assert.NotNull(GameObject.Find("SuperMortar(Clone)"));
+
+		Play("seconds 1\ntap Alpha4\ntap Mouse0");
+		Assert.Same(player.HeatrayGun, player.CurrentWeapon);
+		Assert.NotNull(GameObject.Find("Heatray(Clone)"));
+		player.HeatrayGun.CurrentSkillEnergy = player.HeatrayGun.RequiredSkillEnergy;
+		Play("seconds 1\ntap Mouse1");
+		Assert.Equal(3, Array.FindAll(UnityEngine.Object.FindObjectsOfType(typeof(Heatray)), o => o.name == "HeatraySpecial(Clone)").Length);
+
+		Play("seconds 1\ntap Alpha3\ntap Mouse0");
+		Assert.Same(player.SplashGloves, player.CurrentWeapon);
+		Assert.Equal("wep_sg_attack4", player.AnimStateManager.CurrentState.name);
+		player.SplashGloves.CurrentSkillEnergy = player.SplashGloves.RequiredSkillEnergy;
+		Play("seconds 1\ntap Mouse1\nseconds 0.5");
+		Assert.NotNull(GameObject.Find("sg_hurricane_cone(Clone)"));
+
+		Play("seconds 5\ntap Alpha1");
+		Assert.Same(player.BoxingStaff, player.CurrentWeapon);
+	}
+
+	[Fact]
+	public void OpeningHintRadioMessageAndControlTutorialFollowTheLoadingScreen()
+	{
+		Begin();
+		Play("seconds 2");
+		Assert.True(HintDisplay.HintDisplayed);
+		Play("seconds 4");
+		Assert.False(HintDisplay.HintDisplayed);
+		Assert.True(ComMessage.messagePlaying);
+		Play("seconds 12");
+		Assert.False(ComMessage.messagePlaying);
+		Assert.True(Game.tutorial.tutorialPlaying);
+	}
+
+	[Fact]
+	public void EscapePausesAndTheMenuResumesOrLeavesForTheMainMenu()
+	{
+		Begin();
+		Play("tap Escape\nframes 2");
+		Assert.Equal("pause", MenuDisplay.CurrentMenu);
+		Assert.True(GlobalRegistry.FreezePlayerInput);
+		Play("click 400 224\nframes 2");
+		Assert.Equal("none", MenuDisplay.CurrentMenu);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(GlobalRegistry.FreezePlayerInput);
+
+		Play("tap Escape\ntap Escape\nframes 2");
+		Assert.Equal("pause", MenuDisplay.CurrentMenu);
+		Play("click 400 154\nframes 2\nclick 370 149\nframes 2");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+		Assert.Equal("none", MenuDisplay.CurrentMenu);
+	}
+
+	[Fact]
+	public void PickupsFlyToThePlayerAndAddHealthCrystalsAndAmmo()
+	{
+		Levels.GameSettings.Add("StartWithGakblaster");
+		Load("GameLevel");
+		Play("seconds 3.5");
+		KZMainCharacter player = Game.player;
+		player.Health -= 10;
+		Vector3 near = player.transform.position + player.transform.forward * 4f;
+		PickupManager.GetPickup(Pickup.PickupType.Health, near);
+		PickupManager.GetPickup(Pickup.PickupType.RedCrystal, near);
+		PickupManager.GetPickup(Pickup.PickupType.ToasterAmmo, near);
+		Play("seconds 2.5");
+		Assert.Equal(20, player.Health);
+		Assert.Equal(1, player.Points);
+		Assert.Equal(15, player.GakBlaster.CurrentAmo);
+		Assert.Equal(20f / 24f * 74f + 1f, player.HUD.Sprite_HealthBar.ScreenPosition.width, 3);
+		Assert.Equal(MuckwarsHUD.GetSmallLetter('1'), player.HUD.Sprite_CrystalCount[0].TexturePosition);
+		Assert.Equal(MuckwarsHUD.GetLargeLetter('5'), player.HUD.Sprite_CurrentAmo[1].TexturePosition);
+		Assert.Empty(Game.PickupContainer.GetComponentsInChildren<Pickup>());
+	}
+
+	[Fact]
+	public void ObjectiveArrowPointsTowardsSectorTwosWaypointAsTheCameraTurns()
+	{
+		KZMainCharacter player = Begin();
+		Game.currentSector = Game.Sector.TWO;
+		GameObject waypoint = new GameObject("Strongbox");
+		waypoint.transform.position = player.transform.position + Flat(Camera.main.transform.forward) * 20f;
+		MoveArrowDisplay.SectorTwoWaypoint = waypoint;
+		Game.moveArrowSystem.Display();
+		MoveArrow arrow = Game.moveArrowSystem.GetComponent<MoveArrow>();
+		KZSprite sprite = (KZSprite)typeof(MoveArrow).GetField("arrowInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(arrow);
+		Assert.True(KZSpriteCollection.Contains(sprite));
+		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.UpArrow), sprite.TexturePosition);
+		Assert.True(sprite.ScreenPosition.yMax < Screen.height / 4);
+
+		Play("axis Mouse X 1\nseconds 1.35\naxis Mouse X 0\nframes 2");
+		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.LeftArrow), sprite.TexturePosition);
+		Assert.True(sprite.ScreenPosition.xMin < Screen.width / 4);
+	}
+}
