@@ -23,15 +23,24 @@ public class GameLevelTests : LevelTest
 		}
 		Game.okToPlayTutorial = false;
 		HintDisplay.HintDisplayed = false;
+		NewWeaponDisplay.newWeaponDisplayActive = false;
+		KZSpriteCamera.bShowContinueScreen = false;
 		GlobalRegistry.CurrentAttackIsSpecial = false;
 		Levels.GameSettings.Clear();
+	}
+
+	/// <summary>Loads a level with no menu open; the menus' statics need the level's materials loaded.</summary>
+	static void Enter(string level)
+	{
+		Load(level);
+		MenuDisplay.current_menu = "none";
 	}
 
 	/// <summary>Loads the game level and plays until its opening loading screen has closed.</summary>
 	static KZMainCharacter Begin(params string[] settings)
 	{
 		Levels.GameSettings.AddRange(settings);
-		Load("GameLevel");
+		Enter("GameLevel");
 		Play("seconds 10.5");
 		return Game.player;
 	}
@@ -49,7 +58,7 @@ public class GameLevelTests : LevelTest
 		Console.SetOut(printed);
 		try
 		{
-			Load("MainMenu");
+			Enter("MainMenu");
 			Play("frames 30\nclick 204 190\nseconds 3");
 		}
 		finally
@@ -185,7 +194,7 @@ public class GameLevelTests : LevelTest
 	public void PickupsFlyToThePlayerAndAddHealthCrystalsAndAmmo()
 	{
 		Levels.GameSettings.Add("StartWithGakblaster");
-		Load("GameLevel");
+		Enter("GameLevel");
 		Play("seconds 3.5");
 		KZMainCharacter player = Game.player;
 		player.Health -= 10;
