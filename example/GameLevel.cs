@@ -17,18 +17,6 @@ public static partial class Levels
 	/// <summary>The effects that the weapons keep, move and remove themselves; the others remove themselves.</summary>
 	static readonly string[] HeldEffects = { "boxingstaff_level1_trail", "boxingstaff_brainbash_trail", "sg_attack1_trail", "sg_hurricane_cone", "sg_hurricane_drips", "sg_hurricane_swipe" };
 
-	/// <summary>The layers that the code names, numbered as its literals show; Ground and Scenery have no number there.</summary>
-	static void Layers()
-	{
-		EngineHost.SetLayer("DestructibleObject", 11);
-		EngineHost.SetLayer("Spawners", 12);
-		EngineHost.SetLayer("NoProjectileCollision", 13);
-		EngineHost.SetLayer("DestructiblePieces", 14);
-		EngineHost.SetLayer("Pickups", 15);
-		EngineHost.SetLayer("Ground", 16);
-		EngineHost.SetLayer("Scenery", 17);
-	}
-
 	static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new GameObject(name);
@@ -127,7 +115,15 @@ public static partial class Levels
 	static void GameLevel()
 	{
 		Materials();
-		Layers();
+		// Numbered as the code's literals show them; Ground and Scenery are the layers 8 and 10 of
+		// the enemies' line-of-sight masks.
+		EngineHost.SetLayer("Ground", 8);
+		EngineHost.SetLayer("Scenery", 10);
+		EngineHost.SetLayer("DestructibleObject", 11);
+		EngineHost.SetLayer("Spawners", 12);
+		EngineHost.SetLayer("NoProjectileCollision", 13);
+		EngineHost.SetLayer("DestructiblePieces", 14);
+		EngineHost.SetLayer("Pickups", 15);
 
 		GameObject environment = new GameObject("Environment");
 		Box(environment, "Floor", "Ground", new Vector3(0f, -0.5f, 0f), new Vector3(400f, 1f, 400f));
@@ -163,7 +159,7 @@ public static partial class Levels
 		}
 
 		new GameObject("Characters");
-		follow.player = Player().transform;
+		follow.player = PlayerCharacter().transform;
 
 		HintDisplay hints = new GameObject("HintDisplay").AddComponent<HintDisplay>();
 		hints.HintMaterial = EngineHost.BlankMaterial("Hints", 1024, 1024);
@@ -202,7 +198,7 @@ public static partial class Levels
 	}
 
 	/// <summary>The player at sector one's start: controller, animation clips of its table, bones, body, weapons and shots.</summary>
-	static GameObject Player()
+	static GameObject PlayerCharacter()
 	{
 		GameObject player = new GameObject("Player");
 		player.tag = "Friendly";
