@@ -114,17 +114,6 @@ public static partial class Levels
 
 	static void GameLevel()
 	{
-		Materials();
-		// Numbered as the code's literals show them; Ground and Scenery are the layers 8 and 10 of
-		// the enemies' line-of-sight masks.
-		EngineHost.SetLayer("Ground", 8);
-		EngineHost.SetLayer("Scenery", 10);
-		EngineHost.SetLayer("DestructibleObject", 11);
-		EngineHost.SetLayer("Spawners", 12);
-		EngineHost.SetLayer("NoProjectileCollision", 13);
-		EngineHost.SetLayer("DestructiblePieces", 14);
-		EngineHost.SetLayer("Pickups", 15);
-
 		GameObject environment = new GameObject("Environment");
 		Box(environment, "Floor", "Ground", new Vector3(0f, -0.5f, 0f), new Vector3(400f, 1f, 400f));
 		Box(environment, "WallNorth", "Scenery", new Vector3(0f, 5f, 200f), new Vector3(400f, 10f, 1f));

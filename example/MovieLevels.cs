@@ -19,7 +19,6 @@ public static partial class Levels
 
 	static void MovieLevel(int videoIndex, string next)
 	{
-		Materials();
 		MainCamera("Main Camera");
 		new GameObject("CutsceneManager").AddComponent<CutsceneManager>().cinematicsUrls = Cinematics();
 		FullScreenMovie movie = new GameObject("FullScreenMovie").AddComponent<FullScreenMovie>();

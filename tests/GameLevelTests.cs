@@ -29,18 +29,11 @@ public class GameLevelTests : LevelTest
 		Levels.GameSettings.Clear();
 	}
 
-	/// <summary>Loads a level with no menu open; the menus' statics need the level's materials loaded.</summary>
-	static void Enter(string level)
-	{
-		Load(level);
-		MenuDisplay.current_menu = "none";
-	}
-
 	/// <summary>Loads the game level and plays until its opening loading screen has closed.</summary>
 	static KZMainCharacter Begin(params string[] settings)
 	{
 		Levels.GameSettings.AddRange(settings);
-		Enter("GameLevel");
+		Load("GameLevel");
 		Play("seconds 10.5");
 		return Game.player;
 	}
@@ -58,7 +51,7 @@ public class GameLevelTests : LevelTest
 		Console.SetOut(printed);
 		try
 		{
-			Enter("MainMenu");
+			Load("MainMenu");
 			Play("frames 30\nclick 204 190\nseconds 3");
 		}
 		finally
@@ -125,7 +118,7 @@ public class GameLevelTests : LevelTest
 		Assert.True(player.BoxingstaffTrail.active);
 	}
 
-	[Fact(Skip = "Attack states end by their clip's time, which the stand-in animation does not advance yet")]
+	[Fact]
 	public void NumberKeysSwitchWeaponsThatFireTheirShotsAndSpecials()
 	{
 		KZMainCharacter player = Begin("StartWithGakblaster", "StartWithHeatray", "StartWithSplashgloves");
@@ -194,7 +187,7 @@ public class GameLevelTests : LevelTest
 	public void PickupsFlyToThePlayerAndAddHealthCrystalsAndAmmo()
 	{
 		Levels.GameSettings.Add("StartWithGakblaster");
-		Enter("GameLevel");
+		Load("GameLevel");
 		Play("seconds 3.5");
 		KZMainCharacter player = Game.player;
 		player.Health -= 10;

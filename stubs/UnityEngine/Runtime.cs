@@ -143,6 +143,7 @@ namespace UnityEngine
 		/// <summary>Sends a message: a method that returns IEnumerator runs as a coroutine.</summary>
 		internal static void Call(Component component, string name, object value)
 		{
+			component.Message(name);
 			IEnumerator routine = CallRaw(component, name, value) as IEnumerator;
 			if (routine != null && component is MonoBehaviour)
 			{
@@ -509,7 +510,7 @@ namespace UnityEngine
 			RunCoroutines(false);
 			RunInvocations();
 			Animation.Step(frameDelta);
-			AudioSource.Step(frameDelta);
+			AudioSource.Step(1f / 60f);
 			ParticleEmitter.Step(frameDelta);
 			Broadcast("LateUpdate", null, true);
 			Camera.Render();
