@@ -25,6 +25,9 @@ public static partial class Levels
 		EngineHost.RegisterLevel("Props", Props);
 		EngineHost.RegisterLevel("PathAroundWall", PathAroundWall);
 		EngineHost.RegisterLevel("PathWalledIn", PathWalledIn);
+		EngineHost.RegisterLevel("IntroVideo", IntroVideo);
+		EngineHost.RegisterLevel("GameLevel", GameLevel);
+		EngineHost.RegisterLevel("OutroVideo", OutroVideo);
 	}
 
 	/// <summary>The materials that the code loads from Resources, there from the start, blank at the size of the atlas it indexes.</summary>

@@ -13,6 +13,7 @@ public static partial class Levels
 		EngineHost.SetLayer("Spawners", 12);
 		EngineHost.SetLayer("NoProjectileCollision", 13);
 		EngineHost.SetLayer("DestructiblePieces", 14);
+		EngineHost.SetLayer("Pickups", 15);
 	}
 
 	static GameObject Block(string name, string layer, Vector3 position, Vector3 size)

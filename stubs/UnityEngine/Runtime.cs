@@ -502,7 +502,7 @@ namespace UnityEngine
 			{
 				Time.fixedTime += Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				Broadcast("FixedUpdate", null, false);
+				Broadcast("FixedUpdate", null, true);
 				Physics.Step(Time.fixedDeltaTime);
 			}
 			Time.deltaTime = frameDelta;
@@ -512,7 +512,7 @@ namespace UnityEngine
 			Animation.Step(frameDelta);
 			AudioSource.Step(1f / 60f);
 			ParticleEmitter.Step(frameDelta);
-			Broadcast("LateUpdate", null, false);
+			Broadcast("LateUpdate", null, true);
 			Camera.Render();
 			Broadcast("OnGUI", null, false);
 			RunCoroutines(true);
