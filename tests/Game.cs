@@ -4,7 +4,10 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts a level of the example afresh, as the program does, for each test.</summary>
+/// <summary>
+/// Starts a level of the example afresh, as the program does, for each test: the engine, and the
+/// game's static state that one run of the program plays once.
+/// </summary>
 public abstract class LevelTest
 {
 	protected LevelTest()
@@ -13,6 +16,20 @@ public abstract class LevelTest
 		Levels.Register();
 		MenuDisplay.current_menu = "none";
 		MenuDisplay.switchFrame = false;
+		WeaponBoxingStaff.Initialized = false;
+		WeaponGakBlaster.Initialized = false;
+		WeaponHeatray.Initialized = false;
+		WeaponSplashGloves.Initialized = false;
+		if (PickupManager.Initialized)
+		{
+			PickupManager.Shutdown();
+		}
+		Game.okToPlayTutorial = false;
+		HintDisplay.HintDisplayed = false;
+		NewWeaponDisplay.newWeaponDisplayActive = false;
+		KZSpriteCamera.bShowContinueScreen = false;
+		GlobalRegistry.CurrentAttackIsSpecial = false;
+		Levels.GameSettings.Clear();
 	}
 
 	protected static void Load(string level)

@@ -11,24 +11,6 @@ using Xunit;
 public class GameLevelTests : LevelTest
 {
 	/// <summary>The game's statics as a new run of the program has them.</summary>
-	public GameLevelTests()
-	{
-		WeaponBoxingStaff.Initialized = false;
-		WeaponGakBlaster.Initialized = false;
-		WeaponHeatray.Initialized = false;
-		WeaponSplashGloves.Initialized = false;
-		if (PickupManager.Initialized)
-		{
-			PickupManager.Shutdown();
-		}
-		Game.okToPlayTutorial = false;
-		HintDisplay.HintDisplayed = false;
-		NewWeaponDisplay.newWeaponDisplayActive = false;
-		KZSpriteCamera.bShowContinueScreen = false;
-		GlobalRegistry.CurrentAttackIsSpecial = false;
-		Levels.GameSettings.Clear();
-	}
-
 	/// <summary>Loads the game level and plays until its opening loading screen has closed.</summary>
 	static KZMainCharacter Begin(params string[] settings)
 	{
