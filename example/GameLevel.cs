@@ -115,7 +115,7 @@ public static partial class Levels
 	static void GameLevel()
 	{
 		GameObject environment = new GameObject("Environment");
-		Box(environment, "Floor", "Ground", new Vector3(0f, -0.5f, 0f), new Vector3(400f, 1f, 400f));
+		Box(environment, "Floor", "Ground", new Vector3(0f, -0.5f, 110f), new Vector3(400f, 1f, 180f));
 		Box(environment, "WallNorth", "Scenery", new Vector3(0f, 5f, 200f), new Vector3(400f, 10f, 1f));
 		Box(environment, "WallSouth", "Scenery", new Vector3(0f, 5f, -200f), new Vector3(400f, 10f, 1f));
 		Box(environment, "WallEast", "Scenery", new Vector3(200f, 5f, 0f), new Vector3(1f, 10f, 400f));
@@ -169,6 +169,7 @@ public static partial class Levels
 		Child(game, "Sector4").AddComponent<Sector4>();
 		Child(game, "Sector5").AddComponent<Sector5>();
 		Child(game, "Sector8").AddComponent<Sector8>();
+		Sectors(environment, game);
 		GameObject arrow = Child(game, "MoveArrowDisplay");
 		arrow.AddComponent<MoveArrow>().material = Uber();
 		arrow.AddComponent<MoveArrowDisplay>();
