@@ -246,6 +246,11 @@ public class SceneHelperTests : PrintingLevelTest
 		Assert.True(Vector3.Angle(billboard.forward, Camera.main.transform.position - billboard.position) < 0.1f);
 		Assert.NotNull(GameObject.Find("Firework(Clone)"));
 		Assert.Null(GameObject.Find("DelayedFirework"));
+		Camera.main.transform.Rotate(0f, 180f, 0f);
+		Play("frames 1");
+		float outOfView = GameObject.Find("Windmill").transform.eulerAngles.y;
+		Play("seconds 1");
+		Assert.Equal(outOfView, GameObject.Find("Windmill").transform.eulerAngles.y);
 	}
 
 	[Fact]

@@ -55,6 +55,7 @@ namespace UnityEngine
 		internal static void Render()
 		{
 			GL.quads = 0;
+			Renderer.Cull();
 			foreach (GameObject go in Runtime.Objects())
 			{
 				Camera camera = go.GetComponent<Camera>();
@@ -93,7 +94,7 @@ namespace UnityEngine
 
 		public bool receiveShadows = true;
 
-		public bool isVisible;
+		internal bool isVisible;
 
 		public bool enabled
 		{
@@ -118,6 +119,38 @@ namespace UnityEngine
 		{
 			get { return material; }
 			set { material = value; }
+		}
+
+		/// <summary>A renderer is visible while an enabled camera has its centre in view; OnBecameVisible and OnBecameInvisible tell the changes.</summary>
+		internal static void Cull()
+		{
+			List<GameObject> objects = Runtime.Objects();
+			List<Camera> cameras = new List<Camera>();
+			foreach (GameObject go in objects)
+			{
+				Camera camera = go.GetComponent<Camera>();
+				if (go.activeFlag && camera != null && camera.enabledFlag)
+				{
+					cameras.Add(camera);
+				}
+			}
+			foreach (GameObject go in objects)
+			{
+				foreach (Renderer renderer in go.GetComponents<Renderer>())
+				{
+					bool visible = go.activeFlag && renderer.enabledFlag && cameras.Exists(c => InView(c.WorldToViewportPoint(renderer.transform.position)));
+					if (visible != renderer.isVisible)
+					{
+						renderer.isVisible = visible;
+						go.SendMessage(visible ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+					}
+				}
+			}
+		}
+
+		static bool InView(Vector3 viewport)
+		{
+			return viewport.z > 0f && viewport.x >= 0f && viewport.x <= 1f && viewport.y >= 0f && viewport.y <= 1f;
 		}
 
 		public Material[] materials
