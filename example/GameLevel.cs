@@ -114,6 +114,7 @@ public static partial class Levels
 
 	static void GameLevel()
 	{
+		enemies.Clear();
 		GameObject environment = new GameObject("Environment");
 		Box(environment, "Floor", "Ground", new Vector3(0f, -0.5f, 0f), new Vector3(400f, 1f, 400f));
 		Box(environment, "WallNorth", "Scenery", new Vector3(0f, 5f, 200f), new Vector3(400f, 10f, 1f));
