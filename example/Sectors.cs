@@ -26,6 +26,7 @@ public static partial class Levels
 		Box(environment, "StrongboxPenWest", "Scenery", new Vector3(-5.5f, 1f, 63.5f), new Vector3(0.6f, 2f, 5.6f));
 		Box(environment, "StrongboxPenEast", "Scenery", new Vector3(2.5f, 1f, 63.5f), new Vector3(0.6f, 2f, 5.6f));
 		Sector2 two = game.GetComponentInChildren<Sector2>();
+		two.SectorFactorControllers = new SpawnFactoryController[0];
 		two.eventPrefab = Movie("Sector2Close", 2);
 		two.SectorInteractiveObjects = EngineHost.Prefab(SectorTwoProps());
 
@@ -34,25 +35,30 @@ public static partial class Levels
 		four.Sector4_Cutscene_3 = Movie("Sector4_Cutscene_3", 4);
 
 		Sector5 five = Clips(game.GetComponentInChildren<Sector5>(), 5f);
+		five.SectorFactorControllers = new SpawnFactoryController[0];
 		five.gameObject.AddComponent<AudioSource>();
+		five.TakodaPrefab = Enemy("AI_UndergroundSoldier");
 		five.TakodaWaypoint = Child(environment, "TakodaWaypoint");
 		five.TakodaWaypoint.transform.position = new Vector3(-80f, -5f, -75f);
 		five.FinalWaypoint = Child(environment, "FinalWaypoint");
-		five.FinalWaypoint.transform.position = new Vector3(-40f, -5f, -80f);
-		five.FinalCutsceneTrigger = Box(environment, "FinalCutsceneTrigger", "Default", new Vector3(-40f, -3f, -80f), new Vector3(6f, 4f, 1f));
+		five.FinalWaypoint.transform.position = new Vector3(-66f, -5f, -54f);
+		five.FinalCutsceneTrigger = Box(environment, "FinalCutsceneTrigger", "Default", new Vector3(-66f, -3f, -54f), new Vector3(1f, 4f, 6f));
 		five.FinalCutsceneTrigger.AddComponent<InvisibleWall>();
 		five.Cutscene = Movie("Sector5Close", 5);
-		five.GameHintTrigger = HintTrigger(environment, "HydrantHint", new Vector3(-55f, -4f, -55f), HintDisplay.HintType.FIRE_HYDRANT);
+		five.GameHintTrigger = HintTrigger(environment, "HydrantHint", new Vector3(-50f, -4f, -62f), HintDisplay.HintType.FIRE_HYDRANT);
 		five.DisplayMaterial = EngineHost.BlankMaterial("HydrantTally", 256, 512);
 		five.SectorInteractiveObjects = EngineHost.Prefab(SectorFiveProps());
 
 		Sector8 eight = Clips(game.GetComponentInChildren<Sector8>(), 3f);
 		eight.WedgeFlybyPrefab = Child(environment, "WedgeFlyby");
-		eight.WedgeFlybyPrefab.transform.position = new Vector3(100f, 12f, 12f);
-		eight.WedgeFlybyPrefab.AddComponent<Animation>().AddClip(EngineHost.Clip("flyby", 5f), "flyby");
-		eight.WedgeFlybyPrefab.animation.clip = eight.WedgeFlybyPrefab.animation.GetClip("flyby");
+		eight.WedgeFlybyPrefab.transform.position = new Vector3(80f, 10f, 12f);
+		Animation flyby = eight.WedgeFlybyPrefab.AddComponent<Animation>();
+		flyby.clip = EngineHost.Clip("flyby", 5f);
+		flyby.AddClip(flyby.clip, "flyby");
 		eight.WedgeFlybyCanisterBone = Child(eight.WedgeFlybyPrefab, "b_Canister");
-		eight.WedgeFlybyCanisterBone.transform.localPosition = new Vector3(0f, 0f, 10f);
+		eight.WedgeFlybyCanisterBone.transform.localPosition = new Vector3(0f, 0f, 4f);
+		eight.GeneralMuckingtonPrefab = Enemy("AI_GeneralMuckington");
+		eight.MuckmanBruiserPrefab = Enemy("AI_MuckmanBruiser");
 		eight.CanisterPrefab = EngineHost.Prefab(Prop<WaterCanister>("WaterCanister", Vector3.zero, true).gameObject);
 		eight.MuckingtonDefeatPrefab = Movie("MuckingtonDefeat", 6);
 	}
@@ -149,7 +155,7 @@ public static partial class Levels
 		return props;
 	}
 
-	/// <summary>Sector five's fire hydrants, each over the sewer spawner of its number.</summary>
+	/// <summary>Sector five's fire hydrants in an arc ahead of the player's start, each over the sewer spawner of its number.</summary>
 	static GameObject SectorFiveProps()
 	{
 		GameObject props = new GameObject("Sector5");
@@ -158,9 +164,10 @@ public static partial class Levels
 		GameObject tube = EngineHost.Prefab(new GameObject("WaterTube"));
 		tube.AddComponent<Animation>().AddClip(EngineHost.Clip("Take 001", 1f), "Take 001");
 		GameObject sewer = Model("SewerWater");
+		Vector3[] places = { new Vector3(-58f, -4.55f, -58.7f), new Vector3(-57f, -4.55f, -58.2f), new Vector3(-56.3f, -4.55f, -57.3f), new Vector3(-56.2f, -4.55f, -56.2f), new Vector3(-56.7f, -4.55f, -55.1f) };
 		for (int i = 0; i < 5; i++)
 		{
-			FireHydrant hydrant = Prop<FireHydrant>("FireHydrant", new Vector3(-56f + 3f * i, -4.55f, -52f), false);
+			FireHydrant hydrant = Prop<FireHydrant>("FireHydrant", places[i], false);
 			hydrant.transform.parent = props.transform;
 			Animation animation = hydrant.gameObject.AddComponent<Animation>();
 			animation.AddClip(EngineHost.Clip("hit", 0.5f), "hit");

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,19 @@ public abstract class LevelTest
 		NewWeaponDisplay.newWeaponDisplayActive = false;
 		KZSpriteCamera.bShowContinueScreen = false;
 		GlobalRegistry.CurrentAttackIsSpecial = false;
+		GlobalRegistry.FreezePlayerInput = false;
+		GlobalRegistry.HideHud = false;
+		GlobalRegistry.PlayerInvincible = false;
+		ComMessage.messagePlaying = false;
+		Game.cinematicPlaying = false;
+		Game.haltSpawning = false;
+		Game.GamePaused = false;
+		Game.loadingScreenActive = false;
+		KZ_AudioManager.CinematicPlaying = false;
+		typeof(NewWeaponDisplay).GetField("activate", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		Sector5.HydrantsDefeated = 0;
+		Sector5.SetHydrantRemoveTimer = false;
+		LoadLevelInBackground.progress = 0f;
 		Levels.GameSettings.Clear();
 	}
 

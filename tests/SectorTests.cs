@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +20,23 @@ public class SectorTests : LevelTest
 		return Game.player;
 	}
 
+	/// <summary>Plays the script and gives the lines that it printed.</summary>
+	static string[] Printed(string script)
+	{
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try
+		{
+			Play(script);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return printed.ToString().Split(Environment.NewLine);
+	}
+
 	[Fact]
 	public void StaffKnocksTheCrateIntoTheChestAndBothBreakDroppingACrystalAndHealth()
 	{
@@ -30,13 +50,50 @@ public class SectorTests : LevelTest
 	}
 
 	[Fact]
-	public void TheKeyFromTheStrongboxesEndsSectorTwo()
+	public void TheKeyFromTheStrongboxesEndsSectorTwoAndSectorFourGivesTheSplashGloves()
 	{
-		Begin("TWO");
+		KZMainCharacter player = Begin("TWO");
 		Assert.Equal(Sector2.SectorState.COLLECT_KEY, Game.sector2.CurrentState);
 		Play("press W\nseconds 1.2\nrelease W\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 4.5");
 		Play("press W\nseconds 0.3\nrelease W\npress A\nseconds 0.4\nrelease A\npress D\nseconds 0.8\nrelease D\npress S\nseconds 0.35\nrelease S\npress A\nseconds 0.8\nrelease A\nframes 1");
 		Assert.True(Game.sector2.KeyCollected);
+		Play("seconds 6");
+		Assert.Equal(Game.Sector.FOUR, Game.currentSector);
+		Assert.InRange(Vector3.Distance(new Vector3(-87.03f, 0f, 28.09f), player.transform.position), 0f, 0.5f);
+		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
+		Assert.NotNull(player.SplashGloves);
+	}
+
+	[Fact]
+	public void FiveSmashedHydrantsAndTheFinalTriggerEndSectorFiveAndStartTheGeneralsBattle()
+	{
+		KZMainCharacter player = Begin("FIVE");
+		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
+		Play("seconds 3\ntap Return\nseconds 0.5\ntap Alpha1\nseconds 0.5\npress W\nseconds 0.6\nrelease W\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 0.6");
+		Assert.Equal(5, Sector5.HydrantsDefeated);
+		Play("seconds 16");
+		Assert.Equal(Sector5.SectorState.WAIT_FOR_MOVIE, Game.sector5.CurrentState);
+		Assert.True(Game.sector5.FinalCutsceneTrigger.collider.isTrigger);
+		Play("press S\nseconds 1.2\nrelease S\nseconds 1.5");
+		Assert.Equal(Game.Sector.EIGHT, Game.currentSector);
+		Assert.Equal(Sector8.SectorState.START_BATTLE, Game.sector8.CurrentState);
 		Assert.True(HintDisplay.HintDisplayed);
+		Assert.NotNull(GameObject.Find("GeneralMuckington(Clone)"));
+	}
+
+	[Fact]
+	public void TheGeneralsDefeatPlaysTheLastMovieThenTheOutroAndGameWonShowsCrystalsAndTime()
+	{
+		Begin("EIGHT");
+		Assert.Equal(Sector8.SectorState.START_BATTLE, Game.sector8.CurrentState);
+		GameObject.Find("GeneralMuckington(Clone)").GetComponent<AIController>().Die();
+		string[] printed = Printed("seconds 2");
+		Assert.Contains("[sound] MuckingtonDefeat", printed);
+		Assert.Equal(new[] { "[level] OutroVideo", "[level] GameWon" }, Array.FindAll(printed, line => line.StartsWith("[level]")));
+		GameWon won = Camera.main.GetComponent<GameWon>();
+		FieldInfo time = typeof(GameWon).GetField("CompletionTime", BindingFlags.NonPublic | BindingFlags.Instance);
+		FieldInfo crystals = typeof(GameWon).GetField("CrystalsCollected", BindingFlags.NonPublic | BindingFlags.Instance);
+		Assert.Equal("00:10".Length, ((List<KZSprite>)time.GetValue(won)).Count);
+		Assert.Equal(GlobalRegistry.TotalCrystalsCollected.ToString().Length, ((List<KZSprite>)crystals.GetValue(won)).Count);
 	}
 }
