@@ -40,6 +40,7 @@ public abstract class LevelTest
 		Game.loadingScreenActive = false;
 		KZ_AudioManager.CinematicPlaying = false;
 		typeof(NewWeaponDisplay).GetField("activate", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		MoveArrowDisplay.SectorTwoWaypoint = null;
 		Sector5.HydrantsDefeated = 0;
 		Sector5.SetHydrantRemoveTimer = false;
 		LoadLevelInBackground.progress = 0f;

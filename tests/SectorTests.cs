@@ -50,10 +50,14 @@ public class SectorTests : LevelTest
 	}
 
 	[Fact]
-	public void TheKeyFromTheStrongboxesEndsSectorTwoAndSectorFourGivesTheSplashGloves()
+	public void AfterAMinuteTheArrowPointsToTheKeysStrongboxWhoseKeyEndsSectorTwoAndSectorFourGivesTheSplashGloves()
 	{
 		KZMainCharacter player = Begin("TWO");
 		Assert.Equal(Sector2.SectorState.COLLECT_KEY, Game.sector2.CurrentState);
+		Play("seconds 47");
+		Assert.Null(MoveArrowDisplay.SectorTwoWaypoint);
+		Play("seconds 3");
+		Assert.NotNull(MoveArrowDisplay.SectorTwoWaypoint.GetComponent<WelkStrongbox>());
 		Play("press W\nseconds 1.2\nrelease W\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 4.5");
 		Play("press W\nseconds 0.3\nrelease W\npress A\nseconds 0.4\nrelease A\npress D\nseconds 0.8\nrelease D\npress S\nseconds 0.35\nrelease S\npress A\nseconds 0.8\nrelease A\nframes 1");
 		Assert.True(Game.sector2.KeyCollected);
