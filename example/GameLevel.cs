@@ -170,6 +170,7 @@ public static partial class Levels
 		Child(game, "Sector4").AddComponent<Sector4>();
 		Child(game, "Sector5").AddComponent<Sector5>();
 		Child(game, "Sector8").AddComponent<Sector8>();
+		Spawners(game);
 		GameObject arrow = Child(game, "MoveArrowDisplay");
 		arrow.AddComponent<MoveArrow>().material = Uber();
 		arrow.AddComponent<MoveArrowDisplay>();

@@ -28,6 +28,7 @@ public static partial class Levels
 		EngineHost.RegisterLevel("IntroVideo", IntroVideo);
 		EngineHost.RegisterLevel("GameLevel", GameLevel);
 		EngineHost.RegisterLevel("OutroVideo", OutroVideo);
+		EngineHost.RegisterLevel("GameLost", GameLost);
 	}
 
 	/// <summary>The materials that the code loads from Resources, there from the start, blank at the size of the atlas it indexes.</summary>

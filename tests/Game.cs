@@ -29,6 +29,8 @@ public abstract class LevelTest
 		NewWeaponDisplay.newWeaponDisplayActive = false;
 		KZSpriteCamera.bShowContinueScreen = false;
 		GlobalRegistry.CurrentAttackIsSpecial = false;
+		GlobalRegistry.PlayerInvincible = false;
+		GlobalRegistry.TotalCrystalsCollected = 0;
 		Levels.GameSettings.Clear();
 	}
 

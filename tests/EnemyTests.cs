@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The game level's enemies, from the spawners that the player walks into: they chase, attack and
+/// die, their specials fly, and losing every life ends the game.
+/// </summary>
+public class EnemyTests : LevelTest
+{
+	/// <summary>Loads the game level, waits out the loading screen and walks into sector one's spawn trigger.</summary>
+	static KZMainCharacter WalkIntoSectorOne()
+	{
+		Load("GameLevel");
+		Play("seconds 10.5\npress W\nseconds 1.5\nrelease W");
+		return Game.player;
+	}
+
+	static int Alive(Type type)
+	{
+		return Array.FindAll(UnityEngine.Object.FindObjectsOfType(type), o => !((AIController)o).HasDied).Length;
+	}
+
+	[Fact]
+	public void SpawnedEnemiesChaseAndHitThePlayerAndDieFromTheStaffDroppingCrystals()
+	{
+		KZMainCharacter player = WalkIntoSectorOne();
+		Play("seconds 5");
+		Assert.True(Alive(typeof(AI_MuckCritter)) > 0);
+		Assert.True(Alive(typeof(AI_MuckmanBruiser)) > 0);
+		Assert.True(player.Health < player.MaxHealth);
+
+		for (int i = 0; i < 25; i++)
+		{
+			Play("tap Mouse0\nseconds 0.2");
+		}
+		Assert.True(GlobalRegistry.TotalCrystalsCollected > 0);
+		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(AI_MuckmanBruiser)), o => ((AIController)o).HasDied);
+	}
+
+	static GameObject Place(string aiClass, KZMainCharacter player)
+	{
+		GameObject enemy = (GameObject)UnityEngine.Object.Instantiate(Levels.Enemy(aiClass));
+		enemy.transform.position = player.transform.position + player.transform.forward * 8f;
+		return enemy;
+	}
+
+	/// <summary>Plays until an object of that name is in the scene, for at most the given seconds.</summary>
+	static bool Seen(string name, float seconds)
+	{
+		for (float t = 0f; t < seconds; t += 0.1f)
+		{
+			Play("frames 6");
+			if (GameObject.Find(name) != null)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	[Fact]
+	public void EachEnemyThrowsItsProjectilesAndStompsItsRings()
+	{
+		Load("GameLevel");
+		Play("seconds 10.5");
+		KZMainCharacter player = Game.player;
+		GlobalRegistry.PlayerInvincible = true;
+		UnityEngine.Random.seed = 3;
+
+		GameObject critter = Place("AI_MuckCritter", player);
+		Assert.True(Seen("MuckBall(Clone)", 3f));
+		Assert.True(Seen("MuckBallImpact(Clone)", 3f));
+		UnityEngine.Object.Destroy(critter);
+
+		GameObject slinger = Place("AI_MuckmanSludgeSlinger", player);
+		Assert.True(Seen("SludgeBall(Clone)", 3f));
+		Assert.True(Seen("SludgeBallImpact(Clone)", 4f));
+		Assert.NotNull(player.GetComponent<StatusEffect_Gooed>());
+		UnityEngine.Object.Destroy(slinger);
+
+		GameObject commander = Place("AI_WelkCommander", player);
+		Assert.True(Seen("Donut(Clone)", 8f));
+		Assert.True(Seen("DonutCrumbs(Clone)", 6f));
+		Assert.True(Seen("GroundPoundRing(Clone)", 12f));
+		UnityEngine.Object.Destroy(commander);
+
+		AI_GeneralMuckington general = Place("AI_GeneralMuckington", player).GetComponent<AI_GeneralMuckington>();
+		Assert.True(Seen("MuckCritterGrenade(Clone)", 30f));
+		Play("seconds 6");
+		Assert.NotEmpty(general.SpawnedCritters);
+		Assert.True(Seen("TripleStompRing(Clone)", 30f));
+	}
+
+	[Fact]
+	public void LosingTheLastLifeLoadsGameLostWhoseButtonReturnsToTheMainMenu()
+	{
+		KZMainCharacter player = WalkIntoSectorOne();
+		player.NumLifes = 1;
+		player.Health = 2;
+		Play("seconds 12");
+		Assert.Equal("GameLost", Application.loadedLevelName);
+		Assert.True(Camera.main.audio.isPlaying);
+		Play("click 300 110\nframes 2");
+		Assert.Equal("MainMenu", Application.loadedLevelName);
+	}
+}
