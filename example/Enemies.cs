@@ -265,7 +265,7 @@ public static partial class Levels
 		sector5.SewerSpawnerThree = Sewer(five, 3, SpawnFactory.EnemyType.SpasticCritter, new Vector3(-55f, 0f, -72f), roamFive);
 		sector5.SewerSpawnerFour = Sewer(five, 4, SpawnFactory.EnemyType.MuckCritter, new Vector3(-72f, 0f, -70f), roamFive);
 		sector5.SewerSpawnerFive = Sewer(five, 5, SpawnFactory.EnemyType.Bruiser, new Vector3(-76f, 0f, -48f), roamFive);
-		sector5.SectorSpawnTriggers = new SpawnTrigger[] { Trigger(spawners, "SpawnTrigger5", new Vector3(-62f, 1f, -55f), new Vector3(16f, 2f, 16f),
+		sector5.SectorSpawnTriggers = new SpawnTrigger[] { Trigger(spawners, "SpawnTrigger5", new Vector3(-62f, -2f, -55f), new Vector3(16f, 8f, 16f),
 			sector5.SewerSpawnerOne.gameObject, sector5.SewerSpawnerTwo.gameObject, sector5.SewerSpawnerThree.gameObject, sector5.SewerSpawnerFour.gameObject, sector5.SewerSpawnerFive.gameObject) };
 	}
 
