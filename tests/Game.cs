@@ -30,6 +30,7 @@ public abstract class LevelTest
 		KZSpriteCamera.bShowContinueScreen = false;
 		GlobalRegistry.CurrentAttackIsSpecial = false;
 		GlobalRegistry.PlayerInvincible = false;
+		GlobalRegistry.FreezePlayerInput = false;
 		GlobalRegistry.TotalCrystalsCollected = 0;
 		Levels.GameSettings.Clear();
 	}
