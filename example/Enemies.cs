@@ -3,8 +3,6 @@
 // their projectiles and effects; the sectors' spawners that release them; and GameLost, the level
 // that losing every life loads. Blank placeholder assets only.
 using System.Collections.Generic;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using UnityEngine;
 
 public static partial class Levels
@@ -142,22 +140,10 @@ public static partial class Levels
 		creature.layer = 9;
 		creature.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
 
-		Animation animation = creature.AddComponent<Animation>();
-		string states = (string)typeof(GlobalRegistry).GetField(table, BindingFlags.Public | BindingFlags.Static).GetValue(null);
 		List<string> names = new List<string>(clips);
 		names.Add("run");
 		names.Add("spawn");
-		foreach (Match clip in Regex.Matches(states, "animation=\"([^\"]+)\""))
-		{
-			names.Add(clip.Groups[1].Value);
-		}
-		foreach (string clip in names)
-		{
-			if (animation.GetClip(clip) == null)
-			{
-				animation.AddClip(EngineHost.Clip(clip, 1f), clip);
-			}
-		}
+		TableClips(creature, table, names.ToArray());
 		Bones(creature, "b_Root/b_Prop");
 		Bones(creature, "b_Root/b_R_Foot");
 		Bones(creature, "b_Root/b_Spine01/b_Head");

@@ -198,15 +198,7 @@ public static partial class Levels
 		player.transform.eulerAngles = new Vector3(0f, 190.2148f, 0f);
 		player.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
 
-		Animation clips = player.AddComponent<Animation>();
-		foreach (Match clip in Regex.Matches(GlobalRegistry.BipedShared, "animation=\"([^\"]+)\""))
-		{
-			string name = clip.Groups[1].Value;
-			if (clips.GetClip(name) == null)
-			{
-				clips.AddClip(EngineHost.Clip(name, 1f), name);
-			}
-		}
+		TableClips(player, "BipedShared");
 		Bones(player, "b_Root/b_Prop");
 		Bones(player, "b_Root/b_Spine01/b_Spine02/b_L_Clavicle/b_L_UpperArm/b_L_Elbow/b_L_Wrist");
 		Bones(player, "b_Root/b_Spine01/b_Spine02/b_R_Clavicle/b_R_UpperArm/b_R_Elbow/b_R_Wrist");
@@ -225,6 +217,25 @@ public static partial class Levels
 		player.AddComponent<AnimController>();
 		player.AddComponent<AnimStateManager>().AnimStatesFilePath = "BipedShared";
 		return player;
+	}
+
+	/// <summary>An Animation with a silent clip for each animation that the state table in GlobalRegistry names, and for the other names given.</summary>
+	static void TableClips(GameObject owner, string table, params string[] others)
+	{
+		Animation animation = owner.AddComponent<Animation>();
+		string states = (string)typeof(GlobalRegistry).GetField(table, BindingFlags.Public | BindingFlags.Static).GetValue(null);
+		List<string> names = new List<string>(others);
+		foreach (Match clip in Regex.Matches(states, "animation=\"([^\"]+)\""))
+		{
+			names.Add(clip.Groups[1].Value);
+		}
+		foreach (string name in names)
+		{
+			if (animation.GetClip(name) == null)
+			{
+				animation.AddClip(EngineHost.Clip(name, 1f), name);
+			}
+		}
 	}
 
 	static void Settings(Game game)

@@ -12,6 +12,7 @@ public static partial class Levels
 		EngineHost.RegisterLevel("ParticleTester", ParticleTester);
 		EngineHost.RegisterLevel("MuckingtonTest", MuckingtonTest);
 		EngineHost.RegisterLevel("ProgramTest", ProgramTest);
+		EngineHost.RegisterLevel("JakesController", JakesController);
 		EngineHost.RegisterLevel("EventSystem", EventSystem);
 		EngineHost.RegisterLevel("ParticleEffects", ParticleEffects);
 		EngineHost.RegisterLevel("LegacyParticles", LegacyParticles);

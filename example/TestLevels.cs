@@ -63,4 +63,17 @@ public static partial class Levels
 		}
 		EventGraph("SpawnEvents", nodes).FocusObject = program;
 	}
+
+	/// <summary>The prototype JakesCharacterController with its animation rig on a floor, trailed by JakesSimpleCam.</summary>
+	static void JakesController()
+	{
+		Block("Floor", "Ground", new Vector3(0f, -0.5f, 0f), new Vector3(40f, 1f, 40f));
+		GameObject jake = new GameObject("Jake");
+		jake.AddComponent<CharacterController>().center = new Vector3(0f, 1f, 0f);
+		TableClips(jake, "BipedShared");
+		jake.AddComponent<AnimController>();
+		jake.AddComponent<AnimStateManager>().AnimStatesFilePath = "BipedShared";
+		jake.AddComponent<JakesCharacterController>();
+		MainCamera("Main Camera").AddComponent<JakesSimpleCam>().player = jake;
+	}
 }

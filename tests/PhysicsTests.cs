@@ -20,6 +20,20 @@ public class PhysicsTests : LevelTest
 	}
 
 	[Fact]
+	public void JakesControllerWalksWithTheKeysAndJumps()
+	{
+		Load("JakesController");
+		Play("frames 30\npress W\nseconds 1");
+		Transform jake = GameObject.Find("Jake").transform;
+		Assert.InRange(jake.position.z, 6.5f, 7.1f);
+		Assert.Equal(AnimController.eBasePosture.MOVING, jake.GetComponent<AnimController>().basePosture);
+		Play("release W\ntap Space\nframes 10");
+		Assert.True(jake.position.y > 0.5f);
+		Play("seconds 2");
+		Assert.True(jake.GetComponent<CharacterController>().isGrounded);
+	}
+
+	[Fact]
 	public void SpawnTriggerFiresOnEnteringNotWhileInside()
 	{
 		Game.currentSector = Game.Sector.NONE;
