@@ -26,8 +26,6 @@ namespace UnityEngine
 
 		public bool playOnAwake = true;
 
-		public float minDistance = 1f;
-
 		public float maxDistance = 500f;
 
 		public AudioRolloffMode rolloffMode;

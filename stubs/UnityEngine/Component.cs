@@ -186,8 +186,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			return Runtime.StartCoroutine(this, routine, null);
@@ -202,11 +200,6 @@ namespace UnityEngine
 		{
 			IEnumerator routine = Runtime.CallRaw(this, methodName, value) as IEnumerator;
 			return routine == null ? null : Runtime.StartCoroutine(this, routine, methodName);
-		}
-
-		public Coroutine StartCoroutine_Auto(IEnumerator routine)
-		{
-			return StartCoroutine(routine);
 		}
 
 		public void StopCoroutine(string methodName)

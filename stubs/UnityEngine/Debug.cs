@@ -8,8 +8,6 @@ namespace UnityEngine
 	{
 		internal static List<Exception> exceptions = new List<Exception>();
 
-		public static bool isDebugBuild = true;
-
 		internal static void Output(string line)
 		{
 			Console.WriteLine(line);
@@ -56,14 +54,6 @@ namespace UnityEngine
 		}
 
 		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir)
-		{
-		}
-
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color)
 		{
 		}
 

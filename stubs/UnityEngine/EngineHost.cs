@@ -101,12 +101,6 @@ namespace UnityEngine
 			Input.inputString += text;
 		}
 
-		public static void SetScreen(int width, int height)
-		{
-			Screen.width = width;
-			Screen.height = height;
-		}
-
 		public static void SetLayer(string name, int number)
 		{
 			LayerMask.names[number] = name;

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public struct Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float Infinity = float.PositiveInfinity;
 		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
@@ -18,13 +17,10 @@ namespace UnityEngine
 		public static float Tan(float f) { return (float)Math.Tan(f); }
 		public static float Asin(float f) { return (float)Math.Asin(f); }
 		public static float Acos(float f) { return (float)Math.Acos(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Exp(float p) { return (float)Math.Exp(p); }
 		public static float Log(float f) { return (float)Math.Log(f); }
-		public static float Log10(float f) { return (float)Math.Log10(f); }
 
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int value) { return Math.Abs(value); }
@@ -72,10 +68,6 @@ namespace UnityEngine
 		public static float Round(float f) { return (float)Math.Round(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
-		public static int RoundToInt(float f) { return (int)Math.Round(f); }
-		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
-
 		// 1 for zero and positive numbers, -1 for negative ones.
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
@@ -109,20 +101,6 @@ namespace UnityEngine
 
 		public static float Lerp(float from, float to, float t) { return from + (to - from) * Clamp01(t); }
 
-		public static float InverseLerp(float from, float to, float value)
-		{
-			if (from == to)
-			{
-				return 0f;
-			}
-			return Clamp01((value - from) / (to - from));
-		}
-
-		public static float LerpAngle(float a, float b, float t)
-		{
-			return a + DeltaAngle(a, b) * Clamp01(t);
-		}
-
 		public static float MoveTowards(float current, float target, float maxDelta)
 		{
 			if (Math.Abs(target - current) <= maxDelta)
@@ -130,11 +108,6 @@ namespace UnityEngine
 				return target;
 			}
 			return current + Sign(target - current) * maxDelta;
-		}
-
-		public static float MoveTowardsAngle(float current, float target, float maxDelta)
-		{
-			return MoveTowards(current, current + DeltaAngle(current, target), maxDelta);
 		}
 
 		public static float SmoothStep(float from, float to, float t)
@@ -175,11 +148,6 @@ namespace UnityEngine
 				s = s.Substring(1);
 			}
 			return s;
-		}
-
-		public static bool Approximately(float a, float b)
-		{
-			return Math.Abs(b - a) < Max(1e-6f * Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
 		}
 	}
 }

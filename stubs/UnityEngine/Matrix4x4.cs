@@ -110,52 +110,6 @@ namespace UnityEngine
 		public static bool operator !=(Matrix4x4 a, Matrix4x4 b) { return !(a == b); }
 
 		// Full projective transform of a point (divides by w).
-		public Vector3 MultiplyPoint(Vector3 v)
-		{
-			float px = m00 * v.x + m01 * v.y + m02 * v.z + m03;
-			float py = m10 * v.x + m11 * v.y + m12 * v.z + m13;
-			float pz = m20 * v.x + m21 * v.y + m22 * v.z + m23;
-			float pw = m30 * v.x + m31 * v.y + m32 * v.z + m33;
-			if (pw != 0f)
-			{
-				pw = 1f / pw;
-				return new Vector3(px * pw, py * pw, pz * pw);
-			}
-			return new Vector3(px, py, pz);
-		}
-
-		public Vector3 MultiplyPoint3x4(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z + m03,
-				m10 * v.x + m11 * v.y + m12 * v.z + m13,
-				m20 * v.x + m21 * v.y + m22 * v.z + m23);
-		}
-
-		public Vector3 MultiplyVector(Vector3 v)
-		{
-			return new Vector3(
-				m00 * v.x + m01 * v.y + m02 * v.z,
-				m10 * v.x + m11 * v.y + m12 * v.z,
-				m20 * v.x + m21 * v.y + m22 * v.z);
-		}
-
-		public Matrix4x4 transpose
-		{
-			get
-			{
-				Matrix4x4 m = new Matrix4x4();
-				for (int r = 0; r < 4; r++)
-				{
-					for (int c = 0; c < 4; c++)
-					{
-						m[r, c] = this[c, r];
-					}
-				}
-				return m;
-			}
-		}
-
 		public Matrix4x4 inverse { get { return Inverse(this); } }
 
 		// Gauss-Jordan elimination; a singular matrix gives the zero matrix.
@@ -231,46 +185,7 @@ namespace UnityEngine
 		}
 
 		// Translation, then rotation, then scale, as one matrix: T * R * S.
-		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-		{
-			Vector3 r = q * Vector3.right;
-			Vector3 u = q * Vector3.up;
-			Vector3 f = q * Vector3.forward;
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = r.x * s.x; m.m01 = u.x * s.y; m.m02 = f.x * s.z; m.m03 = pos.x;
-			m.m10 = r.y * s.x; m.m11 = u.y * s.y; m.m12 = f.y * s.z; m.m13 = pos.y;
-			m.m20 = r.z * s.x; m.m21 = u.z * s.y; m.m22 = f.z * s.z; m.m23 = pos.z;
-			m.m33 = 1f;
-			return m;
-		}
-
-		public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
-
 		// Projection as the engine's cameras use it (OpenGL-style clip space, -1..1 depth).
-		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-		{
-			float f = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = f / aspect;
-			m.m11 = f;
-			m.m22 = (zFar + zNear) / (zNear - zFar);
-			m.m23 = 2f * zFar * zNear / (zNear - zFar);
-			m.m32 = -1f;
-			return m;
-		}
-
-		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = 2f / (right - left);
-			m.m11 = 2f / (top - bottom);
-			m.m22 = -2f / (zFar - zNear);
-			m.m03 = -(right + left) / (right - left);
-			m.m13 = -(top + bottom) / (top - bottom);
-			m.m23 = -(zFar + zNear) / (zFar - zNear);
-			return m;
-		}
-
 		public override bool Equals(object other)
 		{
 			return other is Matrix4x4 && this == (Matrix4x4)other;

@@ -20,8 +20,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public HideFlags hideFlags;
-
 		public int GetInstanceID()
 		{
 			return instanceId;
@@ -92,15 +90,6 @@ namespace UnityEngine
 			Runtime.QueueDestroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			if (obj == null)
-			{
-				return;
-			}
-			Runtime.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
@@ -112,12 +101,6 @@ namespace UnityEngine
 			{
 				go.transform.root.gameObject.keepOnLoad = true;
 			}
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
 		}
 
 		public static Object[] FindObjectsOfType(Type type)
@@ -150,15 +133,5 @@ namespace UnityEngine
 		{
 			return FindObjectsOfType(type);
 		}
-	}
-
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSave = 4,
-		NotEditable = 8,
-		HideAndDontSave = 13
 	}
 }

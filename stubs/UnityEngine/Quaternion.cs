@@ -260,16 +260,6 @@ namespace UnityEngine
 				from.z + (to.z - from.z) * t, from.w + (to.w - from.w) * t));
 		}
 
-		public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
-		{
-			float angle = Angle(from, to);
-			if (angle == 0f)
-			{
-				return to;
-			}
-			return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
-		}
-
 		public override bool Equals(object other)
 		{
 			if (!(other is Quaternion))

@@ -18,11 +18,6 @@ namespace UnityEngine
 			m_height = height;
 		}
 
-		public static Rect MinMaxRect(float left, float top, float right, float bottom)
-		{
-			return new Rect(left, top, right - left, bottom - top);
-		}
-
 		public float x { get { return m_x; } set { m_x = value; } }
 		public float y { get { return m_y; } set { m_y = value; } }
 		public float width { get { return m_width; } set { m_width = value; } }

@@ -90,10 +90,6 @@ namespace UnityEngine
 
 		internal Material[] materialList = new Material[1];
 
-		public bool castShadows = true;
-
-		public bool receiveShadows = true;
-
 		internal bool isVisible;
 
 		public bool enabled
@@ -113,12 +109,6 @@ namespace UnityEngine
 				}
 				materialList[0] = value;
 			}
-		}
-
-		public Material sharedMaterial
-		{
-			get { return material; }
-			set { material = value; }
 		}
 
 		/// <summary>A renderer is visible while an enabled camera has its centre in view; OnBecameVisible and OnBecameInvisible tell the changes.</summary>
@@ -154,12 +144,6 @@ namespace UnityEngine
 		}
 
 		public Material[] materials
-		{
-			get { return materialList; }
-			set { materialList = value; }
-		}
-
-		public Material[] sharedMaterials
 		{
 			get { return materialList; }
 			set { materialList = value; }
@@ -211,14 +195,7 @@ namespace UnityEngine
 
 		public Matrix4x4[] bindposes = new Matrix4x4[0];
 
-		public int subMeshCount = 1;
-
 		public Bounds bounds;
-
-		public int vertexCount
-		{
-			get { return vertices.Length; }
-		}
 
 		public void Clear()
 		{
@@ -227,10 +204,6 @@ namespace UnityEngine
 			uv = new Vector2[0];
 			colors = new Color[0];
 			triangles = new int[0];
-		}
-
-		public void RecalculateNormals()
-		{
 		}
 
 		public void RecalculateBounds()
@@ -247,29 +220,13 @@ namespace UnityEngine
 			}
 			bounds = b;
 		}
-
-		public void Optimize()
-		{
-		}
 	}
 
 	public struct BoneWeight
 	{
 		public int boneIndex0;
 
-		public int boneIndex1;
-
-		public int boneIndex2;
-
-		public int boneIndex3;
-
 		public float weight0;
-
-		public float weight1;
-
-		public float weight2;
-
-		public float weight3;
 	}
 
 	public sealed class Shader : Object
@@ -368,8 +325,6 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 
-		public float intensity = 1f;
-
 		public float range = 10f;
 	}
 
@@ -384,17 +339,11 @@ namespace UnityEngine
 	{
 		public Material material;
 
-		public float nearClipPlane = 0.1f;
-
 		public float farClipPlane = 100f;
 
 		public float fieldOfView = 60f;
 
 		public bool orthographic;
-
-		public float orthographicSize = 10f;
-
-		public int ignoreLayers;
 	}
 
 	/// <summary>Draws nothing; counts the quads drawn since the cameras began to render this frame.</summary>

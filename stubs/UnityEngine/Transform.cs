@@ -133,11 +133,6 @@ namespace UnityEngine
 			return TransformDirection(new Vector3(x, y, z));
 		}
 
-		public Vector3 InverseTransformDirection(Vector3 direction)
-		{
-			return Quaternion.Inverse(rotation) * direction;
-		}
-
 		public void Translate(Vector3 translation)
 		{
 			Translate(translation, Space.Self);
@@ -208,13 +203,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-
 		public void LookAt(Transform target)
 		{
 			LookAt(target.position, Vector3.up);
@@ -278,14 +266,6 @@ namespace UnityEngine
 				}
 			}
 			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray())
-			{
-				child.parent = null;
-			}
 		}
 
 		public IEnumerator GetEnumerator()

@@ -78,9 +78,6 @@ namespace UnityEngine
 			}
 			return zero;
 		}
-
-		public static float Magnitude(Vector3 a) { return a.magnitude; }
-		public static float SqrMagnitude(Vector3 a) { return a.sqrMagnitude; }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 
 		public static Vector3 Cross(Vector3 a, Vector3 b)
@@ -108,21 +105,6 @@ namespace UnityEngine
 
 		public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z)); }
 		public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z)); }
-
-		public static Vector3 Project(Vector3 vector, Vector3 onNormal)
-		{
-			float sq = Dot(onNormal, onNormal);
-			if (sq < Mathf.Epsilon)
-			{
-				return zero;
-			}
-			return onNormal * (Dot(vector, onNormal) / sq);
-		}
-
-		public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal)
-		{
-			return inDirection - 2f * Dot(inNormal, inDirection) * inNormal;
-		}
 
 		public static Vector3 ClampMagnitude(Vector3 vector, float maxLength)
 		{
