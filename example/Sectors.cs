@@ -26,7 +26,6 @@ public static partial class Levels
 		Box(environment, "StrongboxPenWest", "Scenery", new Vector3(-5.5f, 1f, 63.5f), new Vector3(0.6f, 2f, 5.6f));
 		Box(environment, "StrongboxPenEast", "Scenery", new Vector3(2.5f, 1f, 63.5f), new Vector3(0.6f, 2f, 5.6f));
 		Sector2 two = game.GetComponentInChildren<Sector2>();
-		two.SectorFactorControllers = new SpawnFactoryController[0];
 		two.eventPrefab = Movie("Sector2Close", 2);
 		two.SectorInteractiveObjects = EngineHost.Prefab(SectorTwoProps());
 
@@ -35,7 +34,6 @@ public static partial class Levels
 		four.Sector4_Cutscene_3 = Movie("Sector4_Cutscene_3", 4);
 
 		Sector5 five = Clips(game.GetComponentInChildren<Sector5>(), 5f);
-		five.SectorFactorControllers = new SpawnFactoryController[0];
 		five.gameObject.AddComponent<AudioSource>();
 		five.TakodaPrefab = Enemy("AI_UndergroundSoldier");
 		five.TakodaWaypoint = Child(environment, "TakodaWaypoint");
@@ -111,12 +109,12 @@ public static partial class Levels
 		return component;
 	}
 
-	/// <summary>Sector one's crates, chest and barrel: a crate and the chest ahead of the player's start.</summary>
+	/// <summary>Sector one's crates, chest and barrel: a crate before the chest to the left of the player's way.</summary>
 	static GameObject SectorOneProps()
 	{
 		GameObject props = new GameObject("Sector1");
-		Prop<Crate>("Crate", new Vector3(39.6f, 0.5f, 137.5f), true).transform.parent = props.transform;
-		Prop<Chest>("Chest", new Vector3(39.6f, 0.5f, 135.8f), true).transform.parent = props.transform;
+		Prop<Crate>("Crate", new Vector3(45.6f, 0.5f, 141f), true).transform.parent = props.transform;
+		Prop<Chest>("Chest", new Vector3(45.6f, 0.5f, 139.3f), true).transform.parent = props.transform;
 		Prop<Crate>("Crate", new Vector3(30f, 0.5f, 140f), true).transform.parent = props.transform;
 		Prop<Barrel>("Barrel", new Vector3(52f, 0.5f, 140f), true).transform.parent = props.transform;
 		return props;

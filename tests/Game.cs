@@ -30,9 +30,10 @@ public abstract class LevelTest
 		NewWeaponDisplay.newWeaponDisplayActive = false;
 		KZSpriteCamera.bShowContinueScreen = false;
 		GlobalRegistry.CurrentAttackIsSpecial = false;
-		GlobalRegistry.FreezePlayerInput = false;
-		GlobalRegistry.HideHud = false;
 		GlobalRegistry.PlayerInvincible = false;
+		GlobalRegistry.FreezePlayerInput = false;
+		GlobalRegistry.TotalCrystalsCollected = 0;
+		GlobalRegistry.HideHud = false;
 		ComMessage.messagePlaying = false;
 		Game.cinematicPlaying = false;
 		Game.haltSpawning = false;
@@ -40,7 +41,7 @@ public abstract class LevelTest
 		Game.loadingScreenActive = false;
 		KZ_AudioManager.CinematicPlaying = false;
 		typeof(NewWeaponDisplay).GetField("activate", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-		MoveArrowDisplay.SectorTwoWaypoint = null;
+		MoveArrowDisplay.SectorFiveWaypoint = null;
 		Sector5.HydrantsDefeated = 0;
 		Sector5.SetHydrantRemoveTimer = false;
 		LoadLevelInBackground.progress = 0f;

@@ -42,7 +42,7 @@ public class SectorTests : LevelTest
 	{
 		KZMainCharacter player = Begin("ONE");
 		int hurt = player.Health -= 10;
-		Play("press W\nseconds 1.3\nrelease W\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 3");
+		Play("press A\nseconds 0.7\nrelease A\npress W\nseconds 0.7\nrelease W\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 3");
 		Assert.Null(GameObject.Find("Sector1/Crate"));
 		Assert.Null(GameObject.Find("Sector1/Chest"));
 		Assert.True(player.Points > 0);
@@ -50,14 +50,10 @@ public class SectorTests : LevelTest
 	}
 
 	[Fact]
-	public void AfterAMinuteTheArrowPointsToTheKeysStrongboxWhoseKeyEndsSectorTwoAndSectorFourGivesTheSplashGloves()
+	public void TheKeyFromTheStrongboxesEndsSectorTwoAndSectorFourGivesTheSplashGloves()
 	{
 		KZMainCharacter player = Begin("TWO");
 		Assert.Equal(Sector2.SectorState.COLLECT_KEY, Game.sector2.CurrentState);
-		Play("seconds 47");
-		Assert.Null(MoveArrowDisplay.SectorTwoWaypoint);
-		Play("seconds 3");
-		Assert.NotNull(MoveArrowDisplay.SectorTwoWaypoint.GetComponent<WelkStrongbox>());
 		Play("press W\nseconds 1.2\nrelease W\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 4.5");
 		Play("press W\nseconds 0.3\nrelease W\npress A\nseconds 0.4\nrelease A\npress D\nseconds 0.8\nrelease D\npress S\nseconds 0.35\nrelease S\npress A\nseconds 0.8\nrelease A\nframes 1");
 		Assert.True(Game.sector2.KeyCollected);
@@ -78,6 +74,7 @@ public class SectorTests : LevelTest
 		Play("seconds 16");
 		Assert.Equal(Sector5.SectorState.WAIT_FOR_MOVIE, Game.sector5.CurrentState);
 		Assert.True(Game.sector5.FinalCutsceneTrigger.collider.isTrigger);
+		Assert.Same(Game.sector5.FinalWaypoint, MoveArrowDisplay.SectorFiveWaypoint);
 		Play("press S\nseconds 1.2\nrelease S\nseconds 1.5");
 		Assert.Equal(Game.Sector.EIGHT, Game.currentSector);
 		Assert.Equal(Sector8.SectorState.START_BATTLE, Game.sector8.CurrentState);
