@@ -15,7 +15,7 @@ public static partial class Levels
 		Transform interactive = environment.transform.Find("InteractiveObjects");
 
 		Sector1 one = game.GetComponentInChildren<Sector1>();
-		GameObject wall = Box(environment, "InvisibleWall", "Default", new Vector3(41f, 2f, 124f), new Vector3(10f, 4f, 1f));
+		GameObject wall = Box(environment, "InvisibleWall", "Default", new Vector3(41f, 2f, 124f), new Vector3(44f, 4f, 1f));
 		one.invisibleWall = wall.AddComponent<InvisibleWall>();
 		one.sectorCloseEventPrefab = Movie("Sector1Close", 1);
 		one.GameHintTrigger = HintTrigger(environment, "MuckmenHint", new Vector3(41f, 1f, 128f), HintDisplay.HintType.DEFEAT_MUCKMEN);

@@ -37,6 +37,39 @@ public class SectorTests : LevelTest
 		return printed.ToString().Split(Environment.NewLine);
 	}
 
+	/// <summary>
+	/// Plays on while the spawned enemies fall one at a time, as the code fells them with Die, until
+	/// the sector's objective is met; one at a time, as a player's blows would, so that the crystals
+	/// that each drops go back to their pool before it runs dry.
+	/// </summary>
+	static void DefeatEnemiesUntil(Func<bool> met)
+	{
+		for (int i = 0; i < 60 && !met(); i++)
+		{
+			Play("seconds 1.5");
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+			if (enemies.Length > 0)
+			{
+				enemies[0].GetComponent<AIController>().Die();
+			}
+		}
+	}
+
+	[Fact]
+	public void TenDefeatedEnemiesGiveTheGakBlasterAndOpenTheExitToSectorTwo()
+	{
+		KZMainCharacter player = Begin("ONE");
+		Play("press W\nseconds 1.5\nrelease W");
+		DefeatEnemiesUntil(() => Game.sector1.CurrentState == Sector1.SectorState.WAIT_FOR_EXIT);
+		Assert.NotNull(player.GakBlaster);
+		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
+		Assert.True(Game.sector1.invisibleWall.collider.isTrigger);
+		Play("seconds 5\ntap Return\nseconds 0.5\npress W\nseconds 3\nrelease W");
+		Assert.Equal(4.5f, Vector3.Distance(new Vector3(41f, 2f, 120f), Game.sector1.ExitGate.transform.position), 1);
+		Assert.Equal(Game.Sector.TWO, Game.currentSector);
+		Assert.True(HintDisplay.HintDisplayed);
+	}
+
 	[Fact]
 	public void StaffKnocksTheCrateIntoTheChestAndBothBreakDroppingACrystalAndHealth()
 	{
@@ -62,6 +95,21 @@ public class SectorTests : LevelTest
 		Assert.InRange(Vector3.Distance(new Vector3(-87.03f, 0f, 28.09f), player.transform.position), 0f, 0.5f);
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 		Assert.NotNull(player.SplashGloves);
+	}
+
+	[Fact]
+	public void SectorFoursTwoWavesAndItsCommanderFallAndSectorFiveGivesTheHeatray()
+	{
+		KZMainCharacter player = Begin("FOUR");
+		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
+		Play("seconds 3.5\ntap Return\nseconds 0.5");
+		DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERBATTLE);
+		Assert.True(HintDisplay.HintDisplayed);
+		DefeatEnemiesUntil(() => Game.currentSector != Game.Sector.FOUR);
+		Assert.Equal(Game.Sector.FIVE, Game.currentSector);
+		Play("seconds 1");
+		Assert.NotNull(player.HeatrayGun);
+		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 	}
 
 	[Fact]
