@@ -602,7 +602,7 @@ namespace UnityEngine
 		static bool Serialized(FieldInfo f)
 		{
 			Type type = f.FieldType;
-			return !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && (!type.IsGenericType || type.GetGenericTypeDefinition() == typeof(List<>));
+			return !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && (!type.IsGenericType || type.GetGenericTypeDefinition() == typeof(List<>));
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map, int depth)
@@ -636,7 +636,7 @@ namespace UnityEngine
 				}
 				return list;
 			}
-			if (type.IsSerializable && depth < 8 && type.Assembly != typeof(object).Assembly && type.Assembly != typeof(Runtime).Assembly)
+			if (type.IsDefined(typeof(SerializableAttribute), false) && depth < 8 && type.Assembly != typeof(object).Assembly && type.Assembly != typeof(Runtime).Assembly)
 			{
 				object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
 				for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
