@@ -34,6 +34,7 @@ public class EnemyTests : LevelTest
 		{
 			Play("tap Mouse0\nseconds 0.2");
 		}
+		Play("seconds 2");
 		Assert.True(GlobalRegistry.TotalCrystalsCollected > 0);
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(AI_MuckmanBruiser)), o => ((AIController)o).HasDied);
 	}

@@ -14,6 +14,7 @@ public abstract class LevelTest
 	protected LevelTest()
 	{
 		EngineHost.Reset();
+		UnityEngine.Random.seed = 1;
 		Levels.Register();
 		MenuDisplay.current_menu = "none";
 		MenuDisplay.switchFrame = false;

@@ -6,7 +6,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int nextId = 1;
+		internal static int nextId = 1;
 
 		int instanceId = nextId++;
 

@@ -54,6 +54,7 @@ namespace UnityEngine
 			deferred.Clear();
 			pendingLevel = null;
 			loading = false;
+			Object.nextId = 1;
 		}
 
 		internal static void Register(GameObject go)
