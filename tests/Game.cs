@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -58,6 +59,27 @@ public abstract class LevelTest
 	{
 		InputScript.Run(script);
 		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	/// <summary>Loads the level, if one is named, and plays the script; gives back what a player would have seen printed.</summary>
+	protected static string Printed(string script, string level = null)
+	{
+		TextWriter console = Console.Out;
+		StringWriter printed = new StringWriter();
+		Console.SetOut(printed);
+		try
+		{
+			if (level != null)
+			{
+				Load(level);
+			}
+			Play(script);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return printed.ToString();
 	}
 }
 

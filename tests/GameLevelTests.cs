@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -28,19 +27,8 @@ public class GameLevelTests : LevelTest
 	[Fact]
 	public void PlayOnTheMainMenuShowsTheIntroMovieThenStartsSectorOne()
 	{
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try
-		{
-			Load("MainMenu");
-			Play("frames 30\nclick 204 190\nseconds 3");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		string[] levels = Array.FindAll(printed.ToString().Split('\n'), line => line.StartsWith("[level]"));
+		string printed = Printed("frames 30\nclick 204 190\nseconds 3", "MainMenu");
+		string[] levels = Array.FindAll(printed.Split('\n'), line => line.StartsWith("[level]"));
 		Assert.Equal(new[] { "[level] MainMenu", "[level] IntroVideo", "[level] GameLevel" }, Array.ConvertAll(levels, line => line.Trim()));
 		Assert.Equal(Game.Sector.ONE, Game.currentSector);
 		Assert.Same(Game.player.BoxingStaff, Game.player.CurrentWeapon);

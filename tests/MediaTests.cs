@@ -53,19 +53,8 @@ public class MediaTests : LevelTest
 	[Fact]
 	public void MenuClickSoundIsHeardOnceForItsLength()
 	{
-		Load("MainMenu");
-		StringWriter output = new StringWriter();
-		TextWriter console = Console.Out;
-		Console.SetOut(output);
-		try
-		{
-			Play("frames 30\nmouse 204 130\npress Mouse0\nframes 1");
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Single(output.ToString().Split('\n'), line => line.Trim() == "[sound] ButtonClick");
+		string output = Printed("frames 30\nmouse 204 130\npress Mouse0\nframes 1", "MainMenu");
+		Assert.Single(output.Split('\n'), line => line.Trim() == "[sound] ButtonClick");
 		Assert.Single(Playing());
 		Play("seconds 0.3");
 		Assert.Empty(Playing());

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -19,23 +18,6 @@ public class MenuTests : LevelTest
 	{
 		Load("MainMenu");
 		Play("frames 10");
-	}
-
-	/// <summary>Plays the script and gives back what a player would have seen printed.</summary>
-	static string Printed(string script)
-	{
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try
-		{
-			Play(script);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return printed.ToString();
 	}
 
 	[Fact]

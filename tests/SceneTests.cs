@@ -1,28 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Levels whose jobs print what a player would see: the test reads standard output.</summary>
 public abstract class PrintingLevelTest : LevelTest
 {
-	protected static string Printed(string script)
-	{
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try
-		{
-			Play(script);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return printed.ToString();
-	}
-
 	protected static GameObject[] Named(string name)
 	{
 		List<GameObject> found = new List<GameObject>();

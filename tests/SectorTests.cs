@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -18,23 +17,6 @@ public class SectorTests : LevelTest
 		Load("IntroVideo");
 		Play("seconds 11");
 		return Game.player;
-	}
-
-	/// <summary>Plays the script and gives the lines that it printed.</summary>
-	static string[] Printed(string script)
-	{
-		TextWriter console = Console.Out;
-		StringWriter printed = new StringWriter();
-		Console.SetOut(printed);
-		try
-		{
-			Play(script);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return printed.ToString().Split(Environment.NewLine);
 	}
 
 	/// <summary>
@@ -136,7 +118,7 @@ public class SectorTests : LevelTest
 		Begin("EIGHT");
 		Assert.Equal(Sector8.SectorState.START_BATTLE, Game.sector8.CurrentState);
 		GameObject.Find("GeneralMuckington(Clone)").GetComponent<AIController>().Die();
-		string[] printed = Printed("seconds 2");
+		string[] printed = Printed("seconds 2").Split(Environment.NewLine);
 		Assert.Contains("[sound] MuckingtonDefeat", printed);
 		Assert.Equal(new[] { "[level] OutroVideo", "[level] GameWon" }, Array.FindAll(printed, line => line.StartsWith("[level]")));
 		GameWon won = Camera.main.GetComponent<GameWon>();
