@@ -37,10 +37,8 @@ public static partial class Levels
 
 	static GameObject Box(GameObject parent, string name, string layer, Vector3 position, Vector3 size)
 	{
-		GameObject box = Child(parent, name);
-		box.layer = LayerMask.NameToLayer(layer);
-		box.transform.position = position;
-		box.AddComponent<BoxCollider>().size = size;
+		GameObject box = Block(name, layer, position, size);
+		box.transform.parent = parent.transform;
 		return box;
 	}
 
