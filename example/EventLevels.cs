@@ -40,8 +40,8 @@ public static partial class Levels
 
 	/// <summary>
 	/// A crate that the graph stores and focuses, moves while it tints it, turns, grows and opens
-	/// with a sound; then a blob spawned and attached on top, a spark spawned and destroyed, and the
-	/// blob raised.
+	/// with a sound; then a blob spawned and attached on top, a spark spawned while a delay runs and
+	/// destroyed after it, and the blob raised.
 	/// </summary>
 	static void EventSystem()
 	{
@@ -76,10 +76,10 @@ public static partial class Levels
 		spawnBlob.TargetObject = blob;
 		KZ_EventData keepBlob = Node(10, "STOREFOCUS", 11);
 		keepBlob.SetFocusName = "Blob";
-		KZ_EventData attach = Node(11, "ATTACH", 12);
+		KZ_EventData attach = Node(11, "ATTACH", 17);
 		attach.TargetObject = crate;
 		attach.Translate = Vector3.up;
-		KZ_EventData spawnSpark = Node(12, "INSTANTIATE", 13);
+		KZ_EventData spawnSpark = Node(12, "INSTANTIATE");
 		spawnSpark.TargetObject = spark;
 		KZ_EventData wait = Node(13, "DELAY", 14);
 		wait.Duration = 0.5f;
@@ -89,6 +89,6 @@ public static partial class Levels
 		raise.Translate = new Vector3(0f, 2f, 0f);
 
 		EventGraph("CrateEvents", store, focus, Node(2, "CONDUIT", 3, 4), move, tint, turn, grow, open, sound,
-			spawnBlob, keepBlob, attach, spawnSpark, wait, Node(14, "DESTROY", 15), backToBlob, raise);
+			spawnBlob, keepBlob, attach, Node(17, "CONDUIT", 13, 12), spawnSpark, wait, Node(14, "DESTROY", 15), backToBlob, raise);
 	}
 }

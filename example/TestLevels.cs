@@ -42,6 +42,7 @@ public static partial class Levels
 		spawner.WelkGuardElite = EngineHost.Prefab(new GameObject("WelkGuardElite"));
 		spawner.WelkCommander = EngineHost.Prefab(new GameObject("WelkCommander"));
 		spawner.GeneralMuckington = EngineHost.Prefab(new GameObject("GeneralMuckington"));
+		spawner.UndergroundSoldier = EngineHost.Prefab(new GameObject("UndergroundSoldier"));
 		spawner.Roland = EngineHost.Prefab(new GameObject("Roland"));
 		spawner.Takoda = EngineHost.Prefab(new GameObject("Takoda"));
 		spawner.Jessie = EngineHost.Prefab(new GameObject("Jessie"));

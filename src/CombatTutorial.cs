@@ -91,8 +91,7 @@ public class CombatTutorial : ExtendedBehaviour
         KZSpriteCollection.AddSprite(numKey);
         KZSpriteCollection.AddSprite(numKeyDesc);
 
-        // No CycleImage is started here, so changeImage stays false and the number key keeps its
-        // blank frame on the first screen.
+        changeImage = true;
         StartCoroutine(ChangeScreen(3f));
     }
 
@@ -122,6 +121,7 @@ public class CombatTutorial : ExtendedBehaviour
                     StartCoroutine(ChangeScreen(3f));
                     
                     currentScreen = DisplayScreen.WEAPONSCROLL;
+                    changeImage = true;
                 }
                 break;
 
@@ -139,11 +139,11 @@ public class CombatTutorial : ExtendedBehaviour
                     StartCoroutine(ChangeScreen(5f));
 
                     currentScreen = DisplayScreen.RIGHTCLICK;
+                    changeImage = true;
                 }
                 else if (changeImage)
                 {
-                    // Frame cycling runs only after some CycleImage has set changeImage; each step
-                    // starts the next timer until the last frame is reached.
+                    // Each step starts the next timer until the last frame is reached.
                     if (currentImage == 0)
                     {
                         lMouseClick.TexturePosition = lMouseClick_Texture;
@@ -183,6 +183,7 @@ public class CombatTutorial : ExtendedBehaviour
                     StartCoroutine(ChangeScreen(5f));
 
                     currentScreen = DisplayScreen.WEAPONSCROLL;
+                    changeImage = true;
                 }
 				else if (changeImage)
                 {

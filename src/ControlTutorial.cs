@@ -65,8 +65,7 @@ public class ControlTutorial : ExtendedBehaviour
         KZSpriteCollection.AddSprite(moveKeys);
         KZSpriteCollection.AddSprite(moveKeysDesc);
 		
-        // Nothing starts CycleImage here, so the move-key frames stay blank until some other path
-        // sets changeImage.
+        changeImage = true;
         StartCoroutine(ChangeScreen(3f));
     }
 
@@ -89,6 +88,7 @@ public class ControlTutorial : ExtendedBehaviour
 					
                     StartCoroutine(ChangeScreen(3f));
                     currentScreen = DisplayScreen.JUMPKEYS;
+                    changeImage = true;
                 }
                 else if (changeImage)
                 {

@@ -244,7 +244,6 @@ public class ControlsMenu : MonoBehaviour
 	/// </summary>
 	public void ApplyButtonClicked()
 	{
-		KZ_AudioManager.ForceSound(MuckwarsHUD.Sound_ButtonOver, Vector3.zero);
 		MenuDisplay.ShowMenu("options");
 	}
 	
@@ -254,7 +253,6 @@ public class ControlsMenu : MonoBehaviour
 	/// </summary>
 	public void CancelButtonClicked()
 	{
-		KZ_AudioManager.ForceSound(MuckwarsHUD.Sound_ButtonOver, Vector3.zero);
 		WaitingForKey = false;
 		for(int i = 0; i < RowCount; i++)
 		{

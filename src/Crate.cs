@@ -104,6 +104,8 @@ public class Crate : DestructibleObject {
 					ernie.Knockback(this.transform.position, knockbackMagnitude);
 				}
 				Break(c.gameObject.transform.position);
+				gameObject.tag = "Untagged";
+				isBroken = true;
 			}
 		}
 	}

@@ -70,8 +70,8 @@ public class KZCamera : ExtendedBehaviour {
 			{
 				if(MenuDisplay.CurrentMenu == "pause")
 				{
-					// Both flags are cleared so the next Escape in Update counts as a new press
-					// and reopens the pause menu.
+					// Both flags are cleared so this press is not read again; the end of the
+					// coroutine arms them, so the next Escape in Update reopens the pause menu.
 					DownLastFrame = DownThisFrame = false;
 					MenuDisplay.pause.ResumeButtonClicked();
 				} else if(MenuDisplay.CurrentMenu == "options")
@@ -94,6 +94,7 @@ public class KZCamera : ExtendedBehaviour {
 			// zero while paused.
 			yield return new WaitForSeconds(0.000001f);
 		}
+		DownLastFrame = true;
 		StopCoroutine("WaitForKeyPress");
 		yield break;
 	}

@@ -93,6 +93,8 @@ public class KZ_AudioManager : ExtendedBehaviour
 	
 	// Pooled sources to recycle repeated audio systems
 	private Queue<AudioSource> AudioQueue;
+	// The sources that PauseSFX paused, for it to resume
+	private List<AudioSource> PausedSources = new List<AudioSource>();
 	private GameObject SFXContainer;
 	private static int ASCounter = 0;
 
@@ -237,22 +239,23 @@ public class KZ_AudioManager : ExtendedBehaviour
 			AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
 			foreach (AudioSource a in sources)
 			{
-				if (a != MusicAudio)
+				if (a != MusicAudio && a.isPlaying)
 				{
 					a.Pause();
+					PausedSources.Add(a);
 				}
 			}
 		}
 		else
 		{
-			AudioSource[] sources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
-			foreach (AudioSource a in sources)
+			foreach (AudioSource a in PausedSources)
 			{
-				if (a != MusicAudio && a.gameObject.tag != "alp")
+				if (a != null && a.gameObject.tag != "alp")
 				{
 					a.Play();
 				}
 			}
+			PausedSources.Clear();
 		}
 	}
 	

@@ -177,11 +177,12 @@ public class KZ_EventSystem : MonoBehaviour {
 				{
 					ActivateEvent(o);
 				}
+				CurrentEventComponent = null;
 			break;
 		}
 		
 		// CurrentEvent is read again here; a conduit's recursive calls have changed it, but no
-		// component is set for a conduit.
+		// component is left set for a conduit.
 		if(CurrentEventComponent)
 		{
 			//Build Data!

@@ -375,11 +375,11 @@ public class MainMenu : ExtendedBehaviour
 		
 		if ( VisitButton.PointInBounds( MouseX, MouseY ) && MenuDisplay.CurrentMenu == "none" )
 		{
-			VisitButton.TexturePosition = LinkBtn;
+			VisitButton.TexturePosition = LinkBtnOver;
 		}
 		else
 		{
-			VisitButton.TexturePosition = LinkBtnOver;
+			VisitButton.TexturePosition = LinkBtn;
 		}
 		
 		UpdateResolution();

@@ -71,8 +71,8 @@ public class MuckCritterGrenadeController : ExtendedBehaviour
 				KZMainCharacter character = hit.gameObject.GetComponent<KZMainCharacter>();
 				if ((bool)character)
 				{
-					character.Pushback(CachedTransform.position, 1f);
 					character.Health -= Damage;
+					character.Pushback(CachedTransform.position, 1f);
 				}
 				AIController ai = hit.gameObject.GetComponent<AIController>();
 				if ((bool)ai)

@@ -182,7 +182,15 @@ public class Program : ExtendedBehaviour
 
     public void Create_UndergroundSoldier()
     {
-        
+        GameObject p = (GameObject)Instantiate(UndergroundSoldier);
+        p.transform.parent = Characters.transform;
+        p.tag = "Friendly";
+
+        System.Random rand = new System.Random();
+        GameObject[] waypoints = GameObject.FindGameObjectsWithTag("waypoint");
+
+        p.transform.position = waypoints[rand.Next(0, waypoints.Length)].transform.position;
+        DCharacters[GetUniqueId()] = p;
     }
 
 

@@ -94,6 +94,22 @@ public class EnemyTests : LevelTest
 	}
 
 	[Fact]
+	public void TheGeneralsCritterGrenadeHurtsThePlayerInItsBurst()
+	{
+		Load("GameLevel");
+		Play("seconds 10.5");
+		KZMainCharacter player = Game.player;
+		GlobalRegistry.PlayerInvincible = true;
+		Place("AI_GeneralMuckington", player);
+		Assert.True(Seen("MuckCritterGrenade(Clone)", 30f));
+		GlobalRegistry.PlayerInvincible = false;
+		Play("press S\nseconds 0.4\nrelease S");
+		int health = player.Health;
+		Assert.True(Seen("CritterGrenadeExplosion(Clone)", 6f));
+		Assert.True(player.Health < health);
+	}
+
+	[Fact]
 	public void LosingTheLastLifeLoadsGameLostWhoseButtonReturnsToTheMainMenu()
 	{
 		KZMainCharacter player = WalkIntoSectorOne();

@@ -24,6 +24,11 @@ public class GameLevelTests : LevelTest
 		return new Vector3(v.x, 0f, v.z);
 	}
 
+	static object Field(object owner, string name)
+	{
+		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+
 	[Fact]
 	public void PlayOnTheMainMenuShowsTheIntroMovieThenStartsSectorOne()
 	{
@@ -123,15 +128,18 @@ public class GameLevelTests : LevelTest
 	[Fact]
 	public void OpeningHintRadioMessageAndControlTutorialFollowTheLoadingScreen()
 	{
-		Begin();
+		Begin("StartWithGakblaster");
 		Play("seconds 2");
 		Assert.True(HintDisplay.HintDisplayed);
 		Play("seconds 4");
 		Assert.False(HintDisplay.HintDisplayed);
 		Assert.True(ComMessage.messagePlaying);
-		Play("seconds 12");
+		Play("seconds 10");
 		Assert.False(ComMessage.messagePlaying);
 		Assert.True(Game.tutorial.tutorialPlaying);
+		ControlTutorial control = Game.tutorial.GetComponent<ControlTutorial>();
+		Assert.Equal(Field(control, "aKey_Texture"), ((KZSprite)Field(control, "moveKeys")).TexturePosition);
+		Assert.Contains("Cycle!", Printed("seconds 10"));
 	}
 
 	[Fact]
@@ -146,7 +154,11 @@ public class GameLevelTests : LevelTest
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(GlobalRegistry.FreezePlayerInput);
 
-		Play("tap Escape\ntap Escape\nframes 2");
+		Play("mouse 100 100\ntap Escape\nframes 2");
+		Assert.Equal("pause", MenuDisplay.CurrentMenu);
+		Assert.Equal("[sound] Sound_Rollover" + Environment.NewLine + "Resume" + Environment.NewLine, Printed("tap Escape\nframes 2"));
+		Assert.Equal("none", MenuDisplay.CurrentMenu);
+		Play("tap Escape\nframes 2");
 		Assert.Equal("pause", MenuDisplay.CurrentMenu);
 		Play("click 400 154\nframes 2\nclick 370 149\nframes 2");
 		Assert.Equal("MainMenu", Application.loadedLevelName);

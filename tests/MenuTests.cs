@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -31,6 +32,10 @@ public class MenuTests : LevelTest
 	[Fact]
 	public void VisitPrintsTheSiteUrl()
 	{
+		MenuButton visit = (MenuButton)typeof(MainMenu).GetField("VisitButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Camera.main.GetComponent<MainMenu>());
+		Assert.Equal(MainMenu.LinkBtn, visit.TexturePosition);
+		Play("mouse 206 80\nframes 1");
+		Assert.Equal(MainMenu.LinkBtnOver, visit.TexturePosition);
 		Assert.Contains("[url] http://www.game-site.example/", Printed("click 206 80\nframes 1"));
 		Assert.Equal("none", MenuDisplay.CurrentMenu);
 	}
@@ -101,11 +106,14 @@ public class MenuTests : LevelTest
 	[Fact]
 	public void ControlsReassignAppliesCancelKeepsAndDefaultsRestore()
 	{
-		const string reassignForward = "click 300 219\nclick 260 52\ntap X\n";
-		Play(Options + Controls + reassignForward + "click 465 52\nframes 2");
+		const string reassignForward = "click 300 219\nclick 260 52\ntap ";
+		string printed = Printed(Options + Controls + reassignForward + "X\nclick 465 52\nframes 2");
+		Assert.Equal(6, printed.Split("[sound]").Length - 1);
 		Assert.Equal("options", MenuDisplay.CurrentMenu);
 		Assert.Equal(KeyCode.X, GlobalRegistry.Forward);
-		Play(Controls + reassignForward + "click 540 52\nframes 2");
+		Play(Controls + reassignForward + "Y\nclick 540 52\nframes 2");
+		Assert.Equal(KeyCode.X, GlobalRegistry.Forward);
+		Play(Controls + reassignForward + "Z\ntap Escape\nframes 2");
 		Assert.Equal(KeyCode.X, GlobalRegistry.Forward);
 		Play(Controls + "click 335 52\nclick 465 52\nframes 2");
 		Assert.Equal(KeyCode.W, GlobalRegistry.Forward);

@@ -65,7 +65,7 @@ public class TestComponentTests : PrintingLevelTest
 		Load("ProgramTest");
 		Play("frames 2");
 		Transform characters = GameObject.Find("Characters").transform;
-		Assert.Equal(12, characters.childCount);
+		Assert.Equal(13, characters.childCount);
 		Vector3[] waypoints = Array.ConvertAll(GameObject.FindGameObjectsWithTag("waypoint"), w => w.transform.position);
 		foreach (Transform character in characters)
 		{
@@ -75,7 +75,7 @@ public class TestComponentTests : PrintingLevelTest
 				continue;
 			}
 			Assert.Contains(character.position, waypoints);
-			bool friend = character.name.StartsWith("Roland") || character.name.StartsWith("Jessie") || character.name.StartsWith("Takoda");
+			bool friend = character.name.StartsWith("Roland") || character.name.StartsWith("Jessie") || character.name.StartsWith("Takoda") || character.name.StartsWith("UndergroundSoldier");
 			Assert.Equal(friend ? "Friendly" : "Enemy", character.tag);
 		}
 		Assert.NotNull(characters.Find("WelkCommander(Clone)"));

@@ -60,7 +60,7 @@ public class SectorTests : LevelTest
 		Play("press A\nseconds 0.7\nrelease A\npress W\nseconds 0.7\nrelease W\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 3");
 		Assert.Null(GameObject.Find("Sector1/Crate"));
 		Assert.Null(GameObject.Find("Sector1/Chest"));
-		Assert.True(player.Points > 0);
+		Assert.Equal(1, player.Points);
 		Assert.True(player.Health > hurt);
 	}
 
