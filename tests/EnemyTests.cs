@@ -39,6 +39,19 @@ public class EnemyTests : LevelTest
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(AI_MuckmanBruiser)), o => ((AIController)o).HasDied);
 	}
 
+	/// <summary>Beside the game level: a muck critter finds its way round a wall to the citizen it chases.</summary>
+	[Fact]
+	public void CritterChasesItsTargetAroundAWall()
+	{
+		Load("PathAroundWall");
+		AIController critter = GameObject.Find("Critter").GetComponent<AIController>();
+		Play("seconds 4");
+		Vector3 at = critter.transform.position;
+		Assert.InRange(Math.Abs(at.x), 5f, 8f);
+		Assert.InRange(at.z, 5f, 9f);
+		Assert.False(critter.LOSD);
+	}
+
 	static GameObject Place(string aiClass, KZMainCharacter player)
 	{
 		GameObject enemy = (GameObject)UnityEngine.Object.Instantiate(Levels.Enemy(aiClass));

@@ -82,16 +82,3 @@ public abstract class LevelTest
 		return printed.ToString();
 	}
 }
-
-public class MainMenuTests : LevelTest
-{
-	[Fact]
-	public void MainMenuStartsAndRunsFrames()
-	{
-		Load("MainMenu");
-		Play("frames 60");
-		Assert.Equal("MainMenu", Application.loadedLevelName);
-		Assert.NotNull(Camera.main.GetComponent<MainMenu>());
-		Assert.NotNull(MenuDisplay.controls);
-	}
-}

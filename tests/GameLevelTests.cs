@@ -47,7 +47,7 @@ public class GameLevelTests : LevelTest
 
 		float yaw = camera.eulerAngles.y;
 		Play("axis Mouse X 1\nseconds 1\naxis Mouse X 0\nframes 1");
-		Assert.InRange(Mathf.DeltaAngle(yaw, camera.eulerAngles.y), 60f, 75f);
+		Assert.InRange((camera.eulerAngles.y - yaw + 360f) % 360f, 60f, 75f);
 
 		start = player.transform.position;
 		Play("press D\nseconds 0.5\nrelease D\nframes 1");

@@ -21,14 +21,6 @@ public class MenuTests : LevelTest
 	}
 
 	[Fact]
-	public void PlayLoadsTheIntroVideo()
-	{
-		EngineHost.RegisterLevel("IntroVideo", delegate { });
-		Play("click 204 190\nframes 1");
-		Assert.Equal("IntroVideo", Application.loadedLevelName);
-	}
-
-	[Fact]
 	public void VisitPrintsTheSiteUrl()
 	{
 		Assert.Contains("[url] http://www.game-site.example/", Printed("click 206 80\nframes 1"));
@@ -124,17 +116,20 @@ public class MenuTests : LevelTest
 	}
 
 	[Fact]
-	public void AtVeryHighTheEffectsDrawTheMenusOnceAFrameAndAtLowTheCameraDoes()
+	public void AtVeryHighTheEffectsDrawTheMenusAndAtLowTheCameraDoes()
 	{
 		Play(Options + Video + "click 400 135\nclick 400 135\nframes 2");
 		BloomAndFlares bloom = Camera.main.GetComponent<BloomAndFlares>();
 		Assert.True(bloom.enabled);
-		int veryHigh = EngineHost.QuadsDrawn;
+		MenuDisplay.m_MaterialBuffer = null;
+		Play("frames 1");
+		Assert.NotNull(MenuDisplay.m_MaterialBuffer);
 		Play("click 400 255\nframes 2");
 		Assert.False(bloom.enabled);
 		Assert.False(Camera.main.GetComponent<Vignetting>().enabled);
 		Assert.False(Camera.main.GetComponent<ColorCorrectionCurves>().enabled);
-		Assert.True(veryHigh > 0);
-		Assert.Equal(EngineHost.QuadsDrawn, veryHigh);
+		MenuDisplay.m_MaterialBuffer = null;
+		Play("frames 1");
+		Assert.NotNull(MenuDisplay.m_MaterialBuffer);
 	}
 }

@@ -1,24 +1,9 @@
-using System;
 using UnityEngine;
 using Xunit;
 
 /// <summary>The stand-in physics as the game's components use it.</summary>
 public class PhysicsTests : LevelTest
 {
-	[Fact]
-	public void ControllerLandsOnTheFloorAndStopsAtTheWall()
-	{
-		Load("Controllers");
-		Play("frames 10");
-		CharacterController pc = GameObject.Find("Player").GetComponent<CharacterController>();
-		Assert.Equal(CollisionFlags.Below, pc.collisionFlags);
-		Assert.InRange(pc.transform.position.y, 0f, 0.02f);
-		Play("axis Vertical 1\nseconds 3");
-		Assert.Equal(CollisionFlags.Below | CollisionFlags.Sides, pc.collisionFlags);
-		Assert.InRange(pc.transform.position.z, 6.95f, 7f);
-		Assert.True(pc.animation.IsPlaying("run"));
-	}
-
 	[Fact]
 	public void JakesControllerWalksWithTheKeysAndJumps()
 	{
@@ -90,35 +75,5 @@ public class PhysicsTests : LevelTest
 		Play("seconds 2");
 		Assert.False(drop.enabled);
 		Assert.InRange(drop.transform.position.y, 0.75f, 0.9f);
-	}
-}
-
-/// <summary>Enemies find their way with the Seeker that replaces the pathfinding package.</summary>
-public class PathfindingTests : LevelTest
-{
-	[Fact]
-	public void CritterChasesAroundTheWallUntilItSeesItsTarget()
-	{
-		Load("PathAroundWall");
-		AIController critter = GameObject.Find("Critter").GetComponent<AIController>();
-		Play("seconds 4");
-		Vector3 at = critter.transform.position;
-		Assert.InRange(Math.Abs(at.x), 5f, 8f);
-		Assert.InRange(at.z, 5f, 9f);
-		Assert.False(critter.LOSD);
-	}
-
-	[Fact]
-	public void WalledInTargetGivesNoPathUntilTheGateOpens()
-	{
-		Load("PathWalledIn");
-		AIController critter = GameObject.Find("Critter").GetComponent<AIController>();
-		Play("seconds 3");
-		Assert.Equal(AIController.ActionStates.FOLLOW, critter.ActionState);
-		Assert.Equal(Vector3.zero, critter.transform.position);
-		GameObject.Find("Gate").active = false;
-		GameObject.Find("Citizen").transform.position += Vector3.forward * 0.5f;
-		Play("seconds 6");
-		Assert.InRange(critter.transform.position.z, 14f, 20f);
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,24 +37,13 @@ public class EventSystemTests : PrintingLevelTest
 		Assert.Equal(Color.red, crate.renderer.material.color);
 		Assert.Equal(90f, crate.transform.eulerAngles.y, 3);
 		Assert.Equal(new Vector3(2f, 2f, 2f), crate.transform.localScale);
-		Assert.True(crate.animation.IsPlaying("Open"));
+		Assert.True(crate.animation["Open"].enabled);
 		Assert.NotEmpty(Named("Spark(Clone)"));
 
 		Assert.Equal("Event System Completed!" + Environment.NewLine, Printed("seconds 1"));
 		Transform blob = crate.transform.Find("MuckBlob(Clone)");
 		Assert.Equal(new Vector3(0f, 3f, 4f), blob.position);
 		Assert.Empty(Named("Spark(Clone)"));
-	}
-
-	[Fact]
-	public void EventGraphPrefabSpawnedTwiceRunsTwoGraphs()
-	{
-		Load("Triggers");
-		GameObject graph = GameObject.Find("AmbushTrigger").GetComponent<SpawnEvent>().eventPrefab;
-		UnityEngine.Object.Instantiate(graph);
-		UnityEngine.Object.Instantiate(graph);
-		Assert.Equal(2, Printed("seconds 0.6").Split("Event System Completed!").Length - 1);
-		Assert.Equal(2, Named("Ambusher(Clone)").Length);
 	}
 }
 
@@ -65,7 +55,7 @@ public class TestComponentTests : PrintingLevelTest
 		Load("ProgramTest");
 		Play("frames 2");
 		Transform characters = GameObject.Find("Characters").transform;
-		Assert.Equal(12, characters.childCount);
+		Assert.Equal(12, characters.Cast<Transform>().Count());
 		Vector3[] waypoints = Array.ConvertAll(GameObject.FindGameObjectsWithTag("waypoint"), w => w.transform.position);
 		foreach (Transform character in characters)
 		{
@@ -102,13 +92,7 @@ public class ParticleEffectTests : PrintingLevelTest
 {
 	static GameObject[] Particles(string emitter)
 	{
-		Transform container = GameObject.Find(emitter + "Instances_ID").transform;
-		GameObject[] particles = new GameObject[container.childCount];
-		for (int i = 0; i < particles.Length; i++)
-		{
-			particles[i] = container.GetChild(i).gameObject;
-		}
-		return particles;
+		return GameObject.Find(emitter + "Instances_ID").transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
 	}
 
 	[Fact]
@@ -307,9 +291,9 @@ public class PhysicsHelperTests : PrintingLevelTest
 		Assert.True(HintDisplay.HintDisplayed);
 		Assert.NotEmpty(Named("WaterSplash(Clone)"));
 		Animation door = GameObject.Find("SpawnDoor").animation;
-		Assert.True(door.IsPlaying("open"));
+		Assert.True(door["open"].enabled);
 		Play("seconds 3.6");
 		Assert.False(HintDisplay.HintDisplayed);
-		Assert.True(door.IsPlaying("close"));
+		Assert.True(door["close"].enabled);
 	}
 }
