@@ -202,7 +202,7 @@ namespace UnityEngine
 			}
 		}
 
-		void Advance(float deltaTime)
+		internal void Advance(float deltaTime)
 		{
 			List<AnimationState> playing = states.FindAll(s => s.enabled);
 			foreach (AnimationState state in playing)
@@ -246,26 +246,6 @@ namespace UnityEngine
 				if (state.layer == layer && state.length > 0f)
 				{
 					state.normalizedTime = sum / total;
-				}
-			}
-		}
-
-		/// <summary>Advances the playing states of every enabled Animation on an active object of the scene.</summary>
-		internal static void Step(float deltaTime)
-		{
-			foreach (GameObject go in Runtime.Objects())
-			{
-				if (!go.activeFlag)
-				{
-					continue;
-				}
-				foreach (Component c in go.components.ToArray())
-				{
-					Animation animation = c as Animation;
-					if (animation != null && animation.enabledFlag && !animation.destroyed)
-					{
-						animation.Advance(deltaTime);
-					}
 				}
 			}
 		}

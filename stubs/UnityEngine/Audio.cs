@@ -90,7 +90,7 @@ namespace UnityEngine
 			}
 		}
 
-		void Advance(float deltaTime)
+		internal void Advance(float deltaTime)
 		{
 			if (paused)
 			{
@@ -120,26 +120,6 @@ namespace UnityEngine
 				if (oneShots[i] <= 0f)
 				{
 					oneShots.RemoveAt(i);
-				}
-			}
-		}
-
-		/// <summary>Advances every enabled source on an active object of the scene by a frame of real time.</summary>
-		internal static void Step(float deltaTime)
-		{
-			foreach (GameObject go in Runtime.Objects())
-			{
-				if (!go.activeFlag)
-				{
-					continue;
-				}
-				foreach (Component c in go.components.ToArray())
-				{
-					AudioSource source = c as AudioSource;
-					if (source != null && source.enabledFlag && !source.destroyed)
-					{
-						source.Advance(deltaTime);
-					}
 				}
 			}
 		}

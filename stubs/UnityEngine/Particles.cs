@@ -88,7 +88,7 @@ namespace UnityEngine
 			return useWorldSpace ? transform.position : Vector3.zero;
 		}
 
-		void Advance(float deltaTime)
+		internal void Advance(float deltaTime)
 		{
 			ParticleAnimator animator = gameObject.GetComponent<ParticleAnimator>();
 			List<Particle> alive = new List<Particle>(particleList.Length);
@@ -119,26 +119,6 @@ namespace UnityEngine
 			if (animator != null && animator.autodestruct && emitted && particleList.Length == 0)
 			{
 				Object.Destroy(gameObject);
-			}
-		}
-
-		/// <summary>Emits, ages and moves the particles of every enabled emitter on an active object of the scene.</summary>
-		internal static void Step(float deltaTime)
-		{
-			foreach (GameObject go in Runtime.Objects())
-			{
-				if (!go.activeFlag)
-				{
-					continue;
-				}
-				foreach (Component c in go.components.ToArray())
-				{
-					ParticleEmitter emitter = c as ParticleEmitter;
-					if (emitter != null && emitter.enabled && !emitter.destroyed)
-					{
-						emitter.Advance(deltaTime);
-					}
-				}
 			}
 		}
 	}

@@ -447,6 +447,26 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>Advances each live component of the type (an enabled one, if it is a Behaviour) on an active object of the scene.</summary>
+		static void Step<T>(Action<T> advance) where T : Component
+		{
+			foreach (GameObject go in Objects())
+			{
+				if (!go.activeFlag)
+				{
+					continue;
+				}
+				foreach (Component c in go.components.ToArray())
+				{
+					Behaviour b = c as Behaviour;
+					if (c is T && !c.destroyed && (b == null || b.enabledFlag))
+					{
+						advance((T)c);
+					}
+				}
+			}
+		}
+
 		internal static void Build(Action builder)
 		{
 			bool was = loading;
@@ -510,9 +530,9 @@ namespace UnityEngine
 			Broadcast("Update", null, true);
 			RunCoroutines(false);
 			RunInvocations();
-			Animation.Step(frameDelta);
-			AudioSource.Step(1f / 60f);
-			ParticleEmitter.Step(frameDelta);
+			Step<Animation>(animation => animation.Advance(frameDelta));
+			Step<AudioSource>(source => source.Advance(1f / 60f));
+			Step<ParticleEmitter>(emitter => emitter.Advance(frameDelta));
 			Broadcast("LateUpdate", null, true);
 			Camera.Render();
 			Broadcast("OnGUI", null, false);
