@@ -16,7 +16,7 @@ public static class InputScript
 	public static void Run(TextReader script)
 	{
 		string line;
-		while ((line = script.ReadLine()) != null && !EngineHost.QuitRequested)
+		while ((line = script.ReadLine()) != null)
 		{
 			string[] words = line.Trim().Split(new char[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0 || words[0].StartsWith("#"))

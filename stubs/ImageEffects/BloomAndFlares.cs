@@ -6,6 +6,6 @@ public class BloomAndFlares : MonoBehaviour
 {
 	void OnRenderImage()
 	{
-		SendMessage("RenderHUD", SendMessageOptions.DontRequireReceiver);
+		gameObject.SendMessage("RenderHUD");
 	}
 }

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public AnimationClip clip;
 
-		public bool playAutomatically = true;
-
 		/// <summary>The wrap mode of the states whose own mode is Default.</summary>
 		public WrapMode wrapMode = WrapMode.Default;
 
@@ -23,24 +21,12 @@ namespace UnityEngine
 			get { return states.Find(s => s.name == name); }
 		}
 
-		public bool isPlaying
-		{
-			get { return states.Exists(s => s.enabled); }
-		}
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState state = this[name];
-			return state != null && state.enabled;
-		}
-
 		public void AddClip(AnimationClip clip, string newName)
 		{
 			RemoveClip(newName);
 			AnimationState state = new AnimationState();
 			state.clip = clip;
 			state.name = newName;
-			state.wrapMode = clip == null ? WrapMode.Default : clip.wrapMode;
 			states.Add(state);
 		}
 
@@ -94,13 +80,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>The old form: Mix plays the state beside the others, the other modes stop them all.</summary>
+		/// <summary>The old form: Mix plays the state beside the others.</summary>
 		public bool Play(string animation, AnimationPlayMode mode)
 		{
-			if (mode != AnimationPlayMode.Mix)
-			{
-				return Play(animation, PlayMode.StopAll);
-			}
 			AnimationState state = this[animation];
 			if (state == null)
 			{
@@ -113,16 +95,11 @@ namespace UnityEngine
 
 		public void CrossFade(string animation)
 		{
-			CrossFade(animation, 0.3f, PlayMode.StopSameLayer);
+			CrossFade(animation, 0.3f);
 		}
 
+		/// <summary>Fades the state in and the others of its layer out over fadeLength; those stop when faded out.</summary>
 		public void CrossFade(string animation, float fadeLength)
-		{
-			CrossFade(animation, fadeLength, PlayMode.StopSameLayer);
-		}
-
-		/// <summary>Fades the state in and the others of its layer (or all) out over fadeLength; those stop when faded out.</summary>
-		public void CrossFade(string animation, float fadeLength, PlayMode mode)
 		{
 			AnimationState state = this[animation];
 			if (state == null)
@@ -131,7 +108,7 @@ namespace UnityEngine
 			}
 			foreach (AnimationState other in states)
 			{
-				if (other != state && other.enabled && (mode == PlayMode.StopAll || other.layer == state.layer))
+				if (other != state && other.enabled && other.layer == state.layer)
 				{
 					other.FadeTo(0f, fadeLength, true);
 				}
@@ -139,18 +116,13 @@ namespace UnityEngine
 			state.FadeTo(1f, fadeLength, false);
 		}
 
+		/// <summary>Fades the state's weight towards targetWeight over 0.3 s; the other states are left as they are.</summary>
 		public void Blend(string animation, float targetWeight)
-		{
-			Blend(animation, targetWeight, 0.3f);
-		}
-
-		/// <summary>Fades the state's weight towards targetWeight; the other states are left as they are.</summary>
-		public void Blend(string animation, float targetWeight, float fadeLength)
 		{
 			AnimationState state = this[animation];
 			if (state != null)
 			{
-				state.FadeTo(targetWeight, fadeLength, false);
+				state.FadeTo(targetWeight, 0.3f, false);
 			}
 		}
 
@@ -187,7 +159,7 @@ namespace UnityEngine
 
 		internal override void Message(string name)
 		{
-			if (name == "Awake" && playAutomatically && enabledFlag)
+			if (name == "Awake" && enabledFlag)
 			{
 				Play();
 			}
@@ -359,8 +331,6 @@ namespace UnityEngine
 	{
 		internal float lengthSeconds;
 
-		public WrapMode wrapMode;
-
 		public float length
 		{
 			get { return lengthSeconds; }
@@ -377,9 +347,7 @@ namespace UnityEngine
 	{
 		Default = 0,
 		Once = 1,
-		Loop = 2,
-		PingPong = 4,
-		ClampForever = 8
+		Loop = 2
 	}
 
 	public enum PlayMode
@@ -390,8 +358,6 @@ namespace UnityEngine
 
 	public enum AnimationPlayMode
 	{
-		Stop = 0,
-		Queue = 1,
 		Mix = 2
 	}
 }

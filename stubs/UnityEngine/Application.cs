@@ -1,10 +1,8 @@
-// Stand-in for the engine's Application: level loading through the host's level builders, URLs and quitting.
+// Stand-in for the engine's Application: level loading through the host's level builders, and URLs.
 namespace UnityEngine
 {
 	public static class Application
 	{
-		public static int loadedLevel = -1;
-
 		public static string loadedLevelName = "";
 
 		public static string dataPath = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Assets");
@@ -32,24 +30,11 @@ namespace UnityEngine
 		{
 			Debug.Output("[url] " + url);
 		}
-
-		public static void Quit()
-		{
-			Debug.Output("[quit]");
-			EngineHost.quit = true;
-		}
 	}
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
 		OSXWebPlayer = 3,
-		OSXDashboardPlayer = 4,
-		WindowsWebPlayer = 5,
-		WindowsEditor = 7,
-		IPhonePlayer = 8,
 		LinuxPlayer = 13
 	}
 }

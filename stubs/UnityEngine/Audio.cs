@@ -142,7 +142,6 @@ namespace UnityEngine
 	public enum AudioRolloffMode
 	{
 		Logarithmic = 0,
-		Linear = 1,
-		Custom = 2
+		Linear = 1
 	}
 }

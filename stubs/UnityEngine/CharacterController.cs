@@ -85,7 +85,7 @@ namespace UnityEngine
 				hit.point = contact.point;
 				hit.normal = contact.normal;
 				hit.moveDirection = contact.direction;
-				gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
+				gameObject.SendMessage("OnControllerColliderHit", hit);
 			}
 			return flags;
 		}

@@ -1,4 +1,4 @@
-// Stand-in for the engine's colliders: a box, a sphere, a capsule, and a mesh taken as its bounds,
+// Stand-in for the engine's colliders: a box, a sphere, and a mesh taken as its bounds,
 // each a simple shape in world space for the stand-in physics.
 using System;
 
@@ -7,14 +7,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool isTrigger;
-
-		internal bool enabledFlag = true;
-
-		public bool enabled
-		{
-			get { return enabledFlag; }
-			set { enabledFlag = value; }
-		}
 
 		internal Rigidbody attachedRigidbody
 		{
@@ -45,7 +37,7 @@ namespace UnityEngine
 		/// <summary>Takes part in physics: enabled, on an active object of the scene.</summary>
 		internal bool Live
 		{
-			get { return enabledFlag && !destroyed && gameObject.activeFlag && gameObject.InScene; }
+			get { return !destroyed && gameObject.activeFlag && gameObject.InScene; }
 		}
 
 		internal static float MaxAbs(float a, float b)
@@ -72,8 +64,6 @@ namespace UnityEngine
 
 	public sealed class SphereCollider : Collider
 	{
-		public Vector3 center = Vector3.zero;
-
 		public float radius = 0.5f;
 
 		internal override Shape Shape
@@ -81,35 +71,8 @@ namespace UnityEngine
 			get
 			{
 				Vector3 scale = transform.lossyScale;
-				Vector3 c = transform.TransformPoint(center);
+				Vector3 c = transform.position;
 				return Shape.Capsule(c, c, radius * MaxAbs(scale.x, MaxAbs(scale.y, scale.z)));
-			}
-		}
-	}
-
-	public class CapsuleCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-
-		public float radius = 0.5f;
-
-		public float height = 2f;
-
-		/// <summary>The axis of the capsule: 0 x, 1 y, 2 z.</summary>
-		public int direction = 1;
-
-		internal override Shape Shape
-		{
-			get
-			{
-				Vector3 scale = transform.lossyScale;
-				Vector3 axis = Vector3.zero;
-				axis[direction] = 1f;
-				float r = radius * MaxAbs(scale[(direction + 1) % 3], scale[(direction + 2) % 3]);
-				float half = Math.Max(0f, height * Math.Abs(scale[direction]) * 0.5f - r);
-				Vector3 c = transform.TransformPoint(center);
-				axis = transform.rotation * axis * half;
-				return Shape.Capsule(c - axis, c + axis, r);
 			}
 		}
 	}
@@ -124,7 +87,7 @@ namespace UnityEngine
 			get
 			{
 				MeshFilter filter = GetComponent<MeshFilter>();
-				Mesh mesh = filter == null ? null : filter.sharedMesh;
+				Mesh mesh = filter == null ? null : filter.mesh;
 				if (mesh != null)
 				{
 					Bounds local = mesh.bounds;

@@ -1,6 +1,4 @@
 // Stand-in for the engine's Color: RGBA floats, nominally 0..1.
-using System;
-
 namespace UnityEngine
 {
 	public struct Color
@@ -39,13 +37,6 @@ namespace UnityEngine
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
 
-		public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-		public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-		public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
-		public static Color operator *(Color a, float f) { return new Color(a.r * f, a.g * f, a.b * f, a.a * f); }
-		public static Color operator *(float f, Color a) { return new Color(a.r * f, a.g * f, a.b * f, a.a * f); }
-		public static Color operator /(Color a, float f) { return new Color(a.r / f, a.g / f, a.b / f, a.a / f); }
-
 		// Equal when the four components, taken as a vector, differ by less than 1e-5.
 		public static bool operator ==(Color a, Color b)
 		{
@@ -54,18 +45,6 @@ namespace UnityEngine
 		}
 
 		public static bool operator !=(Color a, Color b) { return !(a == b); }
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Color))
-			{
-				return false;
-			}
-			Color c = (Color)other;
-			return r.Equals(c.r) && g.Equals(c.g) && b.Equals(c.b) && a.Equals(c.a);
-		}
-
-		public override int GetHashCode() { return HashCode.Combine(r, g, b, a); }
 
 		public override string ToString()
 		{

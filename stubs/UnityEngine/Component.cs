@@ -1,4 +1,4 @@
-// Stand-in for the engine's Component, Behaviour and MonoBehaviour: shortcuts, messages, coroutines and Invoke.
+// Stand-in for the engine's Component, Behaviour and MonoBehaviour: shortcuts and coroutines.
 using System;
 using System.Collections;
 
@@ -32,12 +32,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return owner.tag; }
-			set { owner.tag = value; }
-		}
-
-		public bool CompareTag(string tag)
-		{
-			return owner.CompareTag(tag);
 		}
 
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
@@ -49,8 +43,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return owner.renderer; } }
 
 		public Collider collider { get { return owner.collider; } }
-
-		public Camera camera { get { return owner.camera; } }
 
 		public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
 
@@ -64,26 +56,6 @@ namespace UnityEngine
 			return owner.GetComponent<T>();
 		}
 
-		public Component GetComponent(string type)
-		{
-			return owner.GetComponent(type);
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			return owner.GetComponents(type);
-		}
-
-		public T[] GetComponents<T>() where T : Component
-		{
-			return owner.GetComponents<T>();
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return owner.GetComponentInChildren(type);
-		}
-
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			return owner.GetComponentInChildren<T>();
@@ -94,64 +66,9 @@ namespace UnityEngine
 			return owner.GetComponentsInChildren(type);
 		}
 
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			return owner.GetComponentsInChildren(type, includeInactive);
-		}
-
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			return owner.GetComponentsInChildren<T>();
-		}
-
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component
-		{
-			return owner.GetComponentsInChildren<T>(includeInactive);
-		}
-
-		public void SendMessage(string methodName)
-		{
-			owner.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			owner.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			owner.SendMessage(methodName, options);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			owner.SendMessage(methodName, value, options);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			owner.SendMessageUpwards(methodName, value, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			owner.BroadcastMessage(methodName);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			owner.BroadcastMessage(methodName, parameter);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			owner.BroadcastMessage(methodName, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			owner.BroadcastMessage(methodName, parameter, options);
 		}
 
 		/// <summary>Called on the copy after Instantiate has copied the fields; components with inner state copy it here.</summary>
@@ -205,36 +122,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName)
 		{
 			Runtime.StopCoroutines(this, methodName);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Runtime.StopCoroutines(this, null);
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			Runtime.Invoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Runtime.Invoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			Runtime.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Runtime.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Runtime.IsInvoking(this, methodName);
 		}
 
 		public static void print(object message)

@@ -37,8 +37,4 @@ namespace UnityEngine
 	public sealed class WaitForEndOfFrame : YieldInstruction
 	{
 	}
-
-	public sealed class WaitForFixedUpdate : YieldInstruction
-	{
-	}
 }

@@ -18,29 +18,14 @@ namespace UnityEngine
 			Output(message == null ? "Null" : message.ToString());
 		}
 
-		public static void Log(object message, Object context)
-		{
-			Log(message);
-		}
-
 		public static void LogWarning(object message)
 		{
 			Console.Error.WriteLine(message);
 		}
 
-		public static void LogWarning(object message, Object context)
-		{
-			LogWarning(message);
-		}
-
 		public static void LogError(object message)
 		{
 			Console.Error.WriteLine(message);
-		}
-
-		public static void LogError(object message, Object context)
-		{
-			LogError(message);
 		}
 
 		public static void LogException(Exception exception)
@@ -49,15 +34,7 @@ namespace UnityEngine
 			Console.Error.WriteLine(exception);
 		}
 
-		public static void DrawLine(Vector3 start, Vector3 end)
-		{
-		}
-
 		public static void DrawLine(Vector3 start, Vector3 end, Color color)
-		{
-		}
-
-		public static void Break()
 		{
 		}
 	}

@@ -7,25 +7,12 @@ namespace UnityEngine
 {
 	public static class EngineHost
 	{
-		internal static bool quit;
-
 		internal static Dictionary<string, Object> resources = new Dictionary<string, Object>();
 
 		/// <summary>Exceptions that scripts threw and the engine logged.</summary>
 		public static List<Exception> Exceptions
 		{
 			get { return Debug.exceptions; }
-		}
-
-		public static bool QuitRequested
-		{
-			get { return quit; }
-		}
-
-		/// <summary>The quads that the cameras' scripts drew in the last frame.</summary>
-		public static int QuadsDrawn
-		{
-			get { return GL.quads; }
 		}
 
 		/// <summary>Registers the builder of a level; its index is the order of registration.</summary>
@@ -47,7 +34,6 @@ namespace UnityEngine
 			Input.Reset();
 			resources.Clear();
 			Debug.exceptions.Clear();
-			quit = false;
 		}
 
 		/// <summary>Loads a level at once, as the player does at start.</summary>
@@ -56,20 +42,9 @@ namespace UnityEngine
 			Runtime.LoadLevel(name);
 		}
 
-		/// <summary>Runs the builder as a level's objects are loaded: Awake and OnEnable come after it returns.</summary>
-		public static void Build(Action builder)
-		{
-			Runtime.Build(builder);
-		}
-
-		public static void Frame()
-		{
-			Runtime.Frame();
-		}
-
 		public static void Frames(int count)
 		{
-			for (int i = 0; i < count && !quit; i++)
+			for (int i = 0; i < count; i++)
 			{
 				Runtime.Frame();
 			}
@@ -119,16 +94,11 @@ namespace UnityEngine
 			resources[path] = asset;
 		}
 
-		public static Texture2D BlankTexture(int width, int height)
-		{
-			return new Texture2D(width, height);
-		}
-
 		public static Material BlankMaterial(string name, int width, int height)
 		{
 			Material material = new Material(Shader.Find("Diffuse"));
 			material.name = name;
-			material.mainTexture = BlankTexture(width, height);
+			material.mainTexture = new Texture2D(width, height);
 			return material;
 		}
 

@@ -49,11 +49,6 @@ namespace UnityEngine
 			set { tagName = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return tagName == tag;
-		}
-
 		/// <summary>Unity 3's own flag: setting it does not touch the children.</summary>
 		public bool active
 		{
@@ -93,8 +88,6 @@ namespace UnityEngine
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
-		public Camera camera { get { return GetComponent<Camera>(); } }
-
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
 		public T AddComponent<T>() where T : Component
@@ -112,12 +105,9 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type needed in new Type[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+				if (GetComponent(require.m_Type0) == null)
 				{
-					if (needed != null && GetComponent(needed) == null)
-					{
-						AddComponent(needed);
-					}
+					AddComponent(require.m_Type0);
 				}
 			}
 			Component component = (Component)Activator.CreateInstance(type, true);
@@ -142,18 +132,6 @@ namespace UnityEngine
 		public T GetComponent<T>() where T : Component
 		{
 			return (T)GetComponent(typeof(T));
-		}
-
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-			{
-				if (c.GetType().Name == type)
-				{
-					return c;
-				}
-			}
-			return null;
 		}
 
 		public Component[] GetComponents(Type type)
@@ -228,20 +206,10 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
+			SendMessage(methodName, null);
 		}
 
 		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options)
-		{
-			SendMessage(methodName, null, options);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!activeFlag || destroyed)
 			{
@@ -250,38 +218,6 @@ namespace UnityEngine
 			foreach (Component c in components.ToArray())
 			{
 				Runtime.Call(c, methodName, value);
-			}
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				t.gameObject.SendMessage(methodName, value, options);
-			}
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			SendMessage(methodName, parameter, options);
-			foreach (Transform child in transform)
-			{
-				child.gameObject.BroadcastMessage(methodName, parameter, options);
 			}
 		}
 
@@ -337,35 +273,13 @@ namespace UnityEngine
 			GameObject go = new GameObject(type.ToString());
 			go.AddComponent<MeshFilter>();
 			go.AddComponent<MeshRenderer>();
-			if (type == PrimitiveType.Sphere)
-			{
-				go.AddComponent<SphereCollider>();
-			}
-			else if (type == PrimitiveType.Capsule)
-			{
-				go.AddComponent<CapsuleCollider>();
-			}
-			else
-			{
-				go.AddComponent<BoxCollider>();
-			}
+			go.AddComponent<BoxCollider>();
 			return go;
 		}
 	}
 
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver
-	}
-
 	public enum PrimitiveType
 	{
-		Sphere,
-		Capsule,
-		Cylinder,
-		Cube,
-		Plane,
-		Quad
+		Quad = 5
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
 	public struct Mathf
 	{
 		public const float PI = (float)Math.PI;
-		public const float NegativeInfinity = float.NegativeInfinity;
 		public const float Deg2Rad = PI / 180f;
 		public const float Rad2Deg = 180f / PI;
 		public const float Epsilon = float.Epsilon;
@@ -15,76 +14,22 @@ namespace UnityEngine
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static float Asin(float f) { return (float)Math.Asin(f); }
 		public static float Acos(float f) { return (float)Math.Acos(f); }
-		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-		public static float Log(float f) { return (float)Math.Log(f); }
 
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int value) { return Math.Abs(value); }
 
 		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static int Max(int a, int b) { return a > b ? a : b; }
 
-		public static float Min(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] < m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
-		}
-
-		public static float Max(params float[] values)
-		{
-			if (values.Length == 0)
-			{
-				return 0f;
-			}
-			float m = values[0];
-			for (int i = 1; i < values.Length; i++)
-			{
-				if (values[i] > m)
-				{
-					m = values[i];
-				}
-			}
-			return m;
-		}
-
-		// Rounding goes to the nearest even number on a tie, as the engine's does.
-		public static float Round(float f) { return (float)Math.Round(f); }
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
 		// 1 for zero and positive numbers, -1 for negative ones.
 		public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
 
 		public static float Clamp(float value, float min, float max)
-		{
-			if (value < min)
-			{
-				return min;
-			}
-			if (value > max)
-			{
-				return max;
-			}
-			return value;
-		}
-
-		public static int Clamp(int value, int min, int max)
 		{
 			if (value < min)
 			{
@@ -115,28 +60,6 @@ namespace UnityEngine
 			t = Clamp01(t);
 			t = t * t * (3f - 2f * t);
 			return from + (to - from) * t;
-		}
-
-		public static float Repeat(float t, float length)
-		{
-			return Clamp(t - Floor(t / length) * length, 0f, length);
-		}
-
-		public static float PingPong(float t, float length)
-		{
-			t = Repeat(t, length * 2f);
-			return length - Math.Abs(t - length);
-		}
-
-		// Shortest signed difference between two angles in degrees, in [-180, 180].
-		public static float DeltaAngle(float current, float target)
-		{
-			float delta = Repeat(target - current, 360f);
-			if (delta > 180f)
-			{
-				delta -= 360f;
-			}
-			return delta;
 		}
 
 		// Formats like the engine's ToString: invariant, and no minus sign on a value that shows as zero.

@@ -11,12 +11,6 @@ namespace UnityEngine
 		public Vector3 velocity;
 
 		public float energy;
-
-		public float startEnergy;
-
-		public float size;
-
-		public Color color;
 	}
 
 	public class ParticleEmitter : Component
@@ -29,12 +23,6 @@ namespace UnityEngine
 
 		public bool emit = true;
 
-		public bool enabled = true;
-
-		public float minSize = 0.1f;
-
-		public float maxSize = 0.1f;
-
 		public float minEnergy = 3f;
 
 		public float maxEnergy = 3f;
@@ -44,14 +32,7 @@ namespace UnityEngine
 
 		public float maxEmission = 50f;
 
-		public Vector3 worldVelocity;
-
-		public Vector3 localVelocity;
-
 		public Vector3 rndVelocity;
-
-		/// <summary>Off: positions are in the emitter's own space.</summary>
-		public bool useWorldSpace = true;
 
 		/// <summary>A copy; setting it replaces the particles, and those with no energy left die in the next frame.</summary>
 		public Particle[] particles
@@ -72,10 +53,8 @@ namespace UnityEngine
 			{
 				Particle p = new Particle();
 				p.position = Origin();
-				p.velocity = worldVelocity + transform.TransformDirection(localVelocity) + Vector3.Scale(rndVelocity, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)));
-				p.energy = p.startEnergy = Random.Range(minEnergy, maxEnergy);
-				p.size = Random.Range(minSize, maxSize);
-				p.color = Color.white;
+				p.velocity = Vector3.Scale(rndVelocity, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)));
+				p.energy = Random.Range(minEnergy, maxEnergy);
 				list[i] = p;
 			}
 			particleList = list;
@@ -85,7 +64,7 @@ namespace UnityEngine
 		/// <summary>Where a new particle starts.</summary>
 		internal virtual Vector3 Origin()
 		{
-			return useWorldSpace ? transform.position : Vector3.zero;
+			return transform.position;
 		}
 
 		internal void Advance(float deltaTime)
@@ -102,8 +81,7 @@ namespace UnityEngine
 				}
 				if (animator != null)
 				{
-					Vector3 rnd = Vector3.Scale(animator.rndForce, new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), Random.Range(-1f, 1f)));
-					p.velocity = (p.velocity + (animator.force + rnd) * deltaTime) * animator.damping;
+					p.velocity += animator.force * deltaTime;
 				}
 				p.position += p.velocity * deltaTime;
 				alive.Add(p);
@@ -125,13 +103,10 @@ namespace UnityEngine
 
 	public sealed class EllipsoidParticleEmitter : ParticleEmitter
 	{
-		/// <summary>The size of the region where particles start, around the emitter.</summary>
-		public Vector3 ellipsoid = Vector3.one;
-
+		/// <summary>Particles start within a sphere one unit across around the emitter.</summary>
 		internal override Vector3 Origin()
 		{
-			Vector3 offset = transform.TransformDirection(Vector3.Scale(Random.insideUnitSphere, ellipsoid * 0.5f));
-			return base.Origin() + offset;
+			return base.Origin() + transform.TransformDirection(Random.insideUnitSphere * 0.5f);
 		}
 	}
 
@@ -139,11 +114,6 @@ namespace UnityEngine
 	{
 		/// <summary>Added to the particles' velocity every second.</summary>
 		public Vector3 force;
-
-		public Vector3 rndForce;
-
-		/// <summary>The share of velocity a particle keeps every frame; 1 keeps it all.</summary>
-		public float damping = 1f;
 
 		/// <summary>Destroys the object once the emitter has emitted and no particle is left.</summary>
 		public bool autodestruct;

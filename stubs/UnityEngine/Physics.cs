@@ -81,7 +81,7 @@ namespace UnityEngine
 				foreach (Component c in go.components)
 				{
 					Collider collider = c as Collider;
-					if (collider != null && collider.enabledFlag && !collider.destroyed)
+					if (collider != null && !collider.destroyed)
 					{
 						found.Add(collider);
 					}
@@ -169,14 +169,9 @@ namespace UnityEngine
 
 		public static void IgnoreLayerCollision(int layer1, int layer2)
 		{
-			IgnoreLayerCollision(layer1, layer2, true);
-		}
-
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
-		{
 			if (layer1 >= 0 && layer1 < 32 && layer2 >= 0 && layer2 < 32)
 			{
-				ignored[layer1, layer2] = ignored[layer2, layer1] = ignore;
+				ignored[layer1, layer2] = ignored[layer2, layer1] = true;
 			}
 		}
 
@@ -366,11 +361,11 @@ namespace UnityEngine
 			{
 				return;
 			}
-			to.gameObject.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+			to.gameObject.SendMessage(message, value);
 			Rigidbody body = to.attachedRigidbody;
 			if (body != null && body.gameObject != to.gameObject)
 			{
-				body.gameObject.SendMessage(message, value, SendMessageOptions.DontRequireReceiver);
+				body.gameObject.SendMessage(message, value);
 			}
 		}
 	}

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public struct Quaternion
 	{
-		public const float kEpsilon = 1e-6f;
-
 		public float x;
 		public float y;
 		public float z;
@@ -44,17 +42,7 @@ namespace UnityEngine
 				2f * (xz - wy) * v.x + 2f * (yz + wx) * v.y + (1f - 2f * (xx + yy)) * v.z);
 		}
 
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 1f - kEpsilon; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
 		public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-
-		// Angle in degrees between two rotations.
-		public static float Angle(Quaternion a, Quaternion b)
-		{
-			float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-			return d > 1f - kEpsilon ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-		}
 
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
@@ -105,10 +93,6 @@ namespace UnityEngine
 					ez = 0f;
 				}
 				return new Vector3(Wrap360(ex * Mathf.Rad2Deg), Wrap360(ey * Mathf.Rad2Deg), Wrap360(ez * Mathf.Rad2Deg));
-			}
-			set
-			{
-				this = Euler(value);
 			}
 		}
 
@@ -248,29 +232,6 @@ namespace UnityEngine
 			}
 			return Normalized(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
 		}
-
-		public static Quaternion Lerp(Quaternion from, Quaternion to, float t)
-		{
-			t = Mathf.Clamp01(t);
-			if (Dot(from, to) < 0f)
-			{
-				to = new Quaternion(-to.x, -to.y, -to.z, -to.w);
-			}
-			return Normalized(new Quaternion(from.x + (to.x - from.x) * t, from.y + (to.y - from.y) * t,
-				from.z + (to.z - from.z) * t, from.w + (to.w - from.w) * t));
-		}
-
-		public override bool Equals(object other)
-		{
-			if (!(other is Quaternion))
-			{
-				return false;
-			}
-			Quaternion q = (Quaternion)other;
-			return x.Equals(q.x) && y.Equals(q.y) && z.Equals(q.z) && w.Equals(q.w);
-		}
-
-		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
 
 		public override string ToString()
 		{

@@ -3,20 +3,14 @@ using System;
 
 namespace UnityEngine
 {
-	public sealed class Random
+	public static class Random
 	{
-		static int s_Seed = Environment.TickCount;
-		static System.Random s_Generator = new System.Random(s_Seed);
+		static System.Random s_Generator = new System.Random(Environment.TickCount);
 
 		// Setting the seed restarts the sequence, so the same seed gives the same numbers.
 		public static int seed
 		{
-			get { return s_Seed; }
-			set
-			{
-				s_Seed = value;
-				s_Generator = new System.Random(value);
-			}
+			set { s_Generator = new System.Random(value); }
 		}
 
 		// 0 to 1, both ends included.

@@ -5,8 +5,6 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		public float fieldOfView = 60f;
-
 		public Color backgroundColor = Color.black;
 
 		public RenderingPath renderingPath = RenderingPath.UsePlayerSettings;
@@ -37,11 +35,11 @@ namespace UnityEngine
 			get { return (float)Screen.width / Screen.height; }
 		}
 
-		/// <summary>x and y from 0 at the bottom left to 1 at the top right of the view, z the distance in front of the camera.</summary>
+		/// <summary>x and y from 0 at the bottom left to 1 at the top right of the view, z the distance in front of the camera; the view is 60 degrees high.</summary>
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{
 			Vector3 eye = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-			float tan = Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+			float tan = Mathf.Tan(30f * Mathf.Deg2Rad);
 			return new Vector3((eye.x / (eye.z * tan * aspect) + 1f) * 0.5f, (eye.y / (eye.z * tan) + 1f) * 0.5f, eye.z);
 		}
 
@@ -54,7 +52,6 @@ namespace UnityEngine
 		/// <summary>After each enabled camera has rendered, sends OnPostRender, then OnRenderImage to the image effects, on its object.</summary>
 		internal static void Render()
 		{
-			GL.quads = 0;
 			Renderer.Cull();
 			foreach (GameObject go in Runtime.Objects())
 			{
@@ -132,7 +129,7 @@ namespace UnityEngine
 					if (visible != renderer.isVisible)
 					{
 						renderer.isVisible = visible;
-						go.SendMessage(visible ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+						go.SendMessage(visible ? "OnBecameVisible" : "OnBecameInvisible");
 					}
 				}
 			}
@@ -146,7 +143,6 @@ namespace UnityEngine
 		public Material[] materials
 		{
 			get { return materialList; }
-			set { materialList = value; }
 		}
 
 		public Bounds bounds
@@ -171,12 +167,6 @@ namespace UnityEngine
 	public sealed class MeshFilter : Component
 	{
 		public Mesh mesh;
-
-		public Mesh sharedMesh
-		{
-			get { return mesh; }
-			set { mesh = value; }
-		}
 	}
 
 	public sealed class Mesh : Object
@@ -196,15 +186,6 @@ namespace UnityEngine
 		public Matrix4x4[] bindposes = new Matrix4x4[0];
 
 		public Bounds bounds;
-
-		public void Clear()
-		{
-			vertices = new Vector3[0];
-			normals = new Vector3[0];
-			uv = new Vector2[0];
-			colors = new Color[0];
-			triangles = new int[0];
-		}
 
 		public void RecalculateBounds()
 		{
@@ -321,39 +302,20 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class Light : Behaviour
-	{
-		public Color color = Color.white;
-
-		public float range = 10f;
-	}
-
 	public sealed class LensFlare : Behaviour
 	{
 		public float brightness = 1f;
-
-		public Color color = Color.white;
 	}
 
 	public sealed class Projector : Behaviour
 	{
-		public Material material;
-
 		public float farClipPlane = 100f;
-
-		public float fieldOfView = 60f;
-
-		public bool orthographic;
 	}
 
-	/// <summary>Draws nothing; counts the quads drawn since the cameras began to render this frame.</summary>
+	/// <summary>Draws nothing.</summary>
 	public static class GL
 	{
 		public const int QUADS = 7;
-
-		internal static int quads;
-
-		static int vertices;
 
 		public static void PushMatrix()
 		{
@@ -369,12 +331,10 @@ namespace UnityEngine
 
 		public static void Begin(int mode)
 		{
-			vertices = 0;
 		}
 
 		public static void End()
 		{
-			quads += vertices / 4;
 		}
 
 		public static void TexCoord2(float x, float y)
@@ -383,7 +343,6 @@ namespace UnityEngine
 
 		public static void Vertex3(float x, float y, float z)
 		{
-			vertices++;
 		}
 	}
 
@@ -399,8 +358,6 @@ namespace UnityEngine
 
 	public static class Gizmos
 	{
-		public static Color color;
-
 		public static void DrawIcon(Vector3 center, string name)
 		{
 		}

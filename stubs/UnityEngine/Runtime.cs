@@ -1,4 +1,4 @@
-// Stand-in for the engine's player loop: the scene's objects, messages, coroutines, Invoke, Destroy and level loading.
+// Stand-in for the engine's player loop: the scene's objects, messages, coroutines, Destroy and level loading.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,8 +11,6 @@ namespace UnityEngine
 		static List<GameObject> registry = new List<GameObject>();
 
 		static List<Coroutine> coroutines = new List<Coroutine>();
-
-		static List<Invocation> invocations = new List<Invocation>();
 
 		static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 
@@ -30,14 +28,6 @@ namespace UnityEngine
 
 		static List<Component> deferred = new List<Component>();
 
-		class Invocation
-		{
-			public MonoBehaviour owner;
-			public string name;
-			public float time;
-			public float rate;
-		}
-
 		internal static void Reset()
 		{
 			foreach (GameObject go in registry.ToArray())
@@ -49,7 +39,6 @@ namespace UnityEngine
 			}
 			registry.Clear();
 			coroutines.Clear();
-			invocations.Clear();
 			destroyQueue.Clear();
 			deferred.Clear();
 			pendingLevel = null;
@@ -110,11 +99,6 @@ namespace UnityEngine
 			}
 			methods[key] = found;
 			return found;
-		}
-
-		internal static bool Has(Component component, string name)
-		{
-			return FindMethod(component.GetType(), name) != null;
 		}
 
 		/// <summary>Calls the method and gives back what it returns.</summary>
@@ -308,52 +292,9 @@ namespace UnityEngine
 		{
 			foreach (Coroutine co in coroutines)
 			{
-				if (co.owner == owner && (name == null || co.name == name))
+				if (co.owner == owner && co.name == name)
 				{
 					co.done = true;
-				}
-			}
-		}
-
-		internal static void Invoke(MonoBehaviour owner, string name, float time, float rate)
-		{
-			Invocation inv = new Invocation();
-			inv.owner = owner;
-			inv.name = name;
-			inv.time = Time.time + time;
-			inv.rate = rate;
-			invocations.Add(inv);
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string name)
-		{
-			invocations.RemoveAll(inv => inv.owner == owner && (name == null || inv.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string name)
-		{
-			return invocations.Exists(inv => inv.owner == owner && inv.name == name);
-		}
-
-		static void RunInvocations()
-		{
-			foreach (Invocation inv in invocations.ToArray())
-			{
-				if (inv.owner == null)
-				{
-					invocations.Remove(inv);
-				}
-				else if (inv.time <= Time.time && Live(inv.owner) && invocations.Contains(inv))
-				{
-					if (inv.rate < 0f)
-					{
-						invocations.Remove(inv);
-					}
-					else
-					{
-						inv.time += Math.Max(inv.rate, Time.deltaTime);
-					}
-					CallRaw(inv.owner, inv.name, null);
 				}
 			}
 		}
@@ -503,19 +444,17 @@ namespace UnityEngine
 				}
 			}
 			Application.loadedLevelName = name;
-			Application.loadedLevel = levels.IndexOf(name);
 			Debug.Output("[level] " + name);
 			Build(builders[name]);
 			foreach (GameObject go in Objects())
 			{
-				go.SendMessage("OnLevelWasLoaded", Application.loadedLevel, SendMessageOptions.DontRequireReceiver);
+				go.SendMessage("OnLevelWasLoaded", levels.IndexOf(name));
 			}
 		}
 
 		internal static void Frame()
 		{
 			Time.frameCount++;
-			Time.realtimeSinceStartup += 1f / 60f;
 			Time.deltaTime = Time.timeScale / 60f;
 			Time.time += Time.deltaTime;
 			float frameDelta = Time.deltaTime;
@@ -529,7 +468,6 @@ namespace UnityEngine
 			Time.deltaTime = frameDelta;
 			Broadcast("Update", null, true);
 			RunCoroutines(false);
-			RunInvocations();
 			Step<Animation>(animation => animation.Advance(frameDelta));
 			Step<AudioSource>(source => source.Advance(1f / 60f));
 			Step<ParticleEmitter>(emitter => emitter.Advance(frameDelta));
@@ -623,7 +561,7 @@ namespace UnityEngine
 		static bool Serialized(FieldInfo f)
 		{
 			Type type = f.FieldType;
-			return !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && (!type.IsGenericType || type.GetGenericTypeDefinition() == typeof(List<>));
+			return !f.IsDefined(typeof(NonSerializedAttribute), false) && f.IsPublic && (!type.IsGenericType || type.GetGenericTypeDefinition() == typeof(List<>));
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map, int depth)

@@ -7,20 +7,17 @@ namespace UnityEngine
 
 		public static float deltaTime;
 
-		public static float fixedDeltaTime = 0.02f;
+		internal const float fixedDeltaTime = 0.02f;
 
 		public static float fixedTime;
 
 		public static float timeScale = 1f;
 
-		public static float realtimeSinceStartup;
-
 		public static int frameCount;
 
 		internal static void Reset()
 		{
-			time = deltaTime = fixedTime = realtimeSinceStartup = 0f;
-			fixedDeltaTime = 0.02f;
+			time = deltaTime = fixedTime = 0f;
 			timeScale = 1f;
 			frameCount = 0;
 		}

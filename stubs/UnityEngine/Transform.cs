@@ -43,16 +43,6 @@ namespace UnityEngine
 			get { return parentTransform == null ? this : parentTransform.root; }
 		}
 
-		public int childCount
-		{
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
-
 		public Vector3 position
 		{
 			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
@@ -91,24 +81,17 @@ namespace UnityEngine
 		public Vector3 right
 		{
 			get { return rotation * Vector3.right; }
-			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
 		}
 
 		public Vector3 up
 		{
 			get { return rotation * Vector3.up; }
-			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		}
 
 		public Vector3 TransformPoint(Vector3 point)
 		{
 			Vector3 world = localRotation * Vector3.Scale(localScale, point) + localPosition;
 			return parentTransform == null ? world : parentTransform.TransformPoint(world);
-		}
-
-		public Vector3 TransformPoint(float x, float y, float z)
-		{
-			return TransformPoint(new Vector3(x, y, z));
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 point)
@@ -128,89 +111,24 @@ namespace UnityEngine
 			return rotation * direction;
 		}
 
-		public Vector3 TransformDirection(float x, float y, float z)
-		{
-			return TransformDirection(new Vector3(x, y, z));
-		}
-
 		public void Translate(Vector3 translation)
 		{
-			Translate(translation, Space.Self);
-		}
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			position += relativeTo == null ? translation : relativeTo.TransformDirection(translation);
+			position += TransformDirection(translation);
 		}
 
 		public void Rotate(Vector3 eulerAngles)
 		{
-			Rotate(eulerAngles, Space.Self);
-		}
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self)
-			{
-				localRotation = localRotation * q;
-			}
-			else
-			{
-				rotation = q * rotation;
-			}
+			localRotation = localRotation * Quaternion.Euler(eulerAngles);
 		}
 
 		public void Rotate(float x, float y, float z)
 		{
-			Rotate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Rotate(float x, float y, float z, Space relativeTo)
-		{
-			Rotate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Rotate(Vector3 axis, float angle)
-		{
-			Rotate(axis, angle, Space.Self);
-		}
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self)
-			{
-				localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
-			}
-			else
-			{
-				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-			}
+			Rotate(new Vector3(x, y, z));
 		}
 
 		public void LookAt(Transform target)
 		{
 			LookAt(target.position, Vector3.up);
-		}
-
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			LookAt(target.position, worldUp);
 		}
 
 		public void LookAt(Vector3 worldPosition)
@@ -272,11 +190,5 @@ namespace UnityEngine
 		{
 			return children.ToArray().GetEnumerator();
 		}
-	}
-
-	public enum Space
-	{
-		World,
-		Self
 	}
 }

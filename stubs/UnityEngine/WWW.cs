@@ -1,5 +1,5 @@
 // Stand-in for the engine's WWW: reads file:// addresses at once and http(s):// addresses in the
-// background; gives the data, a movie or an asset bundle once read.
+// background; gives a movie or an asset bundle once read.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -10,8 +10,6 @@ namespace UnityEngine
 	public sealed class WWW
 	{
 		static HttpClient client;
-
-		byte[] data = new byte[0];
 
 		string failure;
 
@@ -44,22 +42,6 @@ namespace UnityEngine
 		public bool isDone
 		{
 			get { return done; }
-		}
-
-		/// <summary>Null while reading and after a good read.</summary>
-		public string error
-		{
-			get { return done ? failure : null; }
-		}
-
-		public byte[] bytes
-		{
-			get { return done ? data : new byte[0]; }
-		}
-
-		public string text
-		{
-			get { return System.Text.Encoding.UTF8.GetString(bytes); }
 		}
 
 		/// <summary>The movie in the data; it is ready to play once the data is read.</summary>
@@ -103,7 +85,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				data = File.ReadAllBytes(path);
+				File.ReadAllBytes(path);
 			}
 			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
 			{
@@ -122,12 +104,8 @@ namespace UnityEngine
 				}
 				using (HttpResponseMessage response = await client.GetAsync(url))
 				{
-					byte[] body = await response.Content.ReadAsByteArrayAsync();
-					if (response.IsSuccessStatusCode)
-					{
-						data = body;
-					}
-					else
+					await response.Content.ReadAsByteArrayAsync();
+					if (!response.IsSuccessStatusCode)
 					{
 						failure = (int)response.StatusCode + " " + response.ReasonPhrase;
 					}
