@@ -31,9 +31,6 @@ public class ControlsMenu : MonoBehaviour
 	private float ScreenY;
 	private float HalfW;
 	
-	/// <summary>
-	/// Index of the selected binding row, or -1 when none is selected.
-	/// </summary>
 	protected int SelectedIndex = -1;
 	/// <summary>
 	/// Set by Reassign; the next key from ReassignableKeys pressed while it is set becomes the
@@ -128,8 +125,6 @@ public class ControlsMenu : MonoBehaviour
 			{
 				RowLabels[i] = new MenuLabel();
 				KeyLabels[i] = new MenuLabel();
-				RowLabels[i].TexturePosition = RowIdle[i];
-				KeyLabels[i].TexturePosition = GlobalRegistry.GetTexturePosition(GetBinding(i));
 			}
 			MouseSensitivity = new MenuSlider();
 			InvertCheckbox = new MenuCheckbox();
@@ -186,12 +181,9 @@ public class ControlsMenu : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Binds key to the selected row if Reassign is waiting; otherwise does nothing.
-	/// </summary>
-	public void KeyPressed(KeyCode key)
+	private void KeyPressed(KeyCode key)
 	{
-		if(!WaitingForKey || SelectedIndex < 0)
+		if(!WaitingForKey)
 		{
 			return;
 		}
@@ -219,9 +211,6 @@ public class ControlsMenu : MonoBehaviour
 		GlobalRegistry.InvertMouse = value ? -1f : 1f;
 	}
 	
-	/// <summary>
-	/// Does nothing until a row is selected.
-	/// </summary>
 	public void ReassignButtonClicked()
 	{
 		if(SelectedIndex < 0)
@@ -234,7 +223,6 @@ public class ControlsMenu : MonoBehaviour
 	
 	public void DefaultsButtonClicked()
 	{
-		WaitingForKey = false;
 		GlobalRegistry.DefaultControlButtons();
 		RefreshKeys();
 	}
@@ -255,7 +243,6 @@ public class ControlsMenu : MonoBehaviour
 	public void CancelButtonClicked()
 	{
 		KZ_AudioManager.ForceSound(MuckwarsHUD.Sound_ButtonOver, Vector3.zero);
-		WaitingForKey = false;
 		for(int i = 0; i < RowCount; i++)
 		{
 			SetBinding(i, BindingBackups[i]);
@@ -338,7 +325,6 @@ public class ControlsMenu : MonoBehaviour
 		this.DisplayWindow.Disable();
 		
 		WaitingForKey = false;
-		DraggingSensitivity = false;
 	}
 	
 	/// <summary>
@@ -496,9 +482,6 @@ public class ControlsMenu : MonoBehaviour
 		return (int)(offset / RowPitch);
 	}
 	
-	/// <summary>
-	/// The selected and the hovered rows show their active label.
-	/// </summary>
 	private void UpdateRows(int hover)
 	{
 		for(int i = 0; i < RowCount; i++)
@@ -520,9 +503,6 @@ public class ControlsMenu : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Reads every binding from GlobalRegistry into its key glyph.
-	/// </summary>
 	private void RefreshKeys()
 	{
 		for(int i = 0; i < RowCount; i++)

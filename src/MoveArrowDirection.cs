@@ -36,8 +36,8 @@ public partial class MoveArrow
 		}
 		texturePos = GlobalRegistry.GetTexturePosition(key);
 		
-		int screenWidth = (int)Screen.width;
-		int screenHeight = (int)Screen.height;
+		int screenWidth = Screen.width;
+		int screenHeight = Screen.height;
 		int width = (int)texturePos.width * ArrowScale;
 		int height = (int)texturePos.height * ArrowScale;
 		int x = (screenWidth - width) / 2;
