@@ -90,7 +90,7 @@ namespace UnityEngine
 			}
 		}
 
-		void Advance(float deltaTime)
+		internal void Advance(float deltaTime)
 		{
 			if (paused)
 			{
@@ -123,26 +123,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		/// <summary>Advances every enabled source on an active object of the scene by a frame of real time.</summary>
-		internal static void Step(float deltaTime)
-		{
-			foreach (GameObject go in Runtime.Objects())
-			{
-				if (!go.activeFlag)
-				{
-					continue;
-				}
-				foreach (Component c in go.components.ToArray())
-				{
-					AudioSource source = c as AudioSource;
-					if (source != null && source.enabledFlag && !source.destroyed)
-					{
-						source.Advance(deltaTime);
-					}
-				}
-			}
-		}
 	}
 
 	public sealed class AudioClip : Object
@@ -162,7 +142,6 @@ namespace UnityEngine
 	public enum AudioRolloffMode
 	{
 		Logarithmic = 0,
-		Linear = 1,
-		Custom = 2
+		Linear = 1
 	}
 }
