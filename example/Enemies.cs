@@ -228,17 +228,17 @@ public static partial class Levels
 		sector2.SectorSpawnTriggers = new SpawnTrigger[] { Trigger(spawners, "SpawnTrigger2", new Vector3(0f, 1f, 71f), new Vector3(30f, 2f, 30f), soldiers, citizens, guards, slingers) };
 
 		SpawnFactoryController four = Controller(spawners, "Sector4Spawners", game, 10);
-		GameObject[] roamFour = Roaming(spawners, new Vector3(-95f, 0f, 22f), new Vector3(-80f, 0f, 22f), new Vector3(-88f, 0f, 12f));
-		GameObject waveGuards = Factory(four, "Wave1_1", SpawnFactory.EnemyType.Guard, SpawnFactory.SpawnSource.WelkVan, new Vector3(-97f, 0f, 14f), 4, 2, roamFour);
-		GameObject waveCritters = Factory(four, "Wave1_2", SpawnFactory.EnemyType.MuckCritter, SpawnFactory.SpawnSource.Sewer, new Vector3(-78f, 0f, 14f), 4, 2, roamFour);
+		GameObject[] roamFour = Roaming(spawners, new Vector3(-95f, 0f, 32f), new Vector3(-80f, 0f, 32f), new Vector3(-88f, 0f, 40f));
+		GameObject waveGuards = Factory(four, "Wave1_1", SpawnFactory.EnemyType.Guard, SpawnFactory.SpawnSource.WelkVan, new Vector3(-97f, 0f, 38f), 4, 2, roamFour);
+		GameObject waveCritters = Factory(four, "Wave1_2", SpawnFactory.EnemyType.MuckCritter, SpawnFactory.SpawnSource.Sewer, new Vector3(-78f, 0f, 38f), 4, 2, roamFour);
 		Sector4 sector4 = game.GetComponentInChildren<Sector4>();
 		sector4.SectorFactorController = four;
 		sector4.SectorSpawnTriggers = new SpawnTrigger[] { Trigger(spawners, "SpawnTrigger4", new Vector3(-87f, 1f, 28f), new Vector3(16f, 2f, 16f), waveGuards, waveCritters) };
-		sector4.Wave2_1 = Factory(four, "Wave2_1", SpawnFactory.EnemyType.SludgeSlinger, SpawnFactory.SpawnSource.Sewer, new Vector3(-100f, 0f, 22f), 3, 2, roamFour);
-		sector4.Wave2_2 = Factory(four, "Wave2_2", SpawnFactory.EnemyType.GuardElite, SpawnFactory.SpawnSource.Door, new Vector3(-74f, 0f, 22f), 2, 2, roamFour);
+		sector4.Wave2_1 = Factory(four, "Wave2_1", SpawnFactory.EnemyType.SludgeSlinger, SpawnFactory.SpawnSource.Sewer, new Vector3(-100f, 0f, 30f), 3, 2, roamFour);
+		sector4.Wave2_2 = Factory(four, "Wave2_2", SpawnFactory.EnemyType.GuardElite, SpawnFactory.SpawnSource.Door, new Vector3(-74f, 0f, 30f), 2, 2, roamFour);
 		sector4.CommanderSpawner = Factory(four, "CommanderSpawner", SpawnFactory.EnemyType.WelkCommander, SpawnFactory.SpawnSource.None, new Vector3(-113f, 0f, 31f), 1, 1, roamFour).GetComponent<SpawnFactory>();
 		sector4.CommanderHelp_1 = Factory(four, "CommanderHelp_1", SpawnFactory.EnemyType.Guard, SpawnFactory.SpawnSource.None, new Vector3(-110f, 0f, 40f), 2, 2, roamFour);
-		sector4.CommanderHelp_2 = Factory(four, "CommanderHelp_2", SpawnFactory.EnemyType.Guard, SpawnFactory.SpawnSource.None, new Vector3(-110f, 0f, 22f), 2, 2, roamFour);
+		sector4.CommanderHelp_2 = Factory(four, "CommanderHelp_2", SpawnFactory.EnemyType.Guard, SpawnFactory.SpawnSource.None, new Vector3(-110f, 0f, 26f), 2, 2, roamFour);
 		sector4.CommanderHelp_1.GetComponent<SpawnFactory>().aggressiveAI = true;
 		sector4.CommanderHelp_2.GetComponent<SpawnFactory>().aggressiveAI = true;
 
