@@ -1,7 +1,7 @@
-// Each sector's own objects in the game level: its props, triggers, waypoints, clips and the
-// in-game movies that close it; the breakable props with the pieces they fly apart into; and the
-// GameWon level that the outro movie loads. Enemies and spawners belong to Enemies.cs. Blank
-// placeholder assets only.
+// Each sector's own objects in the game level: its props, triggers, waypoints, clips, the in-game
+// movies that close it and sector four's in-engine cinematic; the breakable props with the pieces
+// they fly apart into; and the GameWon level that the outro movie loads. Enemies and spawners belong
+// to Enemies.cs. Blank placeholder assets only.
 using System.Reflection;
 using UnityEngine;
 
@@ -30,7 +30,7 @@ public static partial class Levels
 		two.SectorInteractiveObjects = EngineHost.Prefab(SectorTwoProps());
 
 		Sector4 four = game.GetComponentInChildren<Sector4>();
-		four.Sector4_Cutscene_2 = Movie("Sector4_Cutscene_2", 3);
+		four.Sector4_Cutscene_2 = Cinematic("Sector4_Cutscene_2");
 		four.Sector4_Cutscene_3 = Movie("Sector4_Cutscene_3", 4);
 
 		Sector5 five = Clips(game.GetComponentInChildren<Sector5>(), 5f);
@@ -68,6 +68,17 @@ public static partial class Levels
 		movie.videoIndex = videoIndex;
 		movie.mAudio = EngineHost.SilentClip(name, 1f);
 		return movie.gameObject;
+	}
+
+	/// <summary>An in-engine cinematic: its own camera, off until the cinematic runs, and its sound.</summary>
+	static GameObject Cinematic(string name)
+	{
+		GameObject cinematic = EngineHost.Prefab(new GameObject(name));
+		SetupCinematic setup = cinematic.AddComponent<SetupCinematic>();
+		setup.cinematicCamera = Child(cinematic, "CinematicCamera").AddComponent<Camera>();
+		setup.cinematicCamera.enabled = false;
+		setup.audioc = EngineHost.SilentClip(name, 10f);
+		return cinematic;
 	}
 
 	static GameObject HintTrigger(GameObject parent, string name, Vector3 position, HintDisplay.HintType type)

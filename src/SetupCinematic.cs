@@ -25,7 +25,7 @@ public class SetupCinematic : ExtendedBehaviour
 		if (source == null) source = gameObject.AddComponent<AudioSource>();
 		if (source != null) source.playOnAwake = true;
 		
-		if (audioc != null) ActiveAudio = KZ_AudioManager.PlaySound(audioc, Vector3.zero);
+		if (audioc != null) ActiveAudio = KZ_AudioManager.PlayVoiceOver(audioc, 1.0f, true, true);
 		
 		StartTime = Time.time;
 	}

@@ -22,19 +22,21 @@ public class SectorTests : LevelTest
 	/// <summary>
 	/// Plays on while the spawned enemies fall one at a time, as the code fells them with Die, until
 	/// the sector's objective is met; one at a time, as a player's blows would, so that the crystals
-	/// that each drops go back to their pool before it runs dry.
+	/// that each drops go back to their pool before it runs dry. Gives back what was printed.
 	/// </summary>
-	static void DefeatEnemiesUntil(Func<bool> met)
+	static string DefeatEnemiesUntil(Func<bool> met)
 	{
+		string printed = "";
 		for (int i = 0; i < 60 && !met(); i++)
 		{
-			Play("seconds 1.5");
+			printed += Printed("seconds 1.5");
 			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 			if (enemies.Length > 0)
 			{
 				enemies[0].GetComponent<AIController>().Die();
 			}
 		}
+		return printed;
 	}
 
 	[Fact]
@@ -80,11 +82,15 @@ public class SectorTests : LevelTest
 	}
 
 	[Fact]
-	public void SectorFoursTwoWavesAndItsCommanderFallAndSectorFiveGivesTheHeatray()
+	public void SectorFoursTwoWavesFallTheCommandersIntroIsHeardUntilSpaceAndHisFallGivesSectorFivesHeatray()
 	{
 		KZMainCharacter player = Begin("FOUR");
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 		Play("seconds 3.5\ntap Return\nseconds 0.5");
+		string intro = DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERINTRO);
+		Assert.Contains("[sound] Sector4_Cutscene_2", intro);
+		Play("seconds 2.5\ntap Space");
+		Assert.False(Game.cinematicPlaying);
 		DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERBATTLE);
 		Assert.True(HintDisplay.HintDisplayed);
 		DefeatEnemiesUntil(() => Game.currentSector != Game.Sector.FOUR);
