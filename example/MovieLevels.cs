@@ -1,5 +1,6 @@
-// The movie levels: a camera, the cutscene loader with the blank placeholder movies shipped beside
-// the program, and the full-screen movie that plays one of them and loads the next level.
+// The movie levels: a camera, the cutscene loader with the placeholder movies shipped beside the
+// program (each holds its length in seconds), and the full-screen movie that plays one of them and
+// loads the next level.
 using System;
 using System.IO;
 using UnityEngine;

@@ -27,7 +27,7 @@ public class GameLevelTests : LevelTest
 	[Fact]
 	public void PlayOnTheMainMenuShowsTheIntroMovieThenStartsSectorOne()
 	{
-		string printed = Printed("frames 30\nclick 204 190\nseconds 3", "MainMenu");
+		string printed = Printed("frames 30\nclick 204 190\nseconds 2.5\ntap Space\nseconds 1", "MainMenu");
 		string[] levels = Array.FindAll(printed.Split('\n'), line => line.StartsWith("[level]"));
 		Assert.Equal(new[] { "[level] MainMenu", "[level] IntroVideo", "[level] GameLevel" }, Array.ConvertAll(levels, line => line.Trim()));
 		Assert.Equal(Game.Sector.ONE, Game.currentSector);

@@ -10,12 +10,12 @@ using Xunit;
 /// </summary>
 public class SectorTests : LevelTest
 {
-	/// <summary>Plays the intro movie into the game level set to start at the sector, until its loading screen has closed.</summary>
+	/// <summary>Plays the intro movie, skipped after 2 s, into the game level set to start at the sector, until its loading screen has closed.</summary>
 	static KZMainCharacter Begin(string sector)
 	{
 		Levels.GameSettings.Add("StartSector=" + sector);
 		Load("IntroVideo");
-		Play("seconds 11");
+		Play("seconds 2.5\ntap Space\nseconds 10.5");
 		return Game.player;
 	}
 
@@ -40,7 +40,7 @@ public class SectorTests : LevelTest
 	}
 
 	[Fact]
-	public void TenDefeatedEnemiesGiveTheGakBlasterAndOpenTheExitToSectorTwo()
+	public void TenDefeatedEnemiesGiveTheGakBlasterAndOpenTheExitWhoseMovieShowsWedgesMessageUntilSpaceSkipsIt()
 	{
 		KZMainCharacter player = Begin("ONE");
 		Play("press W\nseconds 1.5\nrelease W");
@@ -51,6 +51,11 @@ public class SectorTests : LevelTest
 		Play("seconds 5\ntap Return\nseconds 0.5\npress W\nseconds 3\nrelease W");
 		Assert.Equal(4.5f, Vector3.Distance(new Vector3(41f, 2f, 120f), Game.sector1.ExitGate.transform.position), 1);
 		Assert.Equal(Game.Sector.TWO, Game.currentSector);
+		Play("seconds 2");
+		Assert.True(ComMessage.messagePlaying);
+		Assert.Equal(ComMessage.MessageSource.WEDGE, typeof(ComMessage).GetField("source", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.cinematicComUnit));
+		Play("tap Space\nframes 2");
+		Assert.False(Game.cinematicPlaying);
 		Assert.True(HintDisplay.HintDisplayed);
 	}
 
@@ -74,7 +79,7 @@ public class SectorTests : LevelTest
 		Play("press W\nseconds 1.2\nrelease W\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 0.6\ntap Mouse0\nseconds 4.5");
 		Play("press W\nseconds 0.3\nrelease W\npress A\nseconds 0.4\nrelease A\npress D\nseconds 0.8\nrelease D\npress S\nseconds 0.35\nrelease S\npress A\nseconds 0.8\nrelease A\nframes 1");
 		Assert.True(Game.sector2.KeyCollected);
-		Play("seconds 6");
+		Play("seconds 7\ntap Space\nseconds 3");
 		Assert.Equal(Game.Sector.FOUR, Game.currentSector);
 		Assert.InRange(Vector3.Distance(new Vector3(-87.03f, 0f, 28.09f), player.transform.position), 0f, 0.5f);
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
@@ -95,7 +100,7 @@ public class SectorTests : LevelTest
 		Assert.True(HintDisplay.HintDisplayed);
 		DefeatEnemiesUntil(() => Game.currentSector != Game.Sector.FOUR);
 		Assert.Equal(Game.Sector.FIVE, Game.currentSector);
-		Play("seconds 1");
+		Play("seconds 2.5\ntap Space\nseconds 1");
 		Assert.NotNull(player.HeatrayGun);
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 	}
@@ -111,7 +116,7 @@ public class SectorTests : LevelTest
 		Assert.Equal(Sector5.SectorState.WAIT_FOR_MOVIE, Game.sector5.CurrentState);
 		Assert.True(Game.sector5.FinalCutsceneTrigger.collider.isTrigger);
 		Assert.Same(Game.sector5.FinalWaypoint, MoveArrowDisplay.SectorFiveWaypoint);
-		Play("press S\nseconds 1.2\nrelease S\nseconds 1.5");
+		Play("press S\nseconds 1.2\nrelease S\nseconds 3\ntap Space\nseconds 1.5");
 		Assert.Equal(Game.Sector.EIGHT, Game.currentSector);
 		Assert.Equal(Sector8.SectorState.START_BATTLE, Game.sector8.CurrentState);
 		Assert.True(HintDisplay.HintDisplayed);
@@ -124,7 +129,7 @@ public class SectorTests : LevelTest
 		Begin("EIGHT");
 		Assert.Equal(Sector8.SectorState.START_BATTLE, Game.sector8.CurrentState);
 		GameObject.Find("GeneralMuckington(Clone)").GetComponent<AIController>().Die();
-		string[] printed = Printed("seconds 2").Split(Environment.NewLine);
+		string[] printed = Printed("seconds 2.5\ntap Space\nseconds 3\ntap Space\nseconds 1").Split(Environment.NewLine);
 		Assert.Contains("[sound] MuckingtonDefeat", printed);
 		Assert.Equal(new[] { "[level] OutroVideo", "[level] GameWon" }, Array.FindAll(printed, line => line.StartsWith("[level]")));
 		GameWon won = Camera.main.GetComponent<GameWon>();

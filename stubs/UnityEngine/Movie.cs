@@ -1,5 +1,8 @@
-// Stand-in for the engine's MovieTexture: a movie that shows nothing. No video is decoded, so every
-// movie has the length of a blank placeholder, none: it stops as soon as it starts unless it loops.
+// Stand-in for the engine's MovieTexture: a movie that shows nothing. No video is decoded: a movie
+// plays for the length in seconds that its placeholder file holds as text (an empty file: none), or
+// on while it loops.
+using System.Globalization;
+
 namespace UnityEngine
 {
 	public sealed class MovieTexture : Texture
@@ -8,11 +11,15 @@ namespace UnityEngine
 
 		bool playing;
 
+		float started;
+
+		float length;
+
 		public bool loop;
 
 		public bool isPlaying
 		{
-			get { return playing && loop; }
+			get { return playing && (loop || Time.realtimeSinceStartup - started < length); }
 		}
 
 		/// <summary>A movie from a WWW is ready once its data is read.</summary>
@@ -24,6 +31,8 @@ namespace UnityEngine
 		public void Play()
 		{
 			playing = true;
+			started = Time.realtimeSinceStartup;
+			float.TryParse(source == null ? "" : source.text, NumberStyles.Float, CultureInfo.InvariantCulture, out length);
 		}
 
 		public void Stop()

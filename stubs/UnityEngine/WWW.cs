@@ -62,7 +62,7 @@ namespace UnityEngine
 			get { return System.Text.Encoding.UTF8.GetString(bytes); }
 		}
 
-		/// <summary>The movie in the data; it is ready to play once the data is read.</summary>
+		/// <summary>The movie in the data; it is ready to play once the data is read, and plays for the length in seconds that the data holds.</summary>
 		public MovieTexture movie
 		{
 			get
