@@ -6,14 +6,14 @@ using Xunit;
 public class PhysicsTests : LevelTest
 {
 	[Fact]
-	public void ControllerLandsOnTheFloorAndStopsAtTheWall()
+	public void ControllerLandsOnTheFloorAndWalksWithWUpToTheWall()
 	{
 		Load("Controllers");
 		Play("frames 10");
 		CharacterController pc = GameObject.Find("Player").GetComponent<CharacterController>();
 		Assert.Equal(CollisionFlags.Below, pc.collisionFlags);
 		Assert.InRange(pc.transform.position.y, 0f, 0.02f);
-		Play("axis Vertical 1\nseconds 3");
+		Play("press W\nseconds 3");
 		Assert.Equal(CollisionFlags.Below | CollisionFlags.Sides, pc.collisionFlags);
 		Assert.InRange(pc.transform.position.z, 6.95f, 7f);
 		Assert.True(pc.animation.IsPlaying("run"));

@@ -1,4 +1,5 @@
-// Stand-in for the engine's Input: keys, mouse and axes as the host's input script feeds them.
+// Stand-in for the engine's Input: keys, mouse and axes as the host's input script feeds them; the
+// movement axes also follow their keys.
 using System;
 using System.Collections.Generic;
 
@@ -114,10 +115,26 @@ namespace UnityEngine
 			return GetKeyDown(Named(name));
 		}
 
+		/// <summary>What the script set; else, as the engine's default input settings have them, "Horizontal" from A/D and the left and right arrows and "Vertical" from S/W and the down and up arrows.</summary>
 		public static float GetAxis(string axisName)
 		{
 			float value;
-			return axes.TryGetValue(axisName, out value) ? value : 0f;
+			if (axes.TryGetValue(axisName, out value))
+			{
+				return value;
+			}
+			switch (axisName)
+			{
+				case "Horizontal": return Keys(KeyCode.A, KeyCode.LeftArrow, KeyCode.D, KeyCode.RightArrow);
+				case "Vertical": return Keys(KeyCode.S, KeyCode.DownArrow, KeyCode.W, KeyCode.UpArrow);
+			}
+			return 0f;
+		}
+
+		/// <summary>1 while a positive key is held, -1 while a negative one is, 0 for both or none.</summary>
+		static float Keys(KeyCode negative, KeyCode altNegative, KeyCode positive, KeyCode altPositive)
+		{
+			return (GetKey(positive) || GetKey(altPositive) ? 1f : 0f) - (GetKey(negative) || GetKey(altNegative) ? 1f : 0f);
 		}
 
 		public static bool anyKey
