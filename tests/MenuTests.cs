@@ -77,6 +77,21 @@ public class MenuTests : LevelTest
 	}
 
 	[Fact]
+	public void WithMuteTickedTheGameIsSilent()
+	{
+		try
+		{
+			string printed = Printed(Options + Audio + "click 254 92\nclick 359 64\nframes 2\n" + Back + "click 204 190\nseconds 2.5\ntap Space\nseconds 3");
+			Assert.Equal("GameLevel", Application.loadedLevelName);
+			Assert.DoesNotContain("[sound]", printed.Substring(printed.IndexOf("[level] IntroVideo")));
+		}
+		finally
+		{
+			GlobalRegistry.MuteSounds = 1f;
+		}
+	}
+
+	[Fact]
 	public void VideoRowsSetTheQualityAndCancelRestoresIt()
 	{
 		Play(Options + Video);

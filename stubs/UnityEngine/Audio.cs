@@ -1,11 +1,15 @@
 // Stand-in for the engine's audio: an AudioSource plays its clip for the clip's length at its pitch and
-// makes no sound; each clip started is printed as `[sound] NAME`.
+// makes no sound; each clip started is printed as `[sound] NAME` at the end of its frame, unless its
+// source is muted by then.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public sealed class AudioSource : Behaviour
 	{
+		/// <summary>The clips started in this frame, with the sources that play them.</summary>
+		internal static List<KeyValuePair<AudioSource, string>> started = new List<KeyValuePair<AudioSource, string>>();
+
 		internal float position;
 
 		internal bool playing;
@@ -53,7 +57,7 @@ namespace UnityEngine
 			}
 			position = 0f;
 			playing = true;
-			Debug.Output("[sound] " + clip.name);
+			started.Add(new KeyValuePair<AudioSource, string>(this, clip.name));
 		}
 
 		public void Pause()
@@ -74,7 +78,7 @@ namespace UnityEngine
 			if (clip != null)
 			{
 				oneShots.Add(clip.length);
-				Debug.Output("[sound] " + clip.name);
+				started.Add(new KeyValuePair<AudioSource, string>(this, clip.name));
 			}
 		}
 
@@ -122,6 +126,19 @@ namespace UnityEngine
 					oneShots.RemoveAt(i);
 				}
 			}
+		}
+
+		/// <summary>Prints the clips started in this frame whose sources are not muted: what a player hears.</summary>
+		internal static void Announce()
+		{
+			foreach (KeyValuePair<AudioSource, string> sound in started)
+			{
+				if (!sound.Key.mute)
+				{
+					Debug.Output("[sound] " + sound.Value);
+				}
+			}
+			started.Clear();
 		}
 
 		/// <summary>Advances every enabled source on an active object of the scene by a frame of real time.</summary>

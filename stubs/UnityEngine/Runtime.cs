@@ -52,6 +52,7 @@ namespace UnityEngine
 			invocations.Clear();
 			destroyQueue.Clear();
 			deferred.Clear();
+			AudioSource.started.Clear();
 			pendingLevel = null;
 			loading = false;
 			Object.nextId = 1;
@@ -518,6 +519,7 @@ namespace UnityEngine
 			Broadcast("OnGUI", null, false);
 			RunCoroutines(true);
 			RunDestroyQueue();
+			AudioSource.Announce();
 			if (pendingLevel != null)
 			{
 				string level = pendingLevel;
