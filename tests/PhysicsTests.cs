@@ -5,6 +5,17 @@ using Xunit;
 public class PhysicsTests : LevelTest
 {
 	[Fact]
+	public void PCControllerWalksForwardWithW()
+	{
+		Load("Controllers");
+		Play("frames 10");
+		Transform pc = GameObject.Find("Player").transform;
+		float z = pc.position.z;
+		Play("press W\nseconds 1");
+		Assert.True(pc.position.z > z + 4f);
+	}
+
+	[Fact]
 	public void JakesControllerWalksWithTheKeysAndJumps()
 	{
 		Load("JakesController");

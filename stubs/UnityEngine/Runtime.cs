@@ -41,6 +41,7 @@ namespace UnityEngine
 			coroutines.Clear();
 			destroyQueue.Clear();
 			deferred.Clear();
+			AudioSource.started.Clear();
 			pendingLevel = null;
 			loading = false;
 			Object.nextId = 1;
@@ -476,6 +477,7 @@ namespace UnityEngine
 			Broadcast("OnGUI", null, false);
 			RunCoroutines(true);
 			RunDestroyQueue();
+			AudioSource.Announce();
 			if (pendingLevel != null)
 			{
 				string level = pendingLevel;

@@ -13,6 +13,8 @@ namespace UnityEngine
 
 		string failure;
 
+		internal byte[] data = new byte[0];
+
 		volatile bool done;
 
 		MovieTexture movieTexture;
@@ -44,7 +46,7 @@ namespace UnityEngine
 			get { return done; }
 		}
 
-		/// <summary>The movie in the data; it is ready to play once the data is read.</summary>
+		/// <summary>The movie in the data; it is ready to play once the data is read, and plays for the length in seconds that the data holds.</summary>
 		public MovieTexture movie
 		{
 			get
@@ -85,7 +87,7 @@ namespace UnityEngine
 		{
 			try
 			{
-				File.ReadAllBytes(path);
+				data = File.ReadAllBytes(path);
 			}
 			catch (Exception e) when (e is IOException || e is UnauthorizedAccessException || e is ArgumentException || e is NotSupportedException)
 			{
@@ -104,7 +106,7 @@ namespace UnityEngine
 				}
 				using (HttpResponseMessage response = await client.GetAsync(url))
 				{
-					await response.Content.ReadAsByteArrayAsync();
+					data = await response.Content.ReadAsByteArrayAsync();
 					if (!response.IsSuccessStatusCode)
 					{
 						failure = (int)response.StatusCode + " " + response.ReasonPhrase;
