@@ -156,7 +156,7 @@ public class GameLevelTests : LevelTest
 
 		Play("mouse 100 100\ntap Escape\nframes 2");
 		Assert.Equal("pause", MenuDisplay.CurrentMenu);
-		Assert.Equal("[sound] Sound_Rollover" + Environment.NewLine + "Resume" + Environment.NewLine, Printed("tap Escape\nframes 2"));
+		Assert.Equal("Resume" + Environment.NewLine + "[sound] Sound_Rollover" + Environment.NewLine, Printed("tap Escape\nframes 2"));
 		Assert.Equal("none", MenuDisplay.CurrentMenu);
 		Play("tap Escape\nframes 2");
 		Assert.Equal("pause", MenuDisplay.CurrentMenu);
