@@ -186,24 +186,4 @@ public class GameLevelTests : LevelTest
 		Assert.Equal(MuckwarsHUD.GetLargeLetter('5'), player.HUD.Sprite_CurrentAmo[1].TexturePosition);
 		Assert.Empty(Game.PickupContainer.GetComponentsInChildren<Pickup>());
 	}
-
-	[Fact]
-	public void ObjectiveArrowPointsTowardsSectorTwosWaypointAsTheCameraTurns()
-	{
-		KZMainCharacter player = Begin();
-		Game.currentSector = Game.Sector.TWO;
-		GameObject waypoint = new GameObject("Strongbox");
-		waypoint.transform.position = player.transform.position + Flat(Camera.main.transform.forward) * 20f;
-		MoveArrowDisplay.SectorTwoWaypoint = waypoint;
-		Game.moveArrowSystem.Display();
-		MoveArrow arrow = Game.moveArrowSystem.GetComponent<MoveArrow>();
-		KZSprite sprite = (KZSprite)typeof(MoveArrow).GetField("arrowInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(arrow);
-		Assert.True(KZSpriteCollection.Contains(sprite));
-		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.UpArrow), sprite.TexturePosition);
-		Assert.True(sprite.ScreenPosition.yMax < Screen.height / 4);
-
-		Play("axis Mouse X 1\nseconds 1.35\naxis Mouse X 0\nframes 2");
-		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.LeftArrow), sprite.TexturePosition);
-		Assert.True(sprite.ScreenPosition.xMin < Screen.width / 4);
-	}
 }

@@ -19,22 +19,55 @@ public class SectorTests : LevelTest
 		return Game.player;
 	}
 
+	static Vector3 Flat(Vector3 v)
+	{
+		return new Vector3(v.x, 0f, v.z);
+	}
+
+	/// <summary>Turns the camera with the mouse until it looks, seen from above, towards the target.</summary>
+	static void Face(Vector3 target)
+	{
+		Vector3 forward = Flat(Camera.main.transform.forward), to = Flat(target - Game.player.transform.position);
+		float angle = Vector3.Angle(forward, to) * Mathf.Sign(Vector3.Cross(forward, to).y);
+		Play("axis Mouse X " + Mathf.Sign(angle) + "\nframes " + (int)(Mathf.Abs(angle) / 1.1f) + "\naxis Mouse X 0");
+	}
+
 	/// <summary>
-	/// Plays on while the spawned enemies fall one at a time, as the code fells them with Die, until
-	/// the sector's objective is met; one at a time, as a player's blows would, so that the crystals
-	/// that each drops go back to their pool before it runs dry.
+	/// Fights as a player would until the sector's objective is met: turns to the nearest living
+	/// enemy, walks up to it and swings the current weapon. The player is kept from dying, which a
+	/// player would do by dodging and picking up health.
 	/// </summary>
 	static void DefeatEnemiesUntil(Func<bool> met)
 	{
-		for (int i = 0; i < 60 && !met(); i++)
+		GlobalRegistry.PlayerInvincible = true;
+		for (int i = 0; i < 600 && !met(); i++)
 		{
-			Play("seconds 1.5");
-			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-			if (enemies.Length > 0)
+			AIController nearest = null;
+			foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
 			{
-				enemies[0].GetComponent<AIController>().Die();
+				AIController ai = enemy.GetComponent<AIController>();
+				if (ai != null && !ai.HasDied && (nearest == null || Distance(enemy) < Distance(nearest.gameObject)))
+				{
+					nearest = ai;
+				}
 			}
+			if (nearest != null)
+			{
+				Face(nearest.transform.position);
+				if (Distance(nearest.gameObject) > 2.5f)
+				{
+					Play("press W\nseconds " + Mathf.Min(0.5f, (Distance(nearest.gameObject) - 2f) / 7f) + "\nrelease W");
+				}
+				Play("tap Mouse0");
+			}
+			Play("seconds 0.25");
 		}
+		GlobalRegistry.PlayerInvincible = false;
+	}
+
+	static float Distance(GameObject enemy)
+	{
+		return Flat(enemy.transform.position - Game.player.transform.position).magnitude;
 	}
 
 	[Fact]
@@ -46,7 +79,9 @@ public class SectorTests : LevelTest
 		Assert.NotNull(player.GakBlaster);
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 		Assert.True(Game.sector1.invisibleWall.collider.isTrigger);
-		Play("seconds 5\ntap Return\nseconds 0.5\npress W\nseconds 3\nrelease W");
+		Play("seconds 5\ntap Return\nseconds 0.5");
+		Face(player.transform.position + Vector3.back);
+		Play("press W\nseconds 3\nrelease W");
 		Assert.Equal(4.5f, Vector3.Distance(new Vector3(41f, 2f, 120f), Game.sector1.ExitGate.transform.position), 1);
 		Assert.Equal(Game.Sector.TWO, Game.currentSector);
 		Assert.True(HintDisplay.HintDisplayed);
@@ -62,6 +97,26 @@ public class SectorTests : LevelTest
 		Assert.Null(GameObject.Find("Sector1/Chest"));
 		Assert.Equal(1, player.Points);
 		Assert.True(player.Health > hurt);
+	}
+
+	[Fact]
+	public void AfterAMinuteSectorTwosArrowPointsToTheKeysStrongboxAsTheCameraTurns()
+	{
+		Begin("TWO");
+		GlobalRegistry.PlayerInvincible = true;
+		Play("seconds 60");
+		GameObject strongbox = MoveArrowDisplay.SectorTwoWaypoint;
+		Assert.NotNull(strongbox.GetComponent<WelkStrongbox>());
+		KZSprite sprite = (KZSprite)typeof(MoveArrow).GetField("arrowInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.moveArrowSystem.GetComponent<MoveArrow>());
+		Assert.True(KZSpriteCollection.Contains(sprite));
+		Face(strongbox.transform.position);
+		Play("frames 2");
+		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.UpArrow), sprite.TexturePosition);
+		Assert.True(sprite.ScreenPosition.yMax < Screen.height / 4);
+		Face(Game.player.transform.position + Quaternion.Euler(0f, 90f, 0f) * (strongbox.transform.position - Game.player.transform.position));
+		Play("frames 2");
+		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.LeftArrow), sprite.TexturePosition);
+		Assert.True(sprite.ScreenPosition.xMin < Screen.width / 4);
 	}
 
 	[Fact]
