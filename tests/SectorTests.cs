@@ -19,23 +19,63 @@ public class SectorTests : LevelTest
 		return Game.player;
 	}
 
+	static Vector3 Flat(Vector3 v)
+	{
+		return new Vector3(v.x, 0f, v.z);
+	}
+
+	/// <summary>Moves the mouse until the camera looks, seen from above, towards the target; gives back what was printed.</summary>
+	static string Face(Vector3 target)
+	{
+		string printed = "";
+		for (int i = 0; i < 5; i++)
+		{
+			Vector3 forward = Flat(Camera.main.transform.forward), to = Flat(target - Game.player.transform.position);
+			float angle = Vector3.Angle(forward, to) * Mathf.Sign(Vector3.Cross(forward, to).y);
+			if (Mathf.Abs(angle) < 3f)
+			{
+				break;
+			}
+			printed += Printed("axis Mouse X " + Mathf.Sign(angle) + "\nframes " + Mathf.Max(1, (int)(Mathf.Abs(angle) / 1.1f)) + "\naxis Mouse X 0\nframes 3");
+		}
+		return printed;
+	}
+
+	static float Distance(GameObject enemy)
+	{
+		return Flat(enemy.transform.position - Game.player.transform.position).magnitude;
+	}
+
 	/// <summary>
-	/// Plays on while the spawned enemies fall one at a time, as the code fells them with Die, until
-	/// the sector's objective is met; one at a time, as a player's blows would, so that the crystals
-	/// that each drops go back to their pool before it runs dry. Gives back what was printed.
+	/// Fights as a player would until the sector's objective is met: turns to the nearest living
+	/// enemy, walks up to it and swings the current weapon. The player is kept from dying, which a
+	/// player would do by dodging and picking up health. Gives back what was printed.
 	/// </summary>
 	static string DefeatEnemiesUntil(Func<bool> met)
 	{
 		string printed = "";
-		for (int i = 0; i < 60 && !met(); i++)
+		GlobalRegistry.PlayerInvincible = true;
+		for (int i = 0; i < 600 && !met(); i++)
 		{
-			printed += Printed("seconds 1.5");
-			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-			if (enemies.Length > 0)
+			AIController nearest = null;
+			foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
 			{
-				enemies[0].GetComponent<AIController>().Die();
+				AIController ai = enemy.GetComponent<AIController>();
+				if (ai != null && !ai.HasDied && enemy.transform.position.y > Game.player.transform.position.y - 1f && (nearest == null || Distance(enemy) < Distance(nearest.gameObject)))
+				{
+					nearest = ai;
+				}
 			}
+			string script = "";
+			if (nearest != null)
+			{
+				float distance = Distance(nearest.gameObject);
+				printed += Face(nearest.transform.position);
+				script = (distance > 2.5f ? "press W\nseconds " + Mathf.Min(0.5f, (distance - 2f) / 7f) + "\nrelease W\n" : "") + "tap Mouse0\n";
+			}
+			printed += Printed(script + "seconds 0.25");
 		}
+		GlobalRegistry.PlayerInvincible = false;
 		return printed;
 	}
 
@@ -48,7 +88,9 @@ public class SectorTests : LevelTest
 		Assert.NotNull(player.GakBlaster);
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 		Assert.True(Game.sector1.invisibleWall.collider.isTrigger);
-		Play("seconds 5\ntap Return\nseconds 0.5\npress W\nseconds 3\nrelease W");
+		Play("seconds 5\ntap Return\nseconds 0.5");
+		Face(player.transform.position + Vector3.back);
+		Play("press W\nseconds 3\nrelease W");
 		Assert.Equal(4.5f, Vector3.Distance(new Vector3(41f, 2f, 120f), Game.sector1.ExitGate.transform.position), 1);
 		Assert.Equal(Game.Sector.TWO, Game.currentSector);
 		Play("seconds 2");
@@ -69,6 +111,26 @@ public class SectorTests : LevelTest
 		Assert.Null(GameObject.Find("Sector1/Chest"));
 		Assert.Equal(1, player.Points);
 		Assert.True(player.Health > hurt);
+	}
+
+	[Fact]
+	public void AfterAMinuteSectorTwosArrowPointsToTheKeysStrongboxAsTheCameraTurns()
+	{
+		Begin("TWO");
+		GlobalRegistry.PlayerInvincible = true;
+		Play("seconds 60");
+		GameObject strongbox = MoveArrowDisplay.SectorTwoWaypoint;
+		Assert.NotNull(strongbox.GetComponent<WelkStrongbox>());
+		KZSprite sprite = (KZSprite)typeof(MoveArrow).GetField("arrowInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.moveArrowSystem.GetComponent<MoveArrow>());
+		Assert.True(KZSpriteCollection.Contains(sprite));
+		Face(strongbox.transform.position);
+		Play("frames 2");
+		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.UpArrow), sprite.TexturePosition);
+		Assert.True(sprite.ScreenPosition.yMax < Screen.height / 4);
+		Face(Game.player.transform.position + Quaternion.Euler(0f, 90f, 0f) * (strongbox.transform.position - Game.player.transform.position));
+		Play("frames 2");
+		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.LeftArrow), sprite.TexturePosition);
+		Assert.True(sprite.ScreenPosition.xMin < Screen.width / 4);
 	}
 
 	[Fact]
@@ -98,9 +160,13 @@ public class SectorTests : LevelTest
 		Assert.False(Game.cinematicPlaying);
 		DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERBATTLE);
 		Assert.True(HintDisplay.HintDisplayed);
-		DefeatEnemiesUntil(() => Game.currentSector != Game.Sector.FOUR);
+		DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.SECTOR_COMPLETE);
+		for (int i = 0; i < 10 && Game.cinematicPlaying; i++)
+		{
+			Play("seconds 2.5\ntap Space");
+		}
+		Play("seconds 1");
 		Assert.Equal(Game.Sector.FIVE, Game.currentSector);
-		Play("seconds 2.5\ntap Space\nseconds 1");
 		Assert.NotNull(player.HeatrayGun);
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 	}
