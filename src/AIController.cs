@@ -790,7 +790,8 @@ public class AIController : ExtendedBehaviour
 					}
 					else if(DI < 7)
 					{
-						ldr = PickupManager.GetPickup(Pickup.PickupType.Health, pickupPosition).gameObject;
+						Pickup pickup = PickupManager.GetPickup(Pickup.PickupType.Health, pickupPosition);
+						ldr = pickup != null ? pickup.gameObject : null;
 					}
 					else
 					{
@@ -819,7 +820,8 @@ public class AIController : ExtendedBehaviour
 							if(valids.Count > 0)
 							{
 								PT = valids[Random.Range(0, valids.Count)];
-								ldr = PickupManager.GetPickup(PT, pickupPosition).gameObject;
+								Pickup pickup = PickupManager.GetPickup(PT, pickupPosition);
+								ldr = pickup != null ? pickup.gameObject : null;
 							}
 						}
 					}

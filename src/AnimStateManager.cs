@@ -309,7 +309,11 @@ public class AnimStateManager : ExtendedBehaviour {
 	}
 	
 	public void FreezeAnimOnFinish() {
-		stateAnimator.freezeOnFinish = true;
+		// A knockdown can come in the frame a character is made, before Start has made the
+		// animator: critters that a pod lets out as a stomp ring passes over them.
+		if (stateAnimator != null) {
+			stateAnimator.freezeOnFinish = true;
+		}
 	}
 
 	public void UnFreezeAnim() {

@@ -30,8 +30,8 @@ public static class PickupManager
     private static Queue<Pickup> ResetQueue;
 
     /// <summary>
-    /// Pool sizes are hard limits: once a queue is empty, GetPickup's Dequeue throws rather than
-    /// growing the pool.
+    /// Pool sizes are hard limits: once a queue is empty, GetPickup gives null rather than growing
+    /// the pool.
     /// </summary>
     private const int NumHealth = 5;
     private const int NumRedCrystals = 25;
@@ -289,8 +289,7 @@ public static class PickupManager
     }
 
     /// <summary>
-    /// Throws InvalidOperationException when the pool for the type is empty; the null check below
-    /// only covers unknown types and null entries.
+    /// Gives null, with an error logged, when the pool for the type is empty or the type unknown.
     /// </summary>
     public static Pickup GetPickup(Pickup.PickupType type, Vector3 position, Quaternion rotation)
     {
@@ -299,23 +298,23 @@ public static class PickupManager
 
         if (type == Pickup.PickupType.Health)
         {
-            p = HealthQueue.Dequeue();
+            p = HealthQueue.Count > 0 ? HealthQueue.Dequeue() : null;
         }
         else if (type == Pickup.PickupType.HeatRayAmmo)
         {
-            p = HeatrayQueue.Dequeue();
+            p = HeatrayQueue.Count > 0 ? HeatrayQueue.Dequeue() : null;
         }
         else if (type == Pickup.PickupType.RedCrystal)
         {
-            p = CrystalQueue.Dequeue();
+            p = CrystalQueue.Count > 0 ? CrystalQueue.Dequeue() : null;
         }
         else if (type == Pickup.PickupType.SplashGlovesAmmo)
         {
-            p = GloveQueue.Dequeue();
+            p = GloveQueue.Count > 0 ? GloveQueue.Dequeue() : null;
         }
         else if (type == Pickup.PickupType.ToasterAmmo)
         {
-            p = ToastQueue.Dequeue();
+            p = ToastQueue.Count > 0 ? ToastQueue.Dequeue() : null;
         }
         else
         {
