@@ -37,6 +37,37 @@ public class SectorTests : LevelTest
 		}
 	}
 
+	/// <summary>
+	/// A player's step of a fight: turns the camera towards the point (the mouse at 4 turns it about
+	/// 4.5 degrees a frame), walks up to within reach of it, swings or fires the weapon if asked and
+	/// plays a quarter second; gives back what was printed.
+	/// </summary>
+	static string Fight(Vector3 point, float reach, bool attack)
+	{
+		Vector3 forward = Camera.main.transform.forward, to = point - Game.player.transform.position;
+		forward.y = to.y = 0f;
+		string script = "axis Mouse X " + 4f * Mathf.Sign(Vector3.Cross(forward, to).y) + "\nframes " + (int)(Vector3.Angle(forward, to) / 4.455f) + "\naxis Mouse X 0\n";
+		if (to.magnitude > reach)
+		{
+			script += "press W\nseconds " + Mathf.Min(0.5f, (to.magnitude - reach) / 7f + 0.05f) + "\nrelease W\n";
+		}
+		return Printed(script + (attack ? "tap Mouse0\n" : "") + "seconds 0.25");
+	}
+
+	/// <summary>The object of the tag with a T nearest the point, or null.</summary>
+	static GameObject Nearest<T>(string tag, Vector3 point) where T : Component
+	{
+		GameObject nearest = null;
+		foreach (GameObject found in GameObject.FindGameObjectsWithTag(tag))
+		{
+			if (found.GetComponent<T>() != null && (nearest == null || Vector3.Distance(found.transform.position, point) < Vector3.Distance(nearest.transform.position, point)))
+			{
+				nearest = found;
+			}
+		}
+		return nearest;
+	}
+
 	[Fact]
 	public void TenDefeatedEnemiesGiveTheGakBlasterAndOpenTheExitToSectorTwo()
 	{
@@ -115,16 +146,59 @@ public class SectorTests : LevelTest
 	[Fact]
 	public void TheGeneralsDefeatPlaysTheLastMovieThenTheOutroAndGameWonShowsCrystalsAndTime()
 	{
-		Begin("EIGHT");
+		Levels.GameSettings.Add("StartWithGakblaster");
+		Transform player = Begin("EIGHT").transform;
 		Assert.Equal(Sector8.SectorState.START_BATTLE, Game.sector8.CurrentState);
-		GameObject.Find("GeneralMuckington(Clone)").GetComponent<AIController>().Die();
-		string[] printed = Printed("seconds 2").Split(Environment.NewLine);
-		Assert.Contains("[sound] MuckingtonDefeat", printed);
-		Assert.Equal(new[] { "[level] OutroVideo", "[level] GameWon" }, Array.FindAll(printed, line => line.StartsWith("[level]")));
+		GlobalRegistry.PlayerInvincible = true;
+		AIController general = GameObject.Find("GeneralMuckington(Clone)").GetComponent<AIController>();
+		// The bruisers that charge first fall to the blaster before they reach the player: they pick
+		// their blows by a clock-seeded System.Random, so the fight runs the same each time only
+		// without them.
+		Play("press W\nseconds 1.2\nrelease W");
+		GameObject bruiser;
+		while ((bruiser = Nearest<AI_MuckmanBruiser>("Enemy", player.position)) != null && Time.time < 30f)
+		{
+			Fight(bruiser.transform.position, 100f, Vector3.Distance(bruiser.transform.position, player.position) < 14f);
+		}
+		// The player keeps a water heater that Wedge dropped between the general and himself, farther
+		// off while the general is far from it, and blasts the general when he comes near it: the
+		// heater breaks and stuns him. Under Wedge's flyby he waits for the next one.
+		string printed = "";
+		while (general.ActionState != AIController.ActionStates.STUNNED && !general.HasDied && Time.time < 120f)
+		{
+			Vector3 at = general.transform.position, point = new Vector3(80f, -3f, 12f);
+			float reach = 1f;
+			bool blast = false;
+			GameObject heater = Nearest<WaterCanister>("DestructibleObject", at);
+			if (heater != null)
+			{
+				Vector3 near = heater.transform.position;
+				point = near + (near - at).normalized * (Vector3.Distance(at, near) > 9f ? 8f : 1.5f);
+				reach = 0.5f;
+				if (Vector3.Distance(at, near) < 2.7f || Vector3.Distance(player.position, point) < 1f)
+				{
+					point = at;
+					reach = 100f;
+					blast = Vector3.Distance(at, near) < 2.7f;
+				}
+			}
+			printed += Fight(point, reach, blast);
+		}
+		// While he is stunned what hits him counts eightfold, and he falls before he recovers.
+		while (general.ActionState == AIController.ActionStates.STUNNED)
+		{
+			printed += Fight(general.transform.position, 8f, true);
+		}
+		Assert.True(general.HasDied);
+		// A movie can be skipped with Space after two seconds of playback: the defeat's, then the outro.
+		printed += Printed("seconds 2.5\ntap Space\nseconds 2.5\ntap Space\nseconds 1");
+		string[] lines = printed.Split(Environment.NewLine);
+		Assert.Contains("[sound] MuckingtonDefeat", lines);
+		Assert.Equal(new[] { "[level] OutroVideo", "[level] GameWon" }, Array.FindAll(lines, line => line.StartsWith("[level]")));
 		GameWon won = Camera.main.GetComponent<GameWon>();
 		FieldInfo time = typeof(GameWon).GetField("CompletionTime", BindingFlags.NonPublic | BindingFlags.Instance);
 		FieldInfo crystals = typeof(GameWon).GetField("CrystalsCollected", BindingFlags.NonPublic | BindingFlags.Instance);
-		Assert.Equal("00:10".Length, ((List<KZSprite>)time.GetValue(won)).Count);
+		Assert.Equal("00:31".Length, ((List<KZSprite>)time.GetValue(won)).Count);
 		Assert.Equal(GlobalRegistry.TotalCrystalsCollected.ToString().Length, ((List<KZSprite>)crystals.GetValue(won)).Count);
 	}
 }
