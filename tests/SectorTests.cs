@@ -175,25 +175,42 @@ public class SectorTests : LevelTest
 		Assert.NotNull(player.SplashGloves);
 	}
 
+	/// <summary>
+	/// Plays on while the spawned enemies fall one at a time, as the code fells them with Die, until
+	/// the sector's objective is met; gives back what was printed. Sector four's fight through the
+	/// player's weapons runs differently each time, as its guards pick their moves by a clock-seeded
+	/// System.Random.
+	/// </summary>
+	static string FellEnemiesUntil(Func<bool> met)
+	{
+		string printed = "";
+		for (int i = 0; i < 60 && !met(); i++)
+		{
+			printed += Printed("seconds 1.5");
+			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
+			if (enemies.Length > 0)
+			{
+				enemies[0].GetComponent<AIController>().Die();
+			}
+		}
+		return printed;
+	}
+
 	[Fact]
 	public void SectorFoursTwoWavesFallTheCommandersIntroIsHeardUntilSpaceAndHisFallGivesSectorFivesHeatray()
 	{
 		KZMainCharacter player = Begin("FOUR");
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 		Play("seconds 3.5\ntap Return\nseconds 0.5");
-		string intro = DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERINTRO);
+		string intro = FellEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERINTRO);
 		Assert.Contains("[sound] Sector4_Cutscene_2", intro);
 		Play("seconds 2.5\ntap Space");
 		Assert.False(Game.cinematicPlaying);
-		DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERBATTLE);
+		FellEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERBATTLE);
 		Assert.True(HintDisplay.HintDisplayed);
-		DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.SECTOR_COMPLETE);
-		for (int i = 0; i < 10 && Game.cinematicPlaying; i++)
-		{
-			Play("seconds 2.5\ntap Space");
-		}
-		Play("seconds 1");
+		FellEnemiesUntil(() => Game.currentSector != Game.Sector.FOUR);
 		Assert.Equal(Game.Sector.FIVE, Game.currentSector);
+		Play("seconds 2.5\ntap Space\nseconds 1");
 		Assert.NotNull(player.HeatrayGun);
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 	}
