@@ -12,6 +12,8 @@ public static partial class Levels
 	{
 		Box(environment, "Sector5Ground", "Ground", new Vector3(-100f, -5.55f, -90f), new Vector3(200f, 1f, 220f));
 		Box(environment, "Sector8Ground", "Ground", new Vector3(100f, -3.5f, -90f), new Vector3(200f, 1f, 220f));
+		// Sector four's fights stand by the main floor's south edge: a railing keeps a knocked-back player on it.
+		Box(environment, "Sector4Railing", "Scenery", new Vector3(-100f, 5f, 19.5f), new Vector3(200f, 10f, 1f));
 		Transform interactive = environment.transform.Find("InteractiveObjects");
 
 		Sector1 one = game.GetComponentInChildren<Sector1>();

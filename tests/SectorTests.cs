@@ -19,66 +19,6 @@ public class SectorTests : LevelTest
 		return Game.player;
 	}
 
-	static Vector3 Flat(Vector3 v)
-	{
-		return new Vector3(v.x, 0f, v.z);
-	}
-
-	/// <summary>Moves the mouse until the camera looks, seen from above, towards the target; gives back what was printed.</summary>
-	static string Face(Vector3 target)
-	{
-		string printed = "";
-		for (int i = 0; i < 5; i++)
-		{
-			Vector3 forward = Flat(Camera.main.transform.forward), to = Flat(target - Game.player.transform.position);
-			float angle = Vector3.Angle(forward, to) * Mathf.Sign(Vector3.Cross(forward, to).y);
-			if (Mathf.Abs(angle) < 3f)
-			{
-				break;
-			}
-			printed += Printed("axis Mouse X " + Mathf.Sign(angle) + "\nframes " + Mathf.Max(1, (int)(Mathf.Abs(angle) / 1.1f)) + "\naxis Mouse X 0\nframes 3");
-		}
-		return printed;
-	}
-
-	static float Distance(GameObject enemy)
-	{
-		return Flat(enemy.transform.position - Game.player.transform.position).magnitude;
-	}
-
-	/// <summary>
-	/// Fights as a player would until the sector's objective is met: turns to the nearest living
-	/// enemy, walks up to it and swings the current weapon. The player is kept from dying, which a
-	/// player would do by dodging and picking up health. Gives back what was printed.
-	/// </summary>
-	static string DefeatEnemiesUntil(Func<bool> met)
-	{
-		string printed = "";
-		GlobalRegistry.PlayerInvincible = true;
-		for (int i = 0; i < 600 && !met(); i++)
-		{
-			AIController nearest = null;
-			foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
-			{
-				AIController ai = enemy.GetComponent<AIController>();
-				if (ai != null && !ai.HasDied && enemy.transform.position.y > Game.player.transform.position.y - 1f && (nearest == null || Distance(enemy) < Distance(nearest.gameObject)))
-				{
-					nearest = ai;
-				}
-			}
-			string script = "";
-			if (nearest != null)
-			{
-				float distance = Distance(nearest.gameObject);
-				printed += Face(nearest.transform.position);
-				script = (distance > 2.5f ? "press W\nseconds " + Mathf.Min(0.5f, (distance - 2f) / 7f) + "\nrelease W\n" : "") + "tap Mouse0\n";
-			}
-			printed += Printed(script + "seconds 0.25");
-		}
-		GlobalRegistry.PlayerInvincible = false;
-		return printed;
-	}
-
 	/// <summary>
 	/// A player's step of a fight: turns the camera towards the point (the mouse at 4 turns it about
 	/// 4.5 degrees a frame), walks up to within reach of it, swings or fires the weapon if asked and
@@ -96,18 +36,37 @@ public class SectorTests : LevelTest
 		return Printed(script + (attack ? "tap Mouse0\n" : "") + "seconds 0.25");
 	}
 
-	/// <summary>The object of the tag with a T nearest the point, or null.</summary>
+	/// <summary>The object of the tag with a T nearest the point, or null; an enemy that has died is passed over.</summary>
 	static GameObject Nearest<T>(string tag, Vector3 point) where T : Component
 	{
 		GameObject nearest = null;
 		foreach (GameObject found in GameObject.FindGameObjectsWithTag(tag))
 		{
-			if (found.GetComponent<T>() != null && (nearest == null || Vector3.Distance(found.transform.position, point) < Vector3.Distance(nearest.transform.position, point)))
+			AIController ai = found.GetComponent<AIController>();
+			if (found.GetComponent<T>() != null && (ai == null || !ai.HasDied) && (nearest == null || Vector3.Distance(found.transform.position, point) < Vector3.Distance(nearest.transform.position, point)))
 			{
 				nearest = found;
 			}
 		}
 		return nearest;
+	}
+
+	/// <summary>
+	/// Fights as a player would until the sector's objective is met: turns to the nearest living
+	/// enemy, walks up to it and swings the current weapon. The player is kept from dying, which a
+	/// player would do by dodging and picking up health. Gives back what was printed.
+	/// </summary>
+	static string DefeatEnemiesUntil(Func<bool> met)
+	{
+		string printed = "";
+		GlobalRegistry.PlayerInvincible = true;
+		for (int i = 0; i < 600 && !met(); i++)
+		{
+			GameObject enemy = Nearest<AIController>("Enemy", Game.player.transform.position);
+			printed += enemy != null ? Fight(enemy.transform.position, 2.5f, true) : Printed("seconds 0.25");
+		}
+		GlobalRegistry.PlayerInvincible = false;
+		return printed;
 	}
 
 	[Fact]
@@ -120,7 +79,7 @@ public class SectorTests : LevelTest
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 		Assert.True(Game.sector1.invisibleWall.collider.isTrigger);
 		Play("seconds 5\ntap Return\nseconds 0.5");
-		Face(player.transform.position + Vector3.back);
+		Fight(player.transform.position + Vector3.back, 100f, false);
 		Play("press W\nseconds 3\nrelease W");
 		Assert.Equal(4.5f, Vector3.Distance(new Vector3(41f, 2f, 120f), Game.sector1.ExitGate.transform.position), 1);
 		Assert.Equal(Game.Sector.TWO, Game.currentSector);
@@ -154,8 +113,7 @@ public class SectorTests : LevelTest
 		Assert.NotNull(strongbox.GetComponent<WelkStrongbox>());
 		KZSprite sprite = (KZSprite)typeof(MoveArrow).GetField("arrowInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.moveArrowSystem.GetComponent<MoveArrow>());
 		Assert.True(KZSpriteCollection.Contains(sprite));
-		Face(strongbox.transform.position);
-		Play("frames 2");
+		Fight(strongbox.transform.position, 100f, false);
 		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.UpArrow), sprite.TexturePosition);
 		Assert.True(sprite.ScreenPosition.yMax < Screen.height / 4);
 	}
@@ -175,42 +133,21 @@ public class SectorTests : LevelTest
 		Assert.NotNull(player.SplashGloves);
 	}
 
-	/// <summary>
-	/// Plays on while the spawned enemies fall one at a time, as the code fells them with Die, until
-	/// the sector's objective is met; gives back what was printed. Sector four's fight through the
-	/// player's weapons runs differently each time, as its guards pick their moves by a clock-seeded
-	/// System.Random.
-	/// </summary>
-	static string FellEnemiesUntil(Func<bool> met)
-	{
-		string printed = "";
-		for (int i = 0; i < 60 && !met(); i++)
-		{
-			printed += Printed("seconds 1.5");
-			GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-			if (enemies.Length > 0)
-			{
-				enemies[0].GetComponent<AIController>().Die();
-			}
-		}
-		return printed;
-	}
-
 	[Fact]
 	public void SectorFoursTwoWavesFallTheCommandersIntroIsHeardUntilSpaceAndHisFallGivesSectorFivesHeatray()
 	{
 		KZMainCharacter player = Begin("FOUR");
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 		Play("seconds 3.5\ntap Return\nseconds 0.5");
-		string intro = FellEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERINTRO);
+		string intro = DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERINTRO);
 		Assert.Contains("[sound] Sector4_Cutscene_2", intro);
 		Play("seconds 2.5\ntap Space");
 		Assert.False(Game.cinematicPlaying);
-		FellEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERBATTLE);
+		DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.COMMANDERBATTLE);
 		Assert.True(HintDisplay.HintDisplayed);
-		FellEnemiesUntil(() => Game.currentSector != Game.Sector.FOUR);
-		Assert.Equal(Game.Sector.FIVE, Game.currentSector);
+		DefeatEnemiesUntil(() => Game.sector4.CurrentState == Sector4.SectorState.SECTOR_COMPLETE);
 		Play("seconds 2.5\ntap Space\nseconds 1");
+		Assert.Equal(Game.Sector.FIVE, Game.currentSector);
 		Assert.NotNull(player.HeatrayGun);
 		Assert.True(NewWeaponDisplay.newWeaponDisplayActive);
 	}
