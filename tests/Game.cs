@@ -62,6 +62,12 @@ public abstract class LevelTest
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	/// <summary>The value of the owner's private field of that name.</summary>
+	protected static object Field(object owner, string name)
+	{
+		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+
 	/// <summary>Loads the level, if one is named, and plays the script; gives back what a player would have seen printed.</summary>
 	protected static string Printed(string script, string level = null)
 	{

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -22,11 +21,6 @@ public class GameLevelTests : LevelTest
 	static Vector3 Flat(Vector3 v)
 	{
 		return new Vector3(v.x, 0f, v.z);
-	}
-
-	static object Field(object owner, string name)
-	{
-		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 	}
 
 	[Fact]

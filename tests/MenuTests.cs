@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,7 +23,7 @@ public class MenuTests : LevelTest
 	[Fact]
 	public void VisitPrintsTheSiteUrl()
 	{
-		MenuButton visit = (MenuButton)typeof(MainMenu).GetField("VisitButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Camera.main.GetComponent<MainMenu>());
+		MenuButton visit = (MenuButton)Field(Camera.main.GetComponent<MainMenu>(), "VisitButton");
 		Assert.Equal(MainMenu.LinkBtn, visit.TexturePosition);
 		Play("mouse 206 80\nframes 1");
 		Assert.Equal(MainMenu.LinkBtnOver, visit.TexturePosition);

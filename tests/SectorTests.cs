@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -85,7 +84,7 @@ public class SectorTests : LevelTest
 		Assert.Equal(Game.Sector.TWO, Game.currentSector);
 		Play("seconds 2");
 		Assert.True(ComMessage.messagePlaying);
-		Assert.Equal(ComMessage.MessageSource.WEDGE, typeof(ComMessage).GetField("source", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.cinematicComUnit));
+		Assert.Equal(ComMessage.MessageSource.WEDGE, Field(Game.cinematicComUnit, "source"));
 		Play("tap Space\nframes 2");
 		Assert.False(Game.cinematicPlaying);
 		Assert.True(HintDisplay.HintDisplayed);
@@ -111,7 +110,7 @@ public class SectorTests : LevelTest
 		Play("seconds 60");
 		GameObject strongbox = MoveArrowDisplay.SectorTwoWaypoint;
 		Assert.NotNull(strongbox.GetComponent<WelkStrongbox>());
-		KZSprite sprite = (KZSprite)typeof(MoveArrow).GetField("arrowInstance", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game.moveArrowSystem.GetComponent<MoveArrow>());
+		KZSprite sprite = (KZSprite)Field(Game.moveArrowSystem.GetComponent<MoveArrow>(), "arrowInstance");
 		Assert.True(KZSpriteCollection.Contains(sprite));
 		Fight(strongbox.transform.position, 100f, false);
 		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.UpArrow), sprite.TexturePosition);
@@ -223,9 +222,7 @@ public class SectorTests : LevelTest
 		Assert.Contains("[sound] MuckingtonDefeat", lines);
 		Assert.Equal(new[] { "[level] OutroVideo", "[level] GameWon" }, Array.FindAll(lines, line => line.StartsWith("[level]")));
 		GameWon won = Camera.main.GetComponent<GameWon>();
-		FieldInfo time = typeof(GameWon).GetField("CompletionTime", BindingFlags.NonPublic | BindingFlags.Instance);
-		FieldInfo crystals = typeof(GameWon).GetField("CrystalsCollected", BindingFlags.NonPublic | BindingFlags.Instance);
-		Assert.Equal("00:31".Length, ((List<KZSprite>)time.GetValue(won)).Count);
-		Assert.Equal(GlobalRegistry.TotalCrystalsCollected.ToString().Length, ((List<KZSprite>)crystals.GetValue(won)).Count);
+		Assert.Equal("00:31".Length, ((List<KZSprite>)Field(won, "CompletionTime")).Count);
+		Assert.Equal(GlobalRegistry.TotalCrystalsCollected.ToString().Length, ((List<KZSprite>)Field(won, "CrystalsCollected")).Count);
 	}
 }
