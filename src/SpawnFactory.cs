@@ -79,6 +79,10 @@ public class SpawnFactory : ExtendedBehaviour
 		get { return haltSpawning; }
 		set { haltSpawning = value; }
 	}
+	public bool FactoryActivated
+	{
+		get { return factoryActivated; }
+	}
 	// Use this for initialization
 	private void Start() 
 	{

@@ -32,7 +32,11 @@ public class SpawnTrigger : ExtendedBehaviour
 		int cnt = 0;
 		while(cnt < Spawners.Length)
 		{
-			Spawners[cnt].GetComponent<SpawnFactory>().Activate();
+			SpawnFactory factory = Spawners[cnt].GetComponent<SpawnFactory>();
+			// A factory refused while inactive is still playing its close clip, as after a reset:
+			// it is activated once the clip has ended.
+			while(!factory.Activate() && !factory.FactoryActivated)
+				yield return null;
 			yield return new WaitForSeconds(0.5f);
 			cnt++;
 		}

@@ -152,6 +152,21 @@ public class SectorTests : LevelTest
 	}
 
 	[Fact]
+	public void ContinueAfterADeathInSectorFoursFirstWaveBringsTheWaveBack()
+	{
+		Begin("FOUR");
+		Play("seconds 3.5\ntap Return");
+		while (!KZSpriteCamera.bShowContinueScreen && Time.time < 90f)
+		{
+			Play("seconds 0.25");
+		}
+		Assert.True(KZSpriteCamera.bShowContinueScreen);
+		Play("click 318 141\nseconds 5");
+		Assert.Equal(Sector4.SectorState.FIRSTWAVE, Game.sector4.CurrentState);
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType(typeof(AIController)));
+	}
+
+	[Fact]
 	public void FiveSmashedHydrantsAndTheFinalTriggerEndSectorFiveAndStartTheGeneralsBattle()
 	{
 		KZMainCharacter player = Begin("FIVE");
