@@ -105,14 +105,28 @@ public class SectorTests : LevelTest
 	[Fact]
 	public void AfterAMinuteSectorTwosArrowPointsToTheKeysStrongboxAsTheCameraTurns()
 	{
-		Begin("TWO");
+		Transform player = Begin("TWO").transform;
 		GlobalRegistry.PlayerInvincible = true;
+		// The guards pick their moves by a clock-seeded System.Random, and one that charges at the
+		// player by the strongboxes' pen breaks those in its way and can drop the key on him: he
+		// waits the minute far from the pen.
+		Vector3 away = new Vector3(-60f, 0f, 140f);
+		for (int i = 0; i < 100 && Vector3.Distance(player.position, away) > 5f; i++)
+		{
+			Fight(away, 1f, false);
+		}
 		Play("seconds 60");
 		GameObject strongbox = MoveArrowDisplay.SectorTwoWaypoint;
 		Assert.NotNull(strongbox.GetComponent<WelkStrongbox>());
 		KZSprite sprite = (KZSprite)Field(Game.moveArrowSystem.GetComponent<MoveArrow>(), "arrowInstance");
 		Assert.True(KZSpriteCollection.Contains(sprite));
-		Fight(strongbox.transform.position, 100f, false);
+		// A blow that lands while the camera turns holds the player's input: he turns again until
+		// the camera faces the strongbox.
+		Vector3 flat = new Vector3(1f, 0f, 1f);
+		for (int i = 0; i < 20 && Vector3.Angle(Vector3.Scale(Camera.main.transform.forward, flat), Vector3.Scale(strongbox.transform.position - player.position, flat)) > 10f; i++)
+		{
+			Fight(strongbox.transform.position, 1000f, false);
+		}
 		Assert.Equal(GlobalRegistry.GetTexturePosition(KeyCode.UpArrow), sprite.TexturePosition);
 		Assert.True(sprite.ScreenPosition.yMax < Screen.height / 4);
 	}
