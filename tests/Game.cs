@@ -68,6 +68,12 @@ public abstract class LevelTest
 		return owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
 	}
 
+	/// <summary>The vector laid flat on the ground.</summary>
+	protected static Vector3 Flat(Vector3 v)
+	{
+		return new Vector3(v.x, 0f, v.z);
+	}
+
 	/// <summary>Loads the level, if one is named, and plays the script; gives back what a player would have seen printed.</summary>
 	protected static string Printed(string script, string level = null)
 	{

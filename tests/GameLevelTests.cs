@@ -18,11 +18,6 @@ public class GameLevelTests : LevelTest
 		return Game.player;
 	}
 
-	static Vector3 Flat(Vector3 v)
-	{
-		return new Vector3(v.x, 0f, v.z);
-	}
-
 	[Fact]
 	public void PlayOnTheMainMenuShowsTheIntroMovieThenStartsSectorOne()
 	{

@@ -122,8 +122,7 @@ public class SectorTests : LevelTest
 		Assert.True(KZSpriteCollection.Contains(sprite));
 		// A blow that lands while the camera turns holds the player's input: he turns again until
 		// the camera faces the strongbox.
-		Vector3 flat = new Vector3(1f, 0f, 1f);
-		for (int i = 0; i < 20 && Vector3.Angle(Vector3.Scale(Camera.main.transform.forward, flat), Vector3.Scale(strongbox.transform.position - player.position, flat)) > 10f; i++)
+		for (int i = 0; i < 20 && Vector3.Angle(Flat(Camera.main.transform.forward), Flat(strongbox.transform.position - player.position)) > 10f; i++)
 		{
 			Fight(strongbox.transform.position, 1000f, false);
 		}
