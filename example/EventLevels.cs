@@ -41,7 +41,7 @@ public static partial class Levels
 	/// <summary>
 	/// A crate that the graph stores and focuses, moves while it tints it, turns, grows and opens
 	/// with a sound; then a blob spawned and attached on top, a spark spawned while a delay runs and
-	/// destroyed after it, and the blob raised.
+	/// destroyed after it, and the blob raised smoothly.
 	/// </summary>
 	static void EventSystem()
 	{
@@ -86,7 +86,10 @@ public static partial class Levels
 		KZ_EventData backToBlob = Node(15, "SETFOCUS", 16);
 		backToBlob.SetFocusName = "Blob";
 		KZ_EventData raise = Node(16, "MOVER");
+		raise.SpaceType = KZ_EventData.SpaceTypes.WORLD;
+		raise.InterpolationType = KZ_EventData.InterpolationTypes.SMOOTH;
 		raise.Translate = new Vector3(0f, 2f, 0f);
+		raise.Duration = 0.5f;
 
 		EventGraph("CrateEvents", store, focus, Node(2, "CONDUIT", 3, 4), move, tint, turn, grow, open, sound,
 			spawnBlob, keepBlob, attach, Node(17, "CONDUIT", 13, 12), spawnSpark, wait, Node(14, "DESTROY", 15), backToBlob, raise);

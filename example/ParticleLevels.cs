@@ -20,7 +20,7 @@ public static partial class Levels
 	/// <summary>
 	/// Prefab particles: a spray that emits, scales, fades and ages droplets which leave a puff,
 	/// pulled by an attractor; a fountain whose emitter is removed after a second; a one-shot burst;
-	/// a flare that fades with camera falloff; and the particle manager with an effect for each of
+	/// rigid pebbles thrown along their turned emitter's facing; a flare that fades with camera falloff; and the particle manager with an effect for each of
 	/// its names.
 	/// </summary>
 	static void ParticleEffects()
@@ -67,6 +67,11 @@ public static partial class Levels
 		burst.MaxLifespan = 0.5f;
 		burst.InitialRandomVelocity = Vector3.one;
 		burst.RandomizeInitialRotation = true;
+
+		KZ_ParticleEmitter pebbles = Emitter("Pebbles", new Vector3(0f, 2f, 4f), droplet);
+		pebbles.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+		pebbles.IsRigid = true;
+		pebbles.InitialLocalVelocity = new Vector3(0f, 0f, 3f);
 
 		GameObject flare = new GameObject("StreetLightFlare", typeof(LensFlare));
 		flare.transform.position = new Vector3(0f, 2f, 10f);

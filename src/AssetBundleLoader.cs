@@ -70,6 +70,8 @@ public class AssetBundleLoader : MonoBehaviour {
 			
 			// With loadOnComplete off, bundles are only downloaded and left in bundlesWWW.
 			if (loadingIndex >= bundlesUrls.Length) {
+				if (loadingScreen != null)
+					loadingScreen.isLoading = false;
 				Destroy(gameObject);
 			}
 			else {

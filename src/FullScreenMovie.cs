@@ -14,6 +14,7 @@ public class FullScreenMovie : ExtendedBehaviour
 	public float audioDelay;
     public bool isPlaying;
 	private bool isPlayingAudio;
+	private bool playStarted;
 	public bool ingame = true;
 	public int videoIndex;
 	public string loadLevelOnComplete = string.Empty;
@@ -85,9 +86,9 @@ public class FullScreenMovie : ExtendedBehaviour
 			CachedGameObject.transform.position = Vector3.zero;
 		}
 
-		// A loading screen covers the wait while the movie is still downloading; Play clears
-		// isLoading once the movie starts.
-		if(!video.isDone)
+		// A loading screen covers the wait while the movie is not yet listed or still downloading;
+		// Play clears isLoading once the movie starts.
+		if(video == null || !video.isDone)
 		{
 			loadingScreen = Camera.mainCamera.gameObject.AddComponent<LoadingScreen>();
 			loadingScreen.isLoading = true;
@@ -171,8 +172,10 @@ public class FullScreenMovie : ExtendedBehaviour
 				Stop();
 			}
 		}
-		else if(video.isDone && !isPlaying && !mTexture.isPlaying  && mTexture.isReadyToPlay)
+		else if(!playStarted && video.isDone && !isPlaying && !mTexture.isPlaying  && mTexture.isReadyToPlay)
 		{
+			// Started once; isPlaying is only set after videoDelay inside Play.
+			playStarted = true;
 			StartCoroutine("Play");
 			StartCoroutine("PlayAudio");
 		}

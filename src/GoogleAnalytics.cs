@@ -37,7 +37,7 @@ public sealed class GoogleAnalytics
         string utmcccn = "utmcsr" + equals + "(direct)" + splitter + "utmccn" + equals + "(direct)" + splitter + "utmcmd" + equals + "(none)" + WWW.EscapeURL(";");
 
         //Buildup the __utmz content:
-        string utmcc = rndval + "." + utmht + "2.2.2." + utmcccn;
+        string utmcc = rndval + "." + utmht + ".2.2.2." + utmcccn;
 
         //If no page title has been supplied then use Application.loadedLevelName
         if (page.Length == 0) page = Application.loadedLevelName;
@@ -95,9 +95,8 @@ public sealed class GoogleAnalytics
     private static long GetEpochTime()
     {
         //Get the seconds between epoch and now
-        var ts = System.DateTime.Now - System.Convert.ToDateTime("1/1/1970 0:00:00 AM");
-        // Whole seconds since 1970 from local time, not UTC; parsing the date string depends on
-        // the current culture.
+        var ts = System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
+        // Whole seconds since 1970 in UTC.
         long epochTS = (((ts.Days * 24) + ts.Hours) * 60 + ts.Minutes) * 60 + ts.Seconds;
         return epochTS;
     }

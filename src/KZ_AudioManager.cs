@@ -330,10 +330,8 @@ public class KZ_AudioManager : ExtendedBehaviour
 						{
 							Debug.LogError("SOUND IS NULL!");
 						}
-						// The source goes back to the pool after the clip's length. A pitch above
-						// 1 ends playback earlier than that, and a pitch below 1 lets the source
-						// be recycled before the clip has finished.
-						StartCoroutine(RequeueOnDelay(source, clip.length));
+						// The source goes back to the pool once the clip has played at its pitch.
+						StartCoroutine(RequeueOnDelay(source, clip.length / source.pitch));
 						if (Muted)
 						{
 							source.mute = true;
@@ -401,7 +399,7 @@ public class KZ_AudioManager : ExtendedBehaviour
 					source.rolloffMode = AudioRolloffMode.Linear;
 					source.maxDistance = 30f;
 					source.Play();
-					StartCoroutine(RequeueOnDelay(source, clip.length));
+					StartCoroutine(RequeueOnDelay(source, clip.length / source.pitch));
 					if (Muted)
 						source.mute = true;
 					return source;
@@ -447,7 +445,7 @@ public class KZ_AudioManager : ExtendedBehaviour
 					source.rolloffMode = AudioRolloffMode.Linear;
 					source.maxDistance = 30f;
 					source.Play();
-					StartCoroutine(RequeueOnDelay(source, clip.length));
+					StartCoroutine(RequeueOnDelay(source, clip.length / source.pitch));
 					if (Muted)
 						source.mute = true;
 					return source;
@@ -661,8 +659,9 @@ public class KZ_AudioManager : ExtendedBehaviour
 	}
 	
 	/// <summary>
-	/// The Contains check keeps a source from being queued twice. A destroyed (null) source is
-	/// replaced with a new one, so the pool size is kept.
+	/// The Contains check keeps a source from being queued twice; a pooled one-shot source is only
+	/// stopped here, as its RequeueOnDelay puts it back. A destroyed (null) source is replaced with
+	/// a new one, so the pool size is kept.
 	/// </summary>
 	public static void RequeueAudioSource(AudioSource source)
 	{
@@ -675,7 +674,8 @@ public class KZ_AudioManager : ExtendedBehaviour
 				source.Stop();
 				source.clip = null;
 				source.gameObject.transform.position = Vector3.zero;
-				CachedAudioManagerReference.AudioQueue.Enqueue(source);
+				if (source.transform.parent != CachedAudioManagerReference.SFXContainer.transform)
+					CachedAudioManagerReference.AudioQueue.Enqueue(source);
 			} else
 			{
 				CachedAudioManagerReference.GenerateAudioSource();

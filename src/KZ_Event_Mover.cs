@@ -112,7 +112,7 @@ public class KZ_Event_Mover : KZ_Event {
 			
 			//SMOOTH
 			if(InterpolationType == KZ_EventData.InterpolationTypes.SMOOTH)
-				Owner.FocusObject.transform.position = Vector3.Slerp(StartPos,EndPos, t);
+				Owner.FocusObject.transform.position = Vector3.Lerp(StartPos,EndPos, Mathf.SmoothStep(0, 1, t));
 		}
 		else
 		{

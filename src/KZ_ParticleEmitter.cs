@@ -242,7 +242,7 @@ public class KZ_ParticleEmitter : ExtendedBehaviour {
 				}
 				Body.angularVelocity = AngularVelocityWithRandom;
 				Body.mass = Mass;
-				Body.velocity = InitialLocalVelocity + RandomVelocity;
+				Body.velocity = InitialLocalVector + RandomVelocity;
 				Body.AddForce(TempForce + LocalForce);
 			}
 			

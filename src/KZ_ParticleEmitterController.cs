@@ -115,8 +115,9 @@ public class KZ_ParticleEmitterController : ExtendedBehaviour {
 	
 		if (EmitOnDeath){
 			GameObject o = Instantiate(EmitOnDeath, CachedTransform.position, CachedTransform.rotation) as GameObject;
-			// Requires Owner; the emitter sets it on every particle it spawns.
-			o.name = o.name + "_" + Owner.gameObject.name;
+			// The emitter's name is added while the emitter still exists.
+			if (Owner)
+				o.name = o.name + "_" + Owner.gameObject.name;
 		}
 		
 		Destroy(gameObject);

@@ -189,7 +189,7 @@ public class KZ_ParticleManager : ExtendedBehaviour
 		switch (type)
 		{
 		case Particles.bs_hit_impact1_fx:
-			return boxingstaff_generic_impact;
+			return bs_hit_impact1_fx;
 		case Particles.player_hit_fx:
 			return player_hit_fx;
 		case Particles.GooedGas:

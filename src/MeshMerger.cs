@@ -106,10 +106,16 @@ public class MeshMerger : MonoBehaviour
         newMesh.triangles = newTriangles;
         newMesh.bindposes = poses;
 
-        MeshFilter filter = gameObject.AddComponent<MeshFilter>();
-        MeshRenderer renderer = gameObject.AddComponent<MeshRenderer>();
+        MeshFilter filter = gameObject.GetComponent<MeshFilter>();
+        if (filter == null)
+        {
+            filter = gameObject.AddComponent<MeshFilter>();
+        }
+        SkinnedMeshRenderer renderer = gameObject.AddComponent<SkinnedMeshRenderer>();
 
         filter.mesh = newMesh;
+        renderer.sharedMesh = newMesh;
+        renderer.bones = bones;
         renderer.material = material;
     }
 }

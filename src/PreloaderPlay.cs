@@ -17,15 +17,16 @@ public class PreloaderPlay : ExtendedBehaviour
         MovieTexture movieTexture = (MovieTexture)renderer.material.mainTexture;
         movieTexture.loop = true;
         movieTexture.Play();
-		// Audio starts one second after the looping video; StopPlaying halts the video but not the
-		// audio.
-		StartCoroutine(delayAudio(1));
+		// Audio starts one second after the looping video; StopPlaying halts both.
+		StartCoroutine("delayAudio", 1f);
     }
 
     public void StopPlaying()
     {
         MovieTexture movieTexture = (MovieTexture)renderer.material.mainTexture;
         movieTexture.Stop();
+        StopCoroutine("delayAudio");
+        audioClip.audio.Stop();
     }
 	
 	IEnumerator delayAudio(float length)

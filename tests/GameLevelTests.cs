@@ -29,6 +29,25 @@ public class GameLevelTests : LevelTest
 	}
 
 	[Fact]
+	public void AMovieWithADelayStartsOnceAndSpaceSkipsItTwoSecondsIn()
+	{
+		Load("IntroVideo");
+		GameObject.Find("FullScreenMovie").GetComponent<FullScreenMovie>().videoDelay = 1f;
+		Assert.Contains("[level] GameLevel", Printed("seconds 3.5\ntap Space\nseconds 1"));
+	}
+
+	[Fact]
+	public void TheOutroWaitsBehindTheLoadingScreenUntilItsMovieIsListedThenPlays()
+	{
+		Load("OutroVideo");
+		Play("frames 2");
+		Assert.True(Game.loadingScreenActive);
+		// The game level's stream has come in, so the cutscene loader goes on to the next movies.
+		LoadLevelInBackground.progress = 1f;
+		Assert.Contains("[level] GameWon", Printed("seconds 2.5\ntap Space\nseconds 1"));
+	}
+
+	[Fact]
 	public void KeysWalkAndStrafeAlongTheCameraThatTheMouseTurns()
 	{
 		KZMainCharacter player = Begin();

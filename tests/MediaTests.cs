@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +39,22 @@ public class MediaTests : LevelTest
 		Assert.Single(Playing());
 		Play("seconds 0.3");
 		Assert.Empty(Playing());
+	}
+
+	[Fact]
+	public void AOneShotSoundPlaysOutAtItsPitchAndItsSourceGoesBackToThePoolOnce()
+	{
+		Load("AnimatedCharacter");
+		AudioClip clip = EngineHost.SilentClip("Thud", 0.5f);
+		AudioSource low = KZ_AudioManager.PlaySound(clip, Vector3.zero, false, 1f, 0.5f);
+		Play("seconds 0.6");
+		Assert.True(low.isPlaying);
+		// Returned early, as an enemy's animator does when its state changes.
+		AudioSource cut = KZ_AudioManager.PlaySound(clip, Vector3.zero);
+		KZ_AudioManager.RequeueAudioSource(cut);
+		Assert.False(cut.isPlaying);
+		Play("seconds 1");
+		Assert.Single((Queue<AudioSource>)Field(KZ_AudioManager.GetAudioManager(), "AudioQueue"), source => source == cut);
 	}
 
 	[Fact]

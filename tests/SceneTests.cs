@@ -40,8 +40,11 @@ public class EventSystemTests : PrintingLevelTest
 		Assert.True(crate.animation["Open"].enabled);
 		Assert.NotEmpty(Named("Spark(Clone)"));
 
-		Assert.Equal("Event System Completed!" + Environment.NewLine, Printed("seconds 1"));
+		Play("seconds 0.5");
 		Transform blob = crate.transform.Find("MuckBlob(Clone)");
+		Assert.InRange(blob.position.y, 1.5f, 2.5f);
+		Assert.Equal(4f, blob.position.z, 3);
+		Assert.Equal("Event System Completed!" + Environment.NewLine, Printed("seconds 0.5"));
 		Assert.Equal(new Vector3(0f, 3f, 4f), blob.position);
 		Assert.Empty(Named("Spark(Clone)"));
 	}
@@ -129,6 +132,16 @@ public class ParticleEffectTests : PrintingLevelTest
 	}
 
 	[Fact]
+	public void RigidParticlesAreThrownAlongTheirTurnedEmittersFacing()
+	{
+		Load("ParticleEffects");
+		Play("seconds 0.3");
+		Transform pebble = Particles("Pebbles")[0].transform;
+		Assert.InRange(pebble.position.x, 0.5f, 1.5f);
+		Assert.Equal(4f, pebble.position.z, 3);
+	}
+
+	[Fact]
 	public void FlareFadesAndDimsWithCameraDistance()
 	{
 		Load("ParticleEffects");
@@ -167,6 +180,7 @@ public class ParticleEffectTests : PrintingLevelTest
 		manager.PlayParticle(new Vector3(1f, 2f, 3f), KZ_ParticleManager.Particles.killShot);
 		manager.AttachParticle(caster, KZ_ParticleManager.Particles.Stun);
 		GameObject gas = manager.InstantiateParticle(KZ_ParticleManager.Particles.sg_damage_1);
+		Assert.Equal("bs_hit_impact1_fx(Clone)", manager.InstantiateParticle(KZ_ParticleManager.Particles.bs_hit_impact1_fx).name);
 		Play("frames 1");
 		Assert.Equal(new Vector3(1f, 2f, 3f), GameObject.Find("killShot(Clone)").transform.position);
 		Assert.Equal(caster.transform, GameObject.Find("Stun(Clone)").transform.parent);
@@ -184,6 +198,7 @@ public class SceneHelperTests : PrintingLevelTest
 		Mesh merged = GameObject.Find("MergedTiles").GetComponent<MeshFilter>().mesh;
 		Assert.Equal(new int[] { 0, 2, 1, 0, 3, 2, 4, 6, 5, 4, 7, 6 }, merged.triangles);
 		Assert.Equal(1, merged.boneWeights[5].boneIndex0);
+		Assert.Equal(GameObject.Find("Tile1").transform, GameObject.Find("MergedTiles").GetComponent<SkinnedMeshRenderer>().bones[1]);
 		Assert.False(GameObject.Find("Tile1").renderer.enabled);
 	}
 
@@ -254,6 +269,16 @@ public class AssetBundleTests : PrintingLevelTest
 		Play("seconds 5");
 		Assert.False(Game.loadingScreenActive);
 		Assert.Null(Camera.main.GetComponent<LoadingScreen>());
+	}
+
+	[Fact]
+	public void WithNoBundlePastTheThresholdTheLoadingScreenClosesAfterTheLast()
+	{
+		Load("AssetBundles");
+		GameObject.Find("AssetBundleLoader").GetComponent<AssetBundleLoader>().requiredIndex = 10;
+		Play("frames 3\nseconds 5.5");
+		Assert.Null(GameObject.Find("AssetBundleLoader"));
+		Assert.False(Game.loadingScreenActive);
 	}
 }
 

@@ -162,6 +162,9 @@ namespace UnityEngine
 
 	public sealed class SkinnedMeshRenderer : Renderer
 	{
+		public Mesh sharedMesh;
+
+		public Transform[] bones = new Transform[0];
 	}
 
 	public sealed class MeshFilter : Component
