@@ -3,7 +3,7 @@ using UnityEngine;
 
 public static partial class Levels
 {
-	/// <summary>A character whose AnimController and AnimStateManager play the shared biped states on blank clips.</summary>
+	/// <summary>A character whose AnimController and AnimStateManager play the shared biped states on blank clips, and a critter that plays the muck critter's.</summary>
 	static void AnimatedCharacter()
 	{
 		MainCamera("Main Camera");
@@ -15,6 +15,14 @@ public static partial class Levels
 		animation.AddClip(EngineHost.Clip("strafe_left", 1f), "strafe_left");
 		character.AddComponent<AnimController>();
 		character.AddComponent<AnimStateManager>();
+		GameObject critter = new GameObject("Critter");
+		Animation clips = critter.AddComponent<Animation>();
+		foreach (string clip in new string[] { "combat_idle", "walk", "run" })
+		{
+			clips.AddClip(EngineHost.Clip(clip, 1f), clip);
+		}
+		critter.AddComponent<AnimController>();
+		critter.AddComponent<AnimStateManager>().AnimStatesFilePath = "MuckCritter";
 	}
 
 	/// <summary>A spark effect that RemovEmitter stops after half a second; its animator removes it when the sparks are spent.</summary>

@@ -20,4 +20,9 @@ public class AnimState
     {
 
     }
+
+    public AnimState Copy()
+    {
+        return (AnimState)MemberwiseClone();
+    }
 }

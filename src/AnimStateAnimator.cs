@@ -145,11 +145,11 @@ public class AnimStateAnimator
     {
         if (myAnimator.GetClip(anim.animName) != null)
         {
-            if (anim.name != "death") isDead = false;
+            if (anim.name == "death") isDead = false;
             // For biped names longer than 12 characters, characters 8 to 12 are checked for
             // "death". For example "wep_bs_death" is 12 characters long, so it fails the length
             // test.
-            if (manager.animController.isBipedRig == true && anim.name.Length > 12 && anim.name.Substring(8, 5) != "death") isDead = false;
+            if (manager.animController.isBipedRig == true && anim.name.Length > 12 && anim.name.Substring(8, 5) == "death") isDead = false;
 
             // While dead, new states are ignored. Only another death clip can play, which clears
             // isDead first.
@@ -271,7 +271,7 @@ public class AnimStateAnimator
             runBlend = Mathf.Clamp(runBlend, 0, 1);
 
             // -- Determine blend weight for walk state
-            float walkBlend = (moveSpeed - walkSpeed) * WalkSpeedReciprical;
+            float walkBlend = moveSpeed * WalkSpeedReciprical;
             walkBlend = Mathf.Clamp(walkBlend, 0, 1);
 
             // -- Blend the move animation states --

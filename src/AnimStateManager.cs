@@ -50,8 +50,8 @@ public class AnimStateManager : ExtendedBehaviour {
 	//need to refactor this script.
 	AnimState newState;
 	/// <summary>
-	/// Shared by every AnimStateManager through the single "AnimationManager" object, so all users
-	/// of one table get the same AnimState instances.
+	/// Shared by every AnimStateManager through the single "AnimationManager" object, so each table
+	/// is parsed once; every manager copies its table's states in Start.
 	/// </summary>
 	AnimationManager animManager;
 
@@ -84,10 +84,12 @@ public class AnimStateManager : ExtendedBehaviour {
 			animManager = New.GetComponent<AnimationManager>();
 		}
 
-		// Whatever one manager writes to a state here (upperOnly, speed) is seen by every other
-		// object using the same table. If the table name is unknown this is null and the loop in
-		// SetupStates throws.
-		states = animManager.GetStates(AnimStatesFilePath);
+		// Each object keeps its own copies, so what one manager writes to a state (upperOnly,
+		// speed) is not seen by other objects using the same table. If the table name is unknown
+		// GetStates gives null and this loop throws.
+		foreach (AnimState a in animManager.GetStates(AnimStatesFilePath)) {
+			states.Add(a.Copy());
+		}
 
 		//create a new state animator object (this way we dont have to refactor *everything*
 		//in this script) and setup the animation component.
@@ -339,12 +341,10 @@ public class AnimStateManager : ExtendedBehaviour {
 			//do so for the upper body.
 			
 			if (playingUpperBodyAnimation == "none" && animController.upperBodyMode) {
-				// Passes currentState, not currentUpperState, so the upper body follows the
-				// full-body state here.
-				stateAnimator.PlayUpperBodyAnim (currentState);
+				stateAnimator.PlayUpperBodyAnim (currentUpperState);
 			}
-			else if (currentUpperState.name != stateAnimator.upperBodyPlayingAnim.name && !stateLocked && currentState.upperOnly) {
-				stateAnimator.PlayUpperBodyAnim (currentState);
+			else if (currentUpperState.name != stateAnimator.upperBodyPlayingAnim.name && !stateLocked && currentUpperState.upperOnly) {
+				stateAnimator.PlayUpperBodyAnim (currentUpperState);
 			}
 		}
 		// While a state is queued the current one is played again; this relies on PlayAnim doing
@@ -358,6 +358,8 @@ public class AnimStateManager : ExtendedBehaviour {
 	/// Called when the playing state completes; with nothing queued it falls back to defaultState.
 	/// </summary>
 	public void StateFinished() {
+		//A finished one-shot state that nothing replaced is no longer desired.
+		if (desiredState == currentState && !currentState.looping) desiredState = defaultState;
 		//Set current state to our desired state
 		if (desiredState != null) {
 			currentState = desiredState;

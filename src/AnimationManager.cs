@@ -74,21 +74,21 @@ public class AnimationManager : ExtendedBehaviour {
 			state.name = element.GetAttribute("name");
 			state.animName = element.GetAttribute("animation");
 			// priority, hold, blend, looping and speed are required. A missing or malformed one
-			// throws FormatException and stops loading of every table after it. Convert uses the
-			// current culture, so "0.5" may not parse in cultures that use a comma.
+			// throws FormatException and stops loading of every table after it. Decimals are read
+			// with a point whatever the culture.
 			state.priority = System.Convert.ToInt16(element.GetAttribute("priority"));
-			state.hold = (float)System.Convert.ToDouble(element.GetAttribute("hold"));
-			state.blend = (float)System.Convert.ToDouble(element.GetAttribute("blend"));
+			state.hold = (float)System.Convert.ToDouble(element.GetAttribute("hold"), System.Globalization.CultureInfo.InvariantCulture);
+			state.blend = (float)System.Convert.ToDouble(element.GetAttribute("blend"), System.Globalization.CultureInfo.InvariantCulture);
 			state.looping = System.Convert.ToBoolean(element.GetAttribute("looping"));
-			state.speed = (float)System.Convert.ToDouble(element.GetAttribute("speed"));
+			state.speed = (float)System.Convert.ToDouble(element.GetAttribute("speed"), System.Globalization.CultureInfo.InvariantCulture);
 			
 			//Get walk and run speed if we are using the walk and run states
 			if (element.HasAttribute("walkSpeed")) {
-				state.walkSpeed = (float)System.Convert.ToDouble(element.GetAttribute("walkSpeed"));
+				state.walkSpeed = (float)System.Convert.ToDouble(element.GetAttribute("walkSpeed"), System.Globalization.CultureInfo.InvariantCulture);
 			}
 			
 			if (element.HasAttribute("runSpeed")) {
-				state.runSpeed = (float)System.Convert.ToDouble(element.GetAttribute("runSpeed"));
+				state.runSpeed = (float)System.Convert.ToDouble(element.GetAttribute("runSpeed"), System.Globalization.CultureInfo.InvariantCulture);
 			}
 			
 			//Add to list.

@@ -647,10 +647,10 @@ public class GlobalRegistry
 					    "  <state name=\"wep_hr_dash_right\" animation=\"wep_hr_dash_fwd\" priority=\"4\" hold=\"0.9\" blend=\"0.1\" looping=\"false\" speed=\"1.5\" />" +
 						"  <state name=\"wep_hr_dash_back\" animation=\"wep_hr_dash_back\" priority=\"4\" hold=\"0.9\" blend=\"0.1\" looping=\"false\" speed=\"1\" />" +
 						
-						"  <state name=\"wep_gb_dash_fwd\" animation=\"wep_gb_dash_fwd\" priority=\"4\" hold=\"0.5\" blend=\"0.1\" looping=\"false\" speed=\"1.5\" />" +
-						"  <state name=\"wep_gb_dash_left\" animation=\"wep_gb_dash_fwd\" priority=\"4\" hold=\"0.9\" blend=\"0.1\" looping=\"false\" speed=\"1.5\" />" +
-					    "  <state name=\"wep_gb_dash_right\" animation=\"wep_gb_dash_fwd\" priority=\"4\" hold=\"0.9\" blend=\"0.1\" looping=\"false\" speed=\"1.5\" />" +
-						"  <state name=\"wep_gb_dash_back\" animation=\"wep_gb_dash_back\" priority=\"4\" hold=\"0.9\" blend=\"0.1\" looping=\"false\" speed=\"1\" />" +
+						"  <state name=\"wep_sg_dash_fwd\" animation=\"wep_sg_dash_fwd\" priority=\"4\" hold=\"0.5\" blend=\"0.1\" looping=\"false\" speed=\"1.5\" />" +
+						"  <state name=\"wep_sg_dash_left\" animation=\"wep_sg_dash_fwd\" priority=\"4\" hold=\"0.9\" blend=\"0.1\" looping=\"false\" speed=\"1.5\" />" +
+					    "  <state name=\"wep_sg_dash_right\" animation=\"wep_sg_dash_fwd\" priority=\"4\" hold=\"0.9\" blend=\"0.1\" looping=\"false\" speed=\"1.5\" />" +
+						"  <state name=\"wep_sg_dash_back\" animation=\"wep_sg_dash_back\" priority=\"4\" hold=\"0.9\" blend=\"0.1\" looping=\"false\" speed=\"1\" />" +
 						//Strafe-jumping animations begin here;
 						//GAK BLASTER
 						"        <state name=\"wep_gb_strafe_left_jump_takeoff\" animation=\"wep_gb_strafe_left_jump_takeoff\" priority=\"2\" hold=\"0.9\" blend=\"0.1\" looping=\"false\" speed=\"1\" />"+

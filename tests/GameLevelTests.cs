@@ -74,6 +74,17 @@ public class GameLevelTests : LevelTest
 	}
 
 	[Fact]
+	public void RunningForwardAGakBlasterShotAndTheLandingPlayOnTheUpperBody()
+	{
+		KZMainCharacter player = Begin("StartWithGakblaster");
+		Play("press W\nframes 10\npress Mouse0\nframes 1");
+		Assert.Equal("wep_gb_run_attack_UB", player.AnimStateManager.playingUpperBodyAnimation);
+		Play("release Mouse0\nseconds 0.5\ntap Space\nframes 10\ntap Space\nseconds 1.2");
+		Assert.True(player.animation["wep_gb_run_land_UB"].enabled);
+		Assert.Equal("wep_gb_run", player.AnimStateManager.CurrentState.name);
+	}
+
+	[Fact]
 	public void LeftClickStandingSwingsTheStaffFinisher()
 	{
 		KZMainCharacter player = Begin();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,37 @@ public class MediaTests : LevelTest
 		Assert.False(animation["hit"].enabled);
 		Assert.Equal(0f, animation["hit"].time);
 		Assert.Equal("idle", animation.GetComponent<AnimStateManager>().CurrentState.name);
+	}
+
+	[Fact]
+	public void ACritterMovedAtTwoThirdsOfItsWalkingSpeedBlendsTwoThirdsWalkOneThirdIdle()
+	{
+		Load("AnimatedCharacter");
+		Transform critter = GameObject.Find("Critter").transform;
+		for (int i = 0; i < 60; i++)
+		{
+			critter.position += Vector3.forward / 60f;
+			Play("frames 1");
+		}
+		Assert.InRange(critter.animation["walk"].weight, 0.6f, 0.7f);
+		Assert.InRange(critter.animation["combat_idle"].weight, 0.3f, 0.4f);
+	}
+
+	[Fact]
+	public void StateTablesLoadWithAPointWhateverTheCulture()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
+		try
+		{
+			Load("AnimatedCharacter");
+			Play("frames 2");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+		Assert.Equal(0.3f, GameObject.Find("Character").GetComponent<AnimStateManager>().CurrentState.blend);
 	}
 
 	[Fact]
