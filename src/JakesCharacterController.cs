@@ -67,8 +67,7 @@ public class JakesCharacterController : ExtendedBehaviour {
 			moveDirection *= Time.deltaTime;
 			moveDirection *= moveSpeed;
 			
-			// velocity keeps building while grounded, because it is only reset by a jump; a long
-			// time on the ground means a fast drop off the next edge.
+			// velocity builds while airborne; ControlledUpdate clears it on the ground.
 			velocity += gravity * Time.deltaTime;
 				
 			moveDirection.y = tmpY + velocity * Time.deltaTime;
@@ -130,6 +129,7 @@ public class JakesCharacterController : ExtendedBehaviour {
 			}
 			
 			isGrounded = true;
+			velocity = 0;
 		}
 		
 		//Jump

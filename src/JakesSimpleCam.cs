@@ -41,6 +41,6 @@ public class JakesSimpleCam : ExtendedBehaviour {
 		}
 		
 		//Store this as the last smoothed position.
-		smoothPlayerPos = player.transform.position;
+		smoothPlayerPos = transform.position;
 	}
 }

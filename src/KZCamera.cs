@@ -176,12 +176,12 @@ public class KZCamera : ExtendedBehaviour {
 		
 		const float extraBuff = 0.3f;
 		// The ray reaches 0.3 beyond the camera and the hit distance is reduced by the same 0.3,
-		// keeping the lens off the surface.
+		// keeping the lens off the surface, but never past the close pivot.
 		float maxDist = maxCamDist + extraBuff;
 		
 		// shoot the ray in the camera's look direction and fix the distance when it collides...
 		if (Physics.Raycast(pivotCloseAimPos, unitDirec, out hit, maxDist, mask))
-			maxCamDist = hit.distance - extraBuff;
+			maxCamDist = Mathf.Max(0f, hit.distance - extraBuff);
 		
 		cam.position = pivotCloseAimPos + unitDirec * maxCamDist;
 		

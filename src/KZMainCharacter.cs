@@ -1302,15 +1302,13 @@ public class KZMainCharacter
             return;
 
         KnockedDown = true;
-        // Static SimpleMove is called on the class, not on CharController.
+        // CharacterController is ExtendedBehaviour's cached property: the same controller as CharController.
         CharacterController.SimpleMove(new Vector3(0, -100, 0));
 
         float storeY = CachedTransform.position.y;
+        // The source is flattened to the player's height, so the push stays level.
         source.y = storeY;
 
-        // The target is flattened to y 0, so the push direction picks up a vertical part when the
-        // player stands off ground level.
-        source.y = 0.0f;
         AnimController.action = AnimController.eAction.KNOCKDOWN;
         KZ_AudioManager.PlaySound(Sound_Knockdown, CachedTransform);
         KnockBackStart = Time.time;
@@ -1325,7 +1323,7 @@ public class KZMainCharacter
         // Distance is scaled by 5 and pointed away from the source. UpdateKnockback applies it per
         // second while it fades out.
         Trajectory = vel * -distance * 5.0f;
-        Trajectory.y = storeY;
+        Trajectory.y = 0.0f;
 
         m_nLastHitTime = Time.time; // set player last hit so that KZCamera has an accurate start time of when to pan
     }
@@ -1393,7 +1391,6 @@ public class KZMainCharacter
         float storeY = CachedTransform.position.y;
         source.y = storeY;
 
-        source.y = 0.0f;
         AnimController.action = AnimController.eAction.STUMBLE;
         KZ_AudioManager.PlaySound(Sound_Stumble, CachedTransform);
         PushBackStart = Time.time;
@@ -1406,7 +1403,7 @@ public class KZMainCharacter
         FacePoint(source);
 
         Trajectory = vel * -distance * 5.0f;
-        Trajectory.y = storeY;
+        Trajectory.y = 0.0f;
 
         m_nLastHitTime = Time.time; // set player last hit so that KZCamera has an accurate start time of when to pan
     }

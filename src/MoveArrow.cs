@@ -82,16 +82,15 @@ public partial class MoveArrow : ExtendedBehaviour
     }
 
     /// <summary>
-    /// The player's rotation is overwritten with the camera's so the test uses the view direction.
+    /// The camera's axes are used so the test uses the view direction, from the player's position.
     /// </summary>
     private Direction FindArrowDirection()
     {
         Direction dir = Direction.Up;
 
-        Transform playerRotation = Game.player.CachedTransform;
-        playerRotation.rotation = Game.camera.CachedTransform.rotation;
+        Transform playerRotation = Game.camera.CachedTransform;
 
-        Vector3 user = DirectionalWaypoint - playerRotation.position;
+        Vector3 user = DirectionalWaypoint - Game.player.CachedTransform.position;
         // Two axes tilted about 22 degrees each side of forward, since atan(0.4) is about 21.8;
         // the signs of the two dot products split the flat plane into four sectors.
         Vector3 up = (playerRotation.forward) + (playerRotation.right * 0.4f);

@@ -27,7 +27,7 @@ public class Pickup : ExtendedBehaviour {
 	/// the player waits 1.5 s from now.
 	/// </summary>
 	public void Respawn() {
-		StartCoroutine(DestroyObject(10f));
+		StartCoroutine("DestroyObject", 10f);
 		CachedTransform = GetComponent<Transform>();
 		SuckDelay = Time.time;
 		used = false;

@@ -412,9 +412,12 @@ public static class PickupManager
         {
             go.renderer.enabled = false;
         }
-        // Parks the item 200 units below the player before deactivating it, keeping it away from
-        // the play area; requires Game.player to be set.
-        item.CachedTransform.position = Game.player.CachedTransform.position - Vector3.up * 200;
+        // Parks the item 200 units below the player, when there is one, before deactivating it,
+        // keeping it away from the play area.
+        if (Game.player != null)
+        {
+            item.CachedTransform.position = Game.player.CachedTransform.position - Vector3.up * 200;
+        }
         go.active = false;
     }
 }

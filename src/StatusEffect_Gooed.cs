@@ -52,6 +52,7 @@ public class StatusEffect_Gooed : ExtendedBehaviour
 				}
 				
 				Destroy(this);
+				return;
 			}
 		}
 		

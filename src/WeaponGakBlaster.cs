@@ -137,7 +137,7 @@ public class WeaponGakBlaster : Weapon
 			
 	/// <summary>
 	/// The charged path (special true) skips both the animation gate and the ammo check. It still
-	/// decrements CurrentAmo, so ammo can go below zero.
+	/// decrements CurrentAmo, which the setter holds at zero.
 	/// </summary>
 	public void Attack(bool special)
 	{

@@ -183,10 +183,9 @@ public class WeaponHeatray : Weapon
 		{
 			Transform inst = go.transform;
 			Vector3 viewPos = cam.WorldToViewportPoint(inst.position);
-			// A viewport position inside 0..1 on both x and y means the enemy is within the screen
-			// rectangle. Enemies behind the camera can also pass this test, because z is not
-			// checked.
-			if (viewPos.x >= 0 && viewPos.x <= 1 && viewPos.y >=0 && viewPos.y <= 1 && viewPos.x >=0)
+			// A viewport position inside 0..1 on both x and y, in front of the camera, means the
+			// enemy is within the screen rectangle.
+			if (viewPos.x >= 0 && viewPos.x <= 1 && viewPos.y >=0 && viewPos.y <= 1 && viewPos.z >0)
 			{//its on screen, lets check dist.
 				// The dot product of the offset with itself is the squared distance, so 400 keeps
 				// enemies closer than 20 units without needing a square root.

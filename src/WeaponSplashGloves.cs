@@ -470,6 +470,7 @@ public class WeaponSplashGloves : Weapon
 		{
 			if (HurricaneObject == null)
 			{
+				num++;
 				continue;
 			}
 			Transform transform = null;

@@ -49,6 +49,17 @@ public class GameLevelTests : LevelTest
 	}
 
 	[Fact]
+	public void AWallAtThePlayersShoulderPullsTheCameraInToItNotPastIt()
+	{
+		KZMainCharacter player = Begin();
+		// He walks north up to the level's wall, turns it to his right and looks down.
+		Play("axis Mouse X 4\nframes 38\naxis Mouse X 0\npress W\nseconds 8\nrelease W\naxis Mouse X -4\nframes 20\naxis Mouse X 0\naxis Mouse Y -1\nseconds 1\naxis Mouse Y 0\nframes 1");
+		Transform camera = Camera.main.transform;
+		Vector3 pivot = player.transform.position + Quaternion.Euler(0f, camera.eulerAngles.y, 0f) * camera.GetComponent<KZCamera>().closeOffset;
+		Assert.InRange(Vector3.Dot(camera.position - pivot, camera.forward), -0.01f, 0.01f);
+	}
+
+	[Fact]
 	public void SpaceJumpsAndAgainInTheAirDoubleJumps()
 	{
 		KZMainCharacter player = Begin();

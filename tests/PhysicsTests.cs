@@ -22,11 +22,22 @@ public class PhysicsTests : LevelTest
 		Play("frames 30\npress W\nseconds 1");
 		Transform jake = GameObject.Find("Jake").transform;
 		Assert.InRange(jake.position.z, 6.5f, 7.1f);
+		Assert.InRange(Camera.main.transform.position.z, 1f, 2.5f);
 		Assert.Equal(AnimController.eBasePosture.MOVING, jake.GetComponent<AnimController>().basePosture);
 		Play("release W\ntap Space\nframes 10");
 		Assert.True(jake.position.y > 0.5f);
 		Play("seconds 2");
 		Assert.True(jake.GetComponent<CharacterController>().isGrounded);
+	}
+
+	[Fact]
+	public void JakesControllerWalkingOffTheFloorsEdgeFallsFromRest()
+	{
+		Load("JakesController");
+		Play("frames 30\npress W\nseconds 3.2");
+		Transform jake = GameObject.Find("Jake").transform;
+		Assert.True(jake.position.z > 21f);
+		Assert.InRange(jake.position.y, -2f, -0.2f);
 	}
 
 	[Fact]

@@ -190,6 +190,10 @@ public class SectorTests : LevelTest
 		Assert.Equal(Sector5.SectorState.WAIT_FOR_MOVIE, Game.sector5.CurrentState);
 		Assert.True(Game.sector5.FinalCutsceneTrigger.collider.isTrigger);
 		Assert.Same(Game.sector5.FinalWaypoint, MoveArrowDisplay.SectorFiveWaypoint);
+		// The arrow reads the camera's facing and leaves the player's as it was, upright.
+		Play("axis Mouse Y -1\nframes 10\naxis Mouse Y 0\nframes 1");
+		Assert.Equal(1f, player.transform.up.y, 3);
+		Play("axis Mouse Y 1\nframes 10\naxis Mouse Y 0");
 		Play("press S\nseconds 1.2\nrelease S\nseconds 3\ntap Space\nseconds 1.5");
 		Assert.Equal(Game.Sector.EIGHT, Game.currentSector);
 		Assert.Equal(Sector8.SectorState.START_BATTLE, Game.sector8.CurrentState);
