@@ -166,10 +166,11 @@ public static partial class Levels
 		return props;
 	}
 
-	/// <summary>Sector five's fire hydrants in an arc ahead of the player's start, each over the sewer spawner of its number.</summary>
+	/// <summary>Sector five's fire hydrants in an arc ahead of the player's start, each over the sewer spawner of its number, and a barrel to their north.</summary>
 	static GameObject SectorFiveProps()
 	{
 		GameObject props = new GameObject("Sector5");
+		Prop<Barrel>("Barrel", new Vector3(-55f, -4.55f, -45f), true).transform.parent = props.transform;
 		GameObject stream = Effect("WaterStream");
 		GameObject splash = Effect("WaterSplash");
 		GameObject tube = EngineHost.Prefab(new GameObject("WaterTube"));

@@ -202,6 +202,21 @@ public class SectorTests : LevelTest
 	}
 
 	[Fact]
+	public void TheStaffBreaksSectorFivesBarrelWhoseBlastKnocksThePlayerBackOnGroundBelowLevelZero()
+	{
+		KZMainCharacter player = Begin("FIVE");
+		Play("seconds 3\ntap Return\nseconds 0.5\ntap Alpha1\nseconds 0.5");
+		Barrel barrel = Nearest<Barrel>("DestructibleObject", player.transform.position).GetComponent<Barrel>();
+		Vector3 at = barrel.transform.position;
+		for (int i = 0; i < 12 && barrel.hitPoints > 0; i++)
+		{
+			Fight(at, 1.5f, true);
+		}
+		Play("seconds 1.5");
+		Assert.InRange(Vector3.Distance(Flat(player.transform.position), Flat(at)), 4f, 7f);
+	}
+
+	[Fact]
 	public void TheGeneralsDefeatPlaysTheLastMovieThenTheOutroAndGameWonShowsCrystalsAndTime()
 	{
 		Levels.GameSettings.Add("StartWithGakblaster");
