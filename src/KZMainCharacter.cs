@@ -1302,7 +1302,7 @@ public class KZMainCharacter
             return;
 
         KnockedDown = true;
-        // CharacterController is ExtendedBehaviour's cached property: the same controller as CharController.
+        // CharacterController is ExtendedBehaviour's property: the same controller as CharController.
         CharacterController.SimpleMove(new Vector3(0, -100, 0));
 
         float storeY = CachedTransform.position.y;
