@@ -8,8 +8,8 @@ using UnityEngine;
 public class CombatTutorial : ExtendedBehaviour
 {
 	/// <summary>
-	/// Only WEAPONSCROLL is ever entered from Initialize, so GETWEAPON, LEFTCLICK and RIGHTCLICK
-	/// are reached only through other transitions or the default branch.
+	/// Initialize enters GETWEAPON; the screens then follow as LEFTCLICK, RIGHTCLICK and
+	/// WEAPONSCROLL.
 	/// </summary>
 	public enum DisplayScreen { GETWEAPON, RIGHTCLICK, LEFTCLICK, WEAPONSCROLL }
 	
@@ -84,12 +84,10 @@ public class CombatTutorial : ExtendedBehaviour
         weaponScrollDesc = new KZSprite(mat, weaponScrollDesc_ScreenPos, weaponScrollDesc_Texture);
         numKeyDesc 		 = new KZSprite(mat, numKeyDesc_ScreenPos, numKeyDesc_Texture);
 
-        // Starting here means the first screen shows the number keys with a 3 second timer, and
-        // the tutorial ends when that timer fires.
-        currentScreen = DisplayScreen.WEAPONSCROLL;
+        // The first screen shows the fight-back text for 3 seconds.
+        currentScreen = DisplayScreen.GETWEAPON;
 
-        KZSpriteCollection.AddSprite(numKey);
-        KZSpriteCollection.AddSprite(numKeyDesc);
+        KZSpriteCollection.AddSprite(fightBackDesc);
 
         changeImage = true;
         StartCoroutine(ChangeScreen(3f));
@@ -115,12 +113,12 @@ public class CombatTutorial : ExtendedBehaviour
                     // would skip the new screen at once.
                     changeScreen = false;
 
-                    KZSpriteCollection.AddSprite(numKey);
-                    KZSpriteCollection.AddSprite(numKeyDesc);
+                    KZSpriteCollection.AddSprite(lMouseClick);
+                    KZSpriteCollection.AddSprite(lMouseClickDesc);
 
                     StartCoroutine(ChangeScreen(3f));
                     
-                    currentScreen = DisplayScreen.WEAPONSCROLL;
+                    currentScreen = DisplayScreen.LEFTCLICK;
                     changeImage = true;
                 }
                 break;
@@ -211,6 +209,8 @@ public class CombatTutorial : ExtendedBehaviour
                 {
                     KZSpriteCollection.RemoveSprite(numKey);
                     KZSpriteCollection.RemoveSprite(numKeyDesc);
+                    KZSpriteCollection.RemoveSprite(weaponScroll);
+                    KZSpriteCollection.RemoveSprite(weaponScrollDesc);
 					
                     Debug.Log("Tutorial Completed!");
                     result = true;

@@ -128,7 +128,27 @@ public class GameLevelTests : LevelTest
 		Assert.True(Game.tutorial.tutorialPlaying);
 		ControlTutorial control = Game.tutorial.GetComponent<ControlTutorial>();
 		Assert.Equal(Field(control, "aKey_Texture"), ((KZSprite)Field(control, "moveKeys")).TexturePosition);
-		Assert.Contains("Cycle!", Printed("seconds 10"));
+	}
+
+	[Fact]
+	public void CombatTutorialShowsFightBackThenEachClickThenTheWeaponKeysAndClearsThem()
+	{
+		Begin("StartWithGakblaster");
+		CombatTutorial combat = Game.tutorial.GetComponent<CombatTutorial>();
+		Func<string, bool> shown = name => KZSpriteCollection.Contains((KZSprite)Field(combat, name));
+		Play("seconds 24");
+		Assert.True(shown("fightBackDesc"));
+		Play("seconds 3.5");
+		Assert.True(shown("lMouseClickDesc"));
+		Assert.Equal(Field(combat, "lMouseClick_Texture"), ((KZSprite)Field(combat, "lMouseClick")).TexturePosition);
+		Play("seconds 3");
+		Assert.True(shown("rMouseClickDesc"));
+		Assert.Equal(Field(combat, "rMouseClick_Texture"), ((KZSprite)Field(combat, "rMouseClick")).TexturePosition);
+		Play("seconds 5");
+		Assert.True(shown("weaponScrollDesc") && shown("numKeyDesc"));
+		Play("seconds 5");
+		Assert.False(Game.tutorial.tutorialPlaying);
+		Assert.False(shown("weaponScroll") || shown("weaponScrollDesc") || shown("numKey") || shown("numKeyDesc"));
 	}
 
 	[Fact]
