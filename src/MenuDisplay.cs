@@ -167,7 +167,7 @@ public class MenuDisplay
 		else if ( current_menu == "pause" )
 			pause.MouseDragged(x,y);
 		else if ( current_menu == "video" )
-			video.MouseClicked(x,y);
+			video.MouseDragged(x,y);
 	}
 	
 	public static void SetMouseRelease(float x, float y)

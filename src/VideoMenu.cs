@@ -173,6 +173,10 @@ public class VideoMenu
 		this.MediumDetailButton.Position = new Vector2(this.ScreenX + HalfW, ScreenY + 131f + 39f);
 		this.HighDetailButton.Position = new Vector2(this.ScreenX + HalfW, ScreenY + 133f + 78f);
 		this.VeryHighDetailButton.Position = new Vector2(this.ScreenX + HalfW, ScreenY + 135f + 117f);
+		R1 = new Rect(this.ScreenX + HalfW - 90f, ScreenY + 110f, 178f, 37f);
+		R2 = new Rect(this.ScreenX + HalfW - 90f, ScreenY + 150f, 178f, 37f);
+		R3 = new Rect(this.ScreenX + HalfW - 90f, ScreenY + 190f, 178f, 37f);
+		R4 = new Rect(this.ScreenX + HalfW - 90f, ScreenY + 230f, 178f, 37f);
 		
 		this.ApplyButton.Position = new Vector2(this.ScreenX + HalfW - 45f, ScreenY + 325f);
 		this.CancelButton.Position = new Vector2(this.ScreenX + HalfW + 45f, ScreenY + 325f);
@@ -284,7 +288,7 @@ public class VideoMenu
 			return;
 		}
 		
-		// R1–R4 are fixed screen coordinates 40 px apart and do not move with UpdateResolution.
+		// R1–R4 are 40 px apart and move with the buttons in UpdateResolution.
 		if(RectContains(R1, new Vector2(x, y)))
 		{
 			this.LowDetailButton.Clicked();

@@ -97,6 +97,8 @@ public class MenuTests : LevelTest
 		Assert.Equal(QualityLevel.Fastest, QualitySettings.currentLevel);
 		Assert.Equal(10f, QualitySettings.shadowDistance);
 		Assert.Equal(RenderingPath.Forward, Camera.main.renderingPath);
+		Play("press Mouse0\nframes 1\nmouse 400 135\nframes 2\nrelease Mouse0\nframes 1");
+		Assert.Equal("low", GlobalRegistry.VideoQuality);
 		Play("click 355 59\nframes 2" + "\n" + Video + "click 400 135\nclick 400 135\nframes 1");
 		Assert.Equal("veryhigh", GlobalRegistry.VideoQuality);
 		Assert.Equal(QualityLevel.Fantastic, QualitySettings.currentLevel);
@@ -107,6 +109,25 @@ public class MenuTests : LevelTest
 		Assert.Equal("low", GlobalRegistry.VideoQuality);
 		Assert.Equal(QualityLevel.Fastest, QualitySettings.currentLevel);
 		Assert.Equal(RenderingPath.Forward, Camera.main.renderingPath);
+	}
+
+	[Fact]
+	public void OnALargerScreenTheVideoRowsAreClickedWhereTheyAreDrawn()
+	{
+		Screen.width = 1000;
+		Screen.height = 500;
+		try
+		{
+			Play("click 204 240\nframes 2\nclick 500 219\nframes 2\nclick 500 182\nclick 500 182\nframes 1");
+			Assert.Equal("veryhigh", GlobalRegistry.VideoQuality);
+			Play("click 500 303\nframes 1");
+			Assert.Equal("low", GlobalRegistry.VideoQuality);
+		}
+		finally
+		{
+			Screen.width = 800;
+			Screen.height = 400;
+		}
 	}
 
 	[Fact]
