@@ -42,7 +42,7 @@ public class ComFontSheet
 		FontMap.Add('H', new Rect(93, 793, 7, 10));
 		FontMap.Add('I', new Rect(104, 793, 4, 10));
 		FontMap.Add('J', new Rect(112, 793, 6, 10));
-		FontMap.Add('K', new Rect(112, 793, 7, 10));
+		FontMap.Add('K', new Rect(122, 793, 7, 10));
 		FontMap.Add('L', new Rect(133, 793, 5, 10));
 		FontMap.Add('M', new Rect(143, 793, 7, 10));
 		FontMap.Add('N', new Rect(154, 793, 7, 10));

@@ -188,10 +188,7 @@ public class MenuAtlasPositions {
     public static Rect Keymap4 = new Rect(85, 968, 6, 10);
     public static Rect Keymap5 = new Rect(94, 968, 7, 11);
     public static Rect Keymap6 = new Rect(104, 968, 7, 10);
-    /// <summary>
-    /// Keymap7 and Keymap6 start at the same x on the atlas.
-    /// </summary>
-    public static Rect Keymap7 = new Rect(104, 968, 6, 11);
+    public static Rect Keymap7 = new Rect(114, 968, 6, 11);
     public static Rect Keymap8 = new Rect(123, 968, 8, 11);
     public static Rect Keymap9 = new Rect(134, 968, 7, 11);
     #endregion

@@ -140,7 +140,9 @@ public class MenuTests : LevelTest
 		Assert.Equal(KeyCode.X, GlobalRegistry.Forward);
 		Play(Controls + reassignForward + "Y\nclick 540 52\nframes 2");
 		Assert.Equal(KeyCode.X, GlobalRegistry.Forward);
-		Play(Controls + reassignForward + "Z\ntap Escape\nframes 2");
+		Play(Controls + reassignForward + "Alpha7");
+		Assert.True(((MenuLabel[])Field(MenuDisplay.controls, "KeyLabels"))[0].TexturePosition.x >= MenuAtlasPositions.Keymap6.xMax);
+		Play("tap Escape\nframes 2");
 		Assert.Equal(KeyCode.X, GlobalRegistry.Forward);
 		Play(Controls + "click 335 52\nclick 465 52\nframes 2");
 		Assert.Equal(KeyCode.W, GlobalRegistry.Forward);
