@@ -230,8 +230,8 @@ public class ComMessage : ExtendedBehaviour
 				if(audio.isPlaying)
 					audio.Pause();
 	
-				// Accumulated in milliseconds (deltaTime * 1000) although startTime is in seconds.
-				pauseAdjust += Time.deltaTime * 1000.0f;
+				// Accumulated in seconds, as startTime is.
+				pauseAdjust += Time.deltaTime;
 				return;
 			}
 	

@@ -123,7 +123,7 @@ public class GameLevelTests : LevelTest
 		Play("seconds 4");
 		Assert.False(HintDisplay.HintDisplayed);
 		Assert.True(ComMessage.messagePlaying);
-		Play("seconds 10");
+		Play("tap Escape\nseconds 30\ntap Escape\nframes 2\nseconds 10");
 		Assert.False(ComMessage.messagePlaying);
 		Assert.True(Game.tutorial.tutorialPlaying);
 		ControlTutorial control = Game.tutorial.GetComponent<ControlTutorial>();
