@@ -116,9 +116,6 @@ public class HintDisplay : ExtendedBehaviour
 
 	}
 
-	/// <summary>
-	/// If a menu already removed the hint, this still runs and removes it a second time.
-	/// </summary>
 	IEnumerator HideHint()
 	{
 		yield return new WaitForSeconds(4.0f);
@@ -145,14 +142,16 @@ public class HintDisplay : ExtendedBehaviour
 
 		if (SelfDestruct)
 		{
-			StartCoroutine(HideHint());
+			StartCoroutine("HideHint");
 			SelfDestruct = false;
 		}
 
 
-		// Opening a menu removes the hint at once. The pending HideHint coroutine keeps running.
+		// Opening a menu removes the hint at once and stops its pending HideHint, which would
+		// otherwise take down the next hint early.
 		if (MenuDisplay.CurrentMenu != "none" && HintDisplayed)
 		{
+			StopCoroutine("HideHint");
 			if (!IsOpeningText)
 			{
 				KZSpriteCollection.RemoveSprite(Hint);

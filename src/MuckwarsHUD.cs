@@ -807,9 +807,9 @@ new Rect(677,68,69,69),new Rect(608,68,69,69),new Rect(539,68,69,69),new Rect(74
 		
 		
 		
-		// The staff shows "--" in place of a count, and "/--" as its maximum.
+		// The staff, or no weapon, shows "--" in place of a count, and "/--" as its maximum.
 		string printedAmmo = "--";
-		if(Player.CurrentWeapon != Player.BoxingStaff)
+		if(Player.CurrentWeapon != Player.BoxingStaff && Player.CurrentWeapon != null)
 			{
 			printedAmmo = (Player.CurrentWeapon.CurrentAmo).ToString();
 			}
@@ -842,9 +842,15 @@ new Rect(677,68,69,69),new Rect(608,68,69,69),new Rect(539,68,69,69),new Rect(74
 		
 			
 		printedAmmo = "/--";
-		if(Player.CurrentWeapon != Player.BoxingStaff)
+		if(Player.CurrentWeapon != Player.BoxingStaff && Player.CurrentWeapon != null)
 			{
 			printedAmmo = "/"+(Player.CurrentWeapon.MaxAmo).ToString();
+			}
+		// Slots past a shorter maximum are taken down, so no digit of a longer one stays behind.
+		for(int i = printedAmmo.Length; i < Sprite_MaxAmo.Length;i++)
+			{
+			KZSpriteCollection.RemoveSprite(Sprite_MaxAmo[i]);
+			Sprite_MaxAmo[i] = null;
 			}
 		// Up to five characters, the slash included, so a maximum of at most four digits.
 		for(int i = 0; i < printedAmmo.Length;i++)
