@@ -116,6 +116,7 @@ public class Game : ExtendedBehaviour
 
 		MenuDisplay.ShowMenu("none");
 		Camera.main.GetComponent<MuckwarsHUD>().Clear();
+		GlobalRegistry.ShowContinue = false;
 		KZSpriteCollection.Clear();
 		player = null;
 

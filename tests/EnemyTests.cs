@@ -123,6 +123,24 @@ public class EnemyTests : LevelTest
 	}
 
 	[Fact]
+	public void MainMenuOnTheContinueScreenLeavesTheNextGamesAmmoShown()
+	{
+		KZMainCharacter player = WalkIntoSectorOne();
+		player.Health = 2;
+		while (!KZSpriteCamera.bShowContinueScreen && Time.time < 40f)
+		{
+			Play("seconds 0.25");
+		}
+		Assert.True(KZSpriteCamera.bShowContinueScreen);
+		Play("click 471 141\nframes 30\nclick 204 190\nseconds 2.5\ntap Space\nseconds 11");
+		for (int i = 0; i < 3; i++)
+		{
+			Play("seconds 0.5");
+			Assert.True(Game.player.HUD.Sprite_CurrentAmo != null && KZSpriteCollection.Contains(Game.player.HUD.Sprite_CurrentAmo[0]));
+		}
+	}
+
+	[Fact]
 	public void LosingTheLastLifeLoadsGameLostWhoseButtonReturnsToTheMainMenu()
 	{
 		KZMainCharacter player = WalkIntoSectorOne();
