@@ -97,6 +97,8 @@ public class MenuTests : LevelTest
 		Assert.Equal(QualityLevel.Fastest, QualitySettings.currentLevel);
 		Assert.Equal(10f, QualitySettings.shadowDistance);
 		Assert.Equal(RenderingPath.Forward, Camera.main.renderingPath);
+		Play("press Mouse0\nframes 1\nmouse 400 135\nframes 2\nrelease Mouse0\nframes 1");
+		Assert.Equal("low", GlobalRegistry.VideoQuality);
 		Play("click 355 59\nframes 2" + "\n" + Video + "click 400 135\nclick 400 135\nframes 1");
 		Assert.Equal("veryhigh", GlobalRegistry.VideoQuality);
 		Assert.Equal(QualityLevel.Fantastic, QualitySettings.currentLevel);
@@ -110,6 +112,25 @@ public class MenuTests : LevelTest
 	}
 
 	[Fact]
+	public void OnALargerScreenTheVideoRowsAreClickedWhereTheyAreDrawn()
+	{
+		Screen.width = 1000;
+		Screen.height = 500;
+		try
+		{
+			Play("click 204 240\nframes 2\nclick 500 219\nframes 2\nclick 500 182\nclick 500 182\nframes 1");
+			Assert.Equal("veryhigh", GlobalRegistry.VideoQuality);
+			Play("click 500 303\nframes 1");
+			Assert.Equal("low", GlobalRegistry.VideoQuality);
+		}
+		finally
+		{
+			Screen.width = 800;
+			Screen.height = 400;
+		}
+	}
+
+	[Fact]
 	public void ControlsReassignAppliesCancelKeepsAndDefaultsRestore()
 	{
 		const string reassignForward = "click 300 219\nclick 260 52\ntap ";
@@ -119,7 +140,9 @@ public class MenuTests : LevelTest
 		Assert.Equal(KeyCode.X, GlobalRegistry.Forward);
 		Play(Controls + reassignForward + "Y\nclick 540 52\nframes 2");
 		Assert.Equal(KeyCode.X, GlobalRegistry.Forward);
-		Play(Controls + reassignForward + "Z\ntap Escape\nframes 2");
+		Play(Controls + reassignForward + "Alpha7");
+		Assert.True(((MenuLabel[])Field(MenuDisplay.controls, "KeyLabels"))[0].TexturePosition.x >= MenuAtlasPositions.Keymap6.xMax);
+		Play("tap Escape\nframes 2");
 		Assert.Equal(KeyCode.X, GlobalRegistry.Forward);
 		Play(Controls + "click 335 52\nclick 465 52\nframes 2");
 		Assert.Equal(KeyCode.W, GlobalRegistry.Forward);
