@@ -104,6 +104,7 @@ public static partial class Levels
 				general.HealthBarMaterial = EngineHost.BlankMaterial("GeneralHealthBar", 1024, 1024);
 				general.MuckmanPrefab = Enemy("AI_MuckmanBruiser");
 				general.TossHandJoint = general.transform.Find("b_Root/b_Spine01/b_R_Hand").gameObject;
+				general.AggroRange = 1000f;
 				return general.gameObject;
 			case "AI_Citizen":
 				AI_Citizen citizen = Creature<AI_Citizen>("Citizen", "BipedShared", 30);

@@ -116,8 +116,9 @@ public static partial class Levels
 	}
 
 	/// <summary>
-	/// Helpers that rest on physics queries: a sign that aligns to the wall behind it, a dropped
-	/// pickup that falls to the ground, cracks laid on the ground and a barrel's blob shadow.
+	/// Helpers that rest on physics queries: two signs, one above the other, that align to the wall
+	/// behind them, a dropped pickup that falls to the ground, cracks laid on the ground and a
+	/// barrel's blob shadow.
 	/// </summary>
 	static void SurfaceHelpers()
 	{
@@ -125,6 +126,7 @@ public static partial class Levels
 		Block("Ground", "Ground", new Vector3(0f, -1f, 0f), new Vector3(40f, 1f, 40f));
 		Block("Wall", "Scenery", new Vector3(0f, 5f, -1f), new Vector3(10f, 10f, 1f));
 
+		Block("Lower Sign", "Default", new Vector3(0f, 3f, 0f), Vector3.one).AddComponent<AlignToSurfaceNormal>().Range = 2f;
 		Box("Sign", new Vector3(0f, 4f, 0f)).AddComponent<AlignToSurfaceNormal>().Range = 2f;
 
 		Box("Pickup", Vector3.zero).AddComponent<DropableMover>().collisionMask = 1 << LayerMask.NameToLayer("Ground");
@@ -144,8 +146,8 @@ public static partial class Levels
 	}
 
 	/// <summary>
-	/// The player falls through a trigger that spawns an event graph, a hint trigger and a puddle
-	/// onto a spawner's trigger, which opens the spawner's door.
+	/// The player falls through a trigger that spawns an event graph, a hint trigger, a puddle and a
+	/// spawner's trigger, which opens the spawner's door, onto a floor.
 	/// </summary>
 	static void Triggers()
 	{
@@ -176,7 +178,9 @@ public static partial class Levels
 		GameObject door = new GameObject("SpawnDoor", typeof(Animation));
 		door.animation.AddClip(EngineHost.Clip("open", 1f), "open");
 		door.animation.AddClip(EngineHost.Clip("close", 1f), "close");
+		Block("Floor", "Ground", new Vector3(0f, -1f, 0f), new Vector3(10f, 1f, 10f));
 		GameObject pad = Block("SpawnPad", "Spawners", Vector3.zero, new Vector3(4f, 1f, 4f));
+		pad.collider.isTrigger = true;
 		SpawnFactory factory = pad.AddComponent<SpawnFactory>();
 		factory.spawnSource = SpawnFactory.SpawnSource.Door;
 		factory.spawnSourceObject = door.transform;

@@ -658,6 +658,7 @@ public class AIController : ExtendedBehaviour
 		else
 		{
 			// With no waypoints the unit stands idle in ROAM rather than moving.
+			RoamingTarget = CachedTransform.position;
 			CurrentSpeed = 0f;
 			TargetSpeed = 0f;
 			AC.basePosture = AnimController.eBasePosture.IDLE;
@@ -754,7 +755,7 @@ public class AIController : ExtendedBehaviour
 					Vector3 YOffset = CachedTransform.TransformPoint(Vector3.up * 0.1f);
 					Vector3 pp = YOffset + (Trajectory * 0.5f);
 					
-					GameObject ldr = (GameObject)Instantiate(PickupObject);
+					GameObject ldr = (GameObject)Instantiate(PickupObject, pp, PickupObject.transform.rotation);
 					
 					DropableMover DM = ldr.GetComponent<DropableMover>();
 					if(DM == null)
@@ -1278,10 +1279,10 @@ public class AIController : ExtendedBehaviour
 		}
 		else if(Target)
 		{
-			// Mirrors the offset to the target, giving a point on the far side of the world origin
-			// rather than a point away from the target; height is averaged between the two units.
+			// Mirrors the target through this unit, giving a point directly away from the target;
+			// height is averaged between the two units.
 			Vector3 OppV = CachedTransform.position - TargetCachedTransform.position;
-			OppV *= -1f;
+			OppV += CachedTransform.position;
 			OppV.y = (CachedTransform.position.y + TargetCachedTransform.position.y) * 0.5f;
 			Vector3 pathingVector = OppV - CachedTransform.position;
 			pathingVector.Normalize();

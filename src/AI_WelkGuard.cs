@@ -132,8 +132,6 @@ public class AI_WelkGuard : AIController {
 		else {
 			// Check smack
 			if(Time.time - SmackDelayCounter >= SmackDelay) {
-				// SmackDelayCounter is never changed here, so this check passes once Time.time
-				// reaches SmackDelay.
 				StartCoroutine(Smack());
 			}
 		}
@@ -148,6 +146,8 @@ public class AI_WelkGuard : AIController {
 		if(distance < 2.5f) {
 			// Turn towards our target
 			FacePoint(TargetCachedTransform.position);
+			
+			SmackDelayCounter = Time.time;
 			
 			// Set our action state so we're not disturbed
 			SetActionState(ActionStates.USINGSKILL);

@@ -20,7 +20,7 @@ public class AlignToSurfaceNormal : ExtendedBehaviour
         int layerMask = gameObject.layer;
 
         // Invert the mask
-        layerMask = ~layerMask;
+        layerMask = ~(1 << layerMask);
 
 
         // Determine our position

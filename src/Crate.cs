@@ -13,6 +13,7 @@ public class Crate : DestructibleObject {
 	/// </summary>
 	void FixedUpdate()
 	{
+		lastPos = transform.position;
 		if(applyGravity)
 		{
 			foreach(Transform part in transform)
@@ -42,8 +43,6 @@ public class Crate : DestructibleObject {
 	/// </summary>
 	public override void Damaged (Vector3 impactPos, int damageDone, int currentHitPoints)
 	{
-		// lastPos is reset to the origin and not updated in the shown code, so the speed below is
-		// measured from the origin.
 		lastPos = new Vector3(0,0,0);
 		Vector3 dir = impactPos - transform.position;
 		dir.Normalize();

@@ -123,7 +123,7 @@ public class DestructibleObject : ExtendedBehaviour
 		int downForceType;
 		
 		//Randomly determine if the object will go up or down
-		if(Random.Range(1,2) == 1)
+		if(Random.Range(1,3) == 1)
 		{
 			downForceType	=	0;
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Fires its action the first time the main character collides with this object, and never again
+/// Fires its action the first time the main character enters this object's trigger, and never again
 /// once the action reports success.
 /// </summary>
 public class KZ_Trigger : ExtendedBehaviour
@@ -39,7 +39,7 @@ public class KZ_Trigger : ExtendedBehaviour
 		}
 	}
 
-	void OnCollisionEnter( Collision c )
+	void OnTriggerEnter( Collider c )
     {
 		if ( !this.triggerActivated )
 		{
@@ -51,7 +51,7 @@ public class KZ_Trigger : ExtendedBehaviour
 				return;	
 			}
 
-			// A failed activation leaves the trigger armed, so a later collision retries it.
+			// A failed activation leaves the trigger armed, so a later entry retries it.
 			if ( this.ActivateTrigger() )
 			{
 				this.triggerActivated = true;

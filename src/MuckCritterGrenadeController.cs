@@ -64,9 +64,8 @@ public class MuckCritterGrenadeController : ExtendedBehaviour
 		Collider[] hits = Physics.OverlapSphere(position: CachedTransform.position, radius: 4f, layerMask: mask);
 		foreach (Collider hit in hits)
 		{
-			// Only objects tagged differently from the owner are hit, so Owner must still exist
-			// when the pod bursts.
-			if (hit.gameObject.tag != Owner.tag)
+			// Only objects tagged differently from the owner are hit; with the owner gone, all are.
+			if (!Owner || hit.gameObject.tag != Owner.tag)
 			{
 				KZMainCharacter character = hit.gameObject.GetComponent<KZMainCharacter>();
 				if ((bool)character)

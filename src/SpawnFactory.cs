@@ -657,16 +657,16 @@ public class SpawnFactory : ExtendedBehaviour
 				waypointMesh.material.color = new Color(255, 255, 0);
 				break;
 			case WaypointColors.VIOLET:
-				waypointMesh.material.color = new Color(128, 0, 128);
+				waypointMesh.material.color = new Color(128/255f, 0, 128/255f);
 				break;
 			case WaypointColors.ORANGE:
-				waypointMesh.material.color = new Color(255, 165, 0);
+				waypointMesh.material.color = new Color(1, 165/255f, 0);
 				break;
 			case WaypointColors.BLUE:
 				waypointMesh.material.color = new Color(0, 0, 255);
 				break;
 			case WaypointColors.BROWN:
-				waypointMesh.material.color = new Color(92, 64, 51);
+				waypointMesh.material.color = new Color(92/255f, 64/255f, 51/255f);
 				break;
 			default:
 				break;
@@ -725,16 +725,16 @@ public class SpawnFactory : ExtendedBehaviour
 				SpawnFactObjMesh.material.color = new Color(255, 255, 0);
 				break;
 			case WaypointColors.VIOLET:
-				SpawnFactObjMesh.material.color = new Color(128, 0, 128);
+				SpawnFactObjMesh.material.color = new Color(128/255f, 0, 128/255f);
 				break;
 			case WaypointColors.ORANGE:
-				SpawnFactObjMesh.material.color = new Color(255, 165, 0);
+				SpawnFactObjMesh.material.color = new Color(1, 165/255f, 0);
 				break;
 			case WaypointColors.BLUE:
 				SpawnFactObjMesh.material.color = new Color(0, 0, 255);
 				break;
 			case WaypointColors.BROWN:
-				SpawnFactObjMesh.material.color = new Color(92, 64, 51);
+				SpawnFactObjMesh.material.color = new Color(92/255f, 64/255f, 51/255f);
 				break;
 			default:
 				break;

@@ -212,13 +212,12 @@ public class SpawnFactoryController : ExtendedBehaviour
 		
  		// Clears enemies.
 		int count = objectList.Count;
-		// Destroyed entries are already null and are skipped by the tag test only if
-		// ClearFriendlies is true; otherwise reading tag of a destroyed object fails.
+		// Destroyed entries are already null and are skipped.
 		for(int i = 0;i < count;i++)
 		{
 			if(ClearFriendlies)
 				Destroy(objectList[i]);
-			else if(objectList[i].tag == "Enemy")
+			else if(objectList[i] != null && objectList[i].tag == "Enemy")
 				Destroy(objectList[i]);
 		}
 	}

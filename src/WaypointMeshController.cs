@@ -40,7 +40,7 @@ public class WaypointMeshController : ExtendedBehaviour
 
     public void DebugOn()
     {
-        foreach(MeshRenderer project in gameObject.GetComponentsInChildren<MeshRenderer>())
+        foreach(MeshRenderer project in gameObject.GetComponentsInChildren<MeshRenderer>(true))
         {
             // The controller's own object is skipped so hiding meshes never disables this script.
             if (project.gameObject != gameObject)

@@ -123,6 +123,55 @@ public class EnemyTests : LevelTest
 	}
 
 	[Fact]
+	public void WithNoRoamingWaypointsAnEnemyOutOfReachOfThePlayerStandsWhereItIs()
+	{
+		Load("GameLevel");
+		Play("seconds 10.5");
+		GameObject bruiser = Place("AI_MuckmanBruiser", Game.player);
+		Vector3 at = bruiser.transform.position = Game.player.transform.position + Vector3.forward * 40f;
+		Play("seconds 3");
+		Assert.True(Vector3.Distance(Flat(at), Flat(bruiser.transform.position)) < 1f);
+	}
+
+	[Fact]
+	public void AGuardBesideThePlayerSmacksOnlyOnceInItsSmackDelay()
+	{
+		Load("GameLevel");
+		Play("seconds 10.5");
+		GlobalRegistry.PlayerInvincible = true;
+		AI_WelkGuard guard = Place("AI_WelkGuard", Game.player).GetComponent<AI_WelkGuard>();
+		float last = -10f, shortest = 10f;
+		int smacks = 0;
+		for (int i = 0; i < 600; i++)
+		{
+			if (Printed("frames 1").Contains("A_MeleeAttack"))
+			{
+				smacks++;
+				shortest = Math.Min(shortest, Time.time - last);
+				last = Time.time;
+			}
+		}
+		Assert.True(smacks > 2);
+		Assert.True(shortest >= guard.SmackDelay);
+	}
+
+	[Fact]
+	public void AnEnemysLootFromItsTableDropsAtItsCorpse()
+	{
+		Load("GameLevel");
+		Play("seconds 10.5");
+		GlobalRegistry.PlayerInvincible = true;
+		AIController bruiser = Place("AI_MuckmanBruiser", Game.player).GetComponent<AIController>();
+		bruiser.LootTable = new GameObject[] { EngineHost.Prefab(new GameObject("Loot")) };
+		for (int i = 0; i < 60 && !bruiser.HasDied; i++)
+		{
+			Play("tap Mouse0\nseconds 0.2");
+		}
+		Play("seconds 2");
+		Assert.True(Vector3.Distance(Flat(bruiser.transform.position), Flat(GameObject.Find("Loot(Clone)").transform.position)) < 10f);
+	}
+
+	[Fact]
 	public void LosingTheLastLifeLoadsGameLostWhoseButtonReturnsToTheMainMenu()
 	{
 		KZMainCharacter player = WalkIntoSectorOne();

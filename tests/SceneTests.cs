@@ -197,6 +197,12 @@ public class SceneHelperTests : PrintingLevelTest
 		Play("seconds 1");
 		Assert.Equal(Vector3.zero, GameObject.Find("CartLamp").transform.position);
 		Assert.Null(GameObject.Find("WaypointMarker0"));
+		WaypointMeshController waypoints = GameObject.Find("Waypoints").GetComponent<WaypointMeshController>();
+		waypoints.DebugMode = false;
+		Play("frames 1");
+		waypoints.DebugMode = true;
+		Play("frames 1");
+		Assert.NotNull(GameObject.Find("WaypointMarker0"));
 	}
 
 	[Fact]

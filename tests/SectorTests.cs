@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -100,6 +101,21 @@ public class SectorTests : LevelTest
 		Assert.Null(GameObject.Find("Sector1/Chest"));
 		Assert.Equal(1, player.Points);
 		Assert.True(player.Health > hurt);
+	}
+
+	[Fact]
+	public void AKnockedCrateKnocksTheCommanderItHitsBackByItsSpeed()
+	{
+		Begin("ONE");
+		Crate crate = (Crate)Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(Crate)), c => ((Crate)c).transform.position.x > 40f);
+		GameObject commander = (GameObject)UnityEngine.Object.Instantiate(Levels.Enemy("AI_WelkCommander"));
+		commander.transform.position = crate.transform.position + new Vector3(4f, -0.5f, 0f);
+		crate.ApplyDamage(1, crate.transform.position + Vector3.left);
+		Play("seconds 1");
+		AIController ai = commander.GetComponent<AIController>();
+		Assert.True(ai.Health_Current < ai.Health);
+		Vector3 knockback = (Vector3)typeof(AIController).GetField("Trajectory", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ai);
+		Assert.InRange(knockback.magnitude, 0.1f, 1.9f);
 	}
 
 	[Fact]
