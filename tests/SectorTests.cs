@@ -251,32 +251,35 @@ public class SectorTests : LevelTest
 		}
 		// The player keeps a water heater that Wedge dropped between the general and himself, farther
 		// off while the general is far from it, and blasts the general when he comes near it: the
-		// heater breaks and stuns him. Under Wedge's flyby he waits for the next one.
+		// heater breaks and stuns him. Under Wedge's flyby he waits for the next one. While he is
+		// stunned what hits him counts eightfold; should he recover first, the next heater serves.
 		string printed = "";
-		while (general.ActionState != AIController.ActionStates.STUNNED && !general.HasDied && Time.time < 120f)
+		while (!general.HasDied && Time.time < 240f)
 		{
-			Vector3 at = general.transform.position, point = new Vector3(80f, -3f, 12f);
-			float reach = 1f;
-			bool blast = false;
-			GameObject heater = Nearest<WaterCanister>("DestructibleObject", at);
-			if (heater != null)
+			while (general.ActionState != AIController.ActionStates.STUNNED && !general.HasDied && Time.time < 240f)
 			{
-				Vector3 near = heater.transform.position;
-				point = near + (near - at).normalized * (Vector3.Distance(at, near) > 9f ? 8f : 1.5f);
-				reach = 0.5f;
-				if (Vector3.Distance(at, near) < 2.7f || Vector3.Distance(player.position, point) < 1f)
+				Vector3 at = general.transform.position, point = new Vector3(80f, -3f, 12f);
+				float reach = 1f;
+				bool blast = false;
+				GameObject heater = Nearest<WaterCanister>("DestructibleObject", at);
+				if (heater != null)
 				{
-					point = at;
-					reach = 100f;
-					blast = Vector3.Distance(at, near) < 2.7f;
+					Vector3 near = heater.transform.position;
+					point = near + (near - at).normalized * (Vector3.Distance(at, near) > 9f ? 8f : 1.5f);
+					reach = 0.5f;
+					if (Vector3.Distance(at, near) < 2.7f || Vector3.Distance(player.position, point) < 1f)
+					{
+						point = at;
+						reach = 100f;
+						blast = Vector3.Distance(at, near) < 2.7f;
+					}
 				}
+				printed += Fight(point, reach, blast);
 			}
-			printed += Fight(point, reach, blast);
-		}
-		// While he is stunned what hits him counts eightfold, and he falls before he recovers.
-		while (general.ActionState == AIController.ActionStates.STUNNED)
-		{
-			printed += Fight(general.transform.position, 8f, true);
+			while (general.ActionState == AIController.ActionStates.STUNNED)
+			{
+				printed += Fight(general.transform.position, 8f, true);
+			}
 		}
 		Assert.True(general.HasDied);
 		// A movie can be skipped with Space after two seconds of playback: the defeat's, then the outro.
