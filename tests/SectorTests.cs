@@ -256,30 +256,28 @@ public class SectorTests : LevelTest
 		string printed = "";
 		while (!general.HasDied && Time.time < 240f)
 		{
-			while (general.ActionState != AIController.ActionStates.STUNNED && !general.HasDied && Time.time < 240f)
-			{
-				Vector3 at = general.transform.position, point = new Vector3(80f, -3f, 12f);
-				float reach = 1f;
-				bool blast = false;
-				GameObject heater = Nearest<WaterCanister>("DestructibleObject", at);
-				if (heater != null)
-				{
-					Vector3 near = heater.transform.position;
-					point = near + (near - at).normalized * (Vector3.Distance(at, near) > 9f ? 8f : 1.5f);
-					reach = 0.5f;
-					if (Vector3.Distance(at, near) < 2.7f || Vector3.Distance(player.position, point) < 1f)
-					{
-						point = at;
-						reach = 100f;
-						blast = Vector3.Distance(at, near) < 2.7f;
-					}
-				}
-				printed += Fight(point, reach, blast);
-			}
-			while (general.ActionState == AIController.ActionStates.STUNNED)
+			if (general.ActionState == AIController.ActionStates.STUNNED)
 			{
 				printed += Fight(general.transform.position, 8f, true);
+				continue;
 			}
+			Vector3 at = general.transform.position, point = new Vector3(80f, -3f, 12f);
+			float reach = 1f;
+			bool blast = false;
+			GameObject heater = Nearest<WaterCanister>("DestructibleObject", at);
+			if (heater != null)
+			{
+				Vector3 near = heater.transform.position;
+				point = near + (near - at).normalized * (Vector3.Distance(at, near) > 9f ? 8f : 1.5f);
+				reach = 0.5f;
+				if (Vector3.Distance(at, near) < 2.7f || Vector3.Distance(player.position, point) < 1f)
+				{
+					point = at;
+					reach = 100f;
+					blast = Vector3.Distance(at, near) < 2.7f;
+				}
+			}
+			printed += Fight(point, reach, blast);
 		}
 		Assert.True(general.HasDied);
 		// A movie can be skipped with Space after two seconds of playback: the defeat's, then the outro.
