@@ -79,7 +79,7 @@ public class HeatrayParticles : ExtendedBehaviour
 		
 		if(angleStep <= -angle * rotations)
 		{
-			angleStep = 0;
+			angleStep %= Mathf.PI * 2;
 		}
         		
 		this.particleEmitter.particles = particles;
@@ -100,10 +100,10 @@ public class HeatrayParticles : ExtendedBehaviour
 	
 	public void KillMe()
 	{
-		clock = Time.time;
+		clock = Time.time - 4;
 		
-		// clock was just set to now, so the elapsed time is 0 and no particle meets the test
-		// within this call.
+		// clock was set four seconds back, as if the beam had run its time, so every particle
+		// dies in this call and Update keeps them dead.
 		for(var i = 0; i < particles.Length; i++)
 		{
 			if (Time.time - clock > (i * 0.001f))

@@ -125,6 +125,8 @@ public class KZ_EventSystem : MonoBehaviour {
 		{
 			case "ACTIVATOR": 
 				Activate_Activator();
+				// Starts nothing, so it completes at once, as an unknown type does below.
+				EventCompleted();
 			break;
 			case "INSTANTIATE":
 				Activate_Instantiate();
@@ -178,6 +180,9 @@ public class KZ_EventSystem : MonoBehaviour {
 					ActivateEvent(o);
 				}
 				CurrentEventComponent = null;
+			break;
+			default:
+				EventCompleted();
 			break;
 		}
 		

@@ -221,8 +221,9 @@ public class KZ_ParticleEmitterController : ExtendedBehaviour {
 						Vector3[] Verts = CachedMesh.vertices;
 						Color[] VertexColors = CachedMesh.colors;
 						Color[] NewVertexColors = new Color[Verts.Length];
-						// Bounded by both arrays because a mesh may carry no vertex colours.
-						for (int i = 0; i < Verts.Length && i < VertexColors.Length; i++){
+						// Bounded by the colours too only when the alpha alone is animated, since that
+						// keeps each vertex's own colour and a mesh may carry no vertex colours.
+						for (int i = 0; i < Verts.Length && (i < VertexColors.Length || !AnimateAlphaOnly); i++){
 							if (AnimateAlphaOnly){
 								Color TempCurrentColor = VertexColors[i];
 								TempCurrentColor.a = Mathf.Lerp(ColorAnimation[currentframe].a, ColorAnimation[nextframe].a, Lerp);
@@ -236,7 +237,7 @@ public class KZ_ParticleEmitterController : ExtendedBehaviour {
 						foreach (Mesh CMesh in CachedMeshes){	
 							Vector3[] Verts = CMesh.vertices;
 							Color[] NewVertexColors = new Color[Verts.Length];
-							for (int i = 0; i < Verts.Length && i < CMesh.colors.Length; i++){
+							for (int i = 0; i < Verts.Length && (i < CMesh.colors.Length || !AnimateAlphaOnly); i++){
 								if (AnimateAlphaOnly){
 									Color TempCurrentColor = CMesh.colors[i];
 									TempCurrentColor.a = Mathf.Lerp(ColorAnimation[currentframe].a, ColorAnimation[nextframe].a, Lerp);

@@ -99,10 +99,10 @@ public class KZ_Particle_Shooter : ExtendedBehaviour
 		
 		angleStep -= speed;
 		
-		// angleStep falls by speed every frame and wraps to zero so the cosine and sine inputs
-		// stay bounded.
+		// angleStep falls by speed every frame and wraps by whole turns so the cosine and sine
+		// inputs stay bounded and the spin goes on without a jump.
 		if ( angleStep <= -angle * rotations ) {
-			angleStep = 0;
+			angleStep %= Mathf.PI * 2;
 		}
 		
 		/* For all particles */

@@ -382,8 +382,13 @@ public class NewWeaponDisplay : ExtendedBehaviour
 		firstLine.ScreenPosition = new Rect(Screen.width * 0.5f - 190 * 0.5f, 25, 190, 21);
 
 		// Resets the second line to its collapsed size, which restarts its shape if the width
-		// changes mid-animation.
+		// changes mid-animation; a settled line keeps its size and is only centred again.
+		Rect line = secondLine.ScreenPosition;
 		secondLine.ScreenPosition = new Rect(Screen.width * 0.5f - 108 * 0.5f, 75, 108, 1);
+		if(!secondLineFade && displayText.Contains(secondLine))
+			secondLine.ScreenPosition = new Rect(Screen.width * 0.5f - line.width * 0.5f, line.y, line.width, line.height);
+		else
+			displaySecondLine = false;
 		
         
         gakBlaster_ScreenPos = new Rect(Screen.width * 0.5f - 401 * 0.5f, 340, 401, 38);
@@ -398,6 +403,7 @@ public class NewWeaponDisplay : ExtendedBehaviour
         splashGlovesPic_ScreenPos = new Rect(Screen.width * 0.5f - 205 * 0.5f, 105, 205, 219);
         heatRayPic_ScreenPos = new Rect(Screen.width * 0.5f - 324 * 0.5f, 110, 324, 207);
 		
+		Rect name = weaponName.ScreenPosition;
 		switch(newWeapon)
 		{
 			case Weapon.GAKBLASTER:
@@ -419,6 +425,12 @@ public class NewWeaponDisplay : ExtendedBehaviour
 				break;
 			}
 		}
+		// The name restarts from its start rect in the same way, and once settled is only centred
+		// again.
+		if(!weaponNameFade && displayText.Contains(weaponName))
+			weaponName.ScreenPosition = new Rect(Screen.width * 0.5f - name.width * 0.5f, name.y, name.width, name.height);
+		else
+			displayWeaponName = false;
 	}
 
 	

@@ -8,9 +8,8 @@ public class SetupPostEffects : MonoBehaviour
 
 	void Start () 
 	{
-        // Starting from Beautiful means the effects are not set until the quality level differs
-        // from it.
-        level = QualityLevel.Beautiful;
+        // Starts from no level at all, so the first Update sets the effects whatever the level.
+        level = (QualityLevel)(-1);
 	}
 	
 	// Update is called once per frame

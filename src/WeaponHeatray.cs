@@ -412,14 +412,15 @@ public class WeaponHeatray : Weapon
 		        rey.Center = rey.Origin + (distance * 0.5f);
 		        rey.Center.y = rey.Origin.y + length * 0.5f;
 		        // A non-negative dot product means the enemy is on or to the right of the
-		        // character. In that case the arc center moves to -x.
+		        // character. In that case the arc center moves to the character's left, half the
+		        // beam's length beside the origin.
 		        if (DotProduct(Parent.CachedTransform.right, huehue.transform.position - Parent.CachedTransform.position) >= 0.0f)
 		        {
-		        	rey.Center.x = rey.Origin.x + length * -0.5f;
+		        	rey.Center += Parent.CachedTransform.right * (DotProduct(Parent.CachedTransform.right, rey.Origin - rey.Center) + length * -0.5f);
 		        }
 		        else
 		        {
-		        	rey.Center.x = rey.Origin.x + length * 0.5f;
+		        	rey.Center += Parent.CachedTransform.right * (DotProduct(Parent.CachedTransform.right, rey.Origin - rey.Center) + length * 0.5f);
 		        }
 				rey.GoodToGo();
 			}
