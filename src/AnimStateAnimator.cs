@@ -54,17 +54,17 @@ public class AnimStateAnimator
     public void Setup()
     {
         upperBodyXForm = new ArrayList();
-        upperBodyXForm.Add(((MonoBehaviour)manager).gameObject.transform.Find("b_Root/b_Spine01"));
+        upperBodyXForm.Add(manager.gameObject.transform.Find("b_Root/b_Spine01"));
         // Upper-body clips only mix these bones. b_Prop is added for biped rigs only, and missing
         // bones come back null and are skipped in PlayUpperBodyAnim.
-        if (((MonoBehaviour)manager).gameObject.GetComponent<AnimController>().isBipedRig == true) upperBodyXForm.Add(((MonoBehaviour)manager).gameObject.transform.Find("b_Root/b_Prop"));
+        if (manager.gameObject.GetComponent<AnimController>().isBipedRig == true) upperBodyXForm.Add(manager.gameObject.transform.Find("b_Root/b_Prop"));
         runState = manager.GetState("run");
         walkState = manager.GetState("walk");
         idleState = manager.GetState("idle");
-        myAnimator = ((MonoBehaviour)manager).gameObject.GetComponent<Animation>();
-        myTransform = ((MonoBehaviour)manager).gameObject.GetComponent<Transform>();
+        myAnimator = manager.gameObject.GetComponent<Animation>();
+        myTransform = manager.gameObject.GetComponent<Transform>();
         lastPosition = myTransform.position;
-        myAiController = ((MonoBehaviour)manager).gameObject.GetComponent<AIController>();
+        myAiController = manager.gameObject.GetComponent<AIController>();
     }
 
     public void Update()
@@ -182,7 +182,7 @@ public class AnimStateAnimator
                     isDead = true;
                     // Layer 10 keeps the death clip above the other layers.
                     myAnimator[anim.animName].layer = 10;
-                    if (((MonoBehaviour)manager).gameObject.GetComponent<AI_MuckmanBruiser>() != null) myAnimator[anim.animName].speed = UnityEngine.Random.Range(1.0f, 1.5f);
+                    if (manager.gameObject.GetComponent<AI_MuckmanBruiser>() != null) myAnimator[anim.animName].speed = UnityEngine.Random.Range(1.0f, 1.5f);
                     foreach (AnimationState state in myAnimator)
                     {
                         if (state.name != anim.animName)
@@ -197,7 +197,7 @@ public class AnimStateAnimator
                 {
                     isDead = true;
                     myAnimator[anim.animName].layer = 10;
-                    if (((MonoBehaviour)manager).gameObject.GetComponent<AI_MuckmanBruiser>() != null) myAnimator[anim.animName].speed = UnityEngine.Random.Range(1.0f, 1.5f);
+                    if (manager.gameObject.GetComponent<AI_MuckmanBruiser>() != null) myAnimator[anim.animName].speed = UnityEngine.Random.Range(1.0f, 1.5f);
                     foreach (AnimationState state in myAnimator)
                     {
                         if (state.name != anim.animName)
