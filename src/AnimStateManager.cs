@@ -400,7 +400,7 @@ public class AnimStateManager : ExtendedBehaviour {
 		{
 			// Returns the first match only, so a duplicate name in the table is never reached.
 			if (a.name == stateName)
-				return (AnimState)a;
+				return a;
 		}
 		
 		return null;
