@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		public static Transform transform(this GameObject t)
 		{
-			int instanceID = ((UnityEngine.Object)t.gameObject).GetInstanceID();
+			int instanceID = t.gameObject.GetInstanceID();
 			if (!TransformTable.ContainsKey(instanceID))
 			{
 				// Once more than TransformBuffer entries are cached, the whole table is emptied
@@ -29,14 +29,14 @@ namespace UnityEngine
 
 		public static Transform transform(this CharacterController t)
 		{
-			int instanceID = ((UnityEngine.Object)((Component)t).gameObject).GetInstanceID();
+			int instanceID = t.gameObject.GetInstanceID();
 			if (!TransformTable.ContainsKey(instanceID))
 			{
 				if (TransformTable.Count > TransformBuffer)
 				{
 					TransformTable.Clear();
 				}
-				TransformTable.Add(instanceID, ((Component)t).transform);
+				TransformTable.Add(instanceID, t.transform);
 			}
 			return TransformTable[instanceID];
 		}
