@@ -39,12 +39,12 @@ namespace UnityEngine
 			keyTransformPair = new KeyTransformPair();
 			keyTransformPair.k = index;
 			keyTransformPair.t = tran;
-			int num = Math.Abs(index % MaxBuckets);
-			if (Buckets[num] == null)
+			int bucket = Math.Abs(index % MaxBuckets);
+			if (Buckets[bucket] == null)
 			{
-				Buckets[num] = new TransformCacheList();
+				Buckets[bucket] = new TransformCacheList();
 			}
-			Buckets[num].Add(keyTransformPair);
+			Buckets[bucket].Add(keyTransformPair);
 			Count++;
 		}
 
