@@ -57,20 +57,20 @@ public class KZ_Event_Scaler : KZ_Event {
 	{
 		StartTime = Time.time;
 		
-		// Despite the name, this holds the target scale: scale 1 with modify (1,0,0) ends at
+		// This holds the target scale: scale 1 with modify (1,0,0) ends at
 		// (2,1,1).
-		Vector3 TargetRotation = Owner.FocusObject.transform.localScale;
+		Vector3 TargetScale = Owner.FocusObject.transform.localScale;
 		
 		//INCREMENT
 		if(MoveType == KZ_EventData.MoveTypes.MODIFY)
-			TargetRotation += Translate;
+			TargetScale += Translate;
 		
 		//SET
 		if(MoveType == KZ_EventData.MoveTypes.SET)
-			TargetRotation = Translate;
+			TargetScale = Translate;
 		
 		StartPos = Owner.FocusObject.transform.localScale;
-		EndPos = TargetRotation;
+		EndPos = TargetScale;
 	}
 	
 	void TransformObject(float t)
