@@ -52,7 +52,7 @@ public class MeshMerger : MonoBehaviour
         Vector2[] newUVs = new Vector2[uvs];
 
         int meshOffset = 0;
-        int triangleOffset = 0;
+        int normalOffset = 0;
         int triangleIndex = 0;
         int uvOffsetCount = 0;
         int trans = 0;
@@ -80,7 +80,7 @@ public class MeshMerger : MonoBehaviour
             // later data out of line with its vertices.
             foreach (Vector3 n in mf.mesh.normals)
             {
-                newNormals[triangleOffset++] = n;
+                newNormals[normalOffset++] = n;
             }
 
             foreach (Vector2 u in mf.mesh.uv)
