@@ -22,7 +22,7 @@ public class KZ_ParticleEmitterController : ExtendedBehaviour {
 	public GameObject	EmitOnDeath;
 	public bool	DebugMode;
 	
-	private float	Lifetime;
+	private float	SpawnTime;
 	
 	public MeshFilter	CachedMeshFilter;
 	public Mesh			CachedMesh;
@@ -60,7 +60,7 @@ public class KZ_ParticleEmitterController : ExtendedBehaviour {
 		
 	void Awake (){
 		CachedTransform = transform;
-		Lifetime = Time.time;
+		SpawnTime = Time.time;
 	}
 	
 	void Update () 
@@ -69,7 +69,7 @@ public class KZ_ParticleEmitterController : ExtendedBehaviour {
 			// Particles keep updating after their emitter is destroyed only when simulating in
 			// world space.
 			if (Owner || SimulateInWorldSpace){
-				if (Time.time - Lifetime < PublicLifespan){
+				if (Time.time - SpawnTime < PublicLifespan){
 					Move();
 					Scale();
 					AdjustColor();
@@ -181,7 +181,7 @@ public class KZ_ParticleEmitterController : ExtendedBehaviour {
 	void Scale(){
 		if (ScaleAnimation.Length > 0){
 			// Keys span the whole life: with 3 keys at half life the value is 1.0, exactly key 1.
-			float AnimationConstant = (Time.time - Lifetime) * InternalLifespan * (ScaleAnimation.Length - 1);
+			float AnimationConstant = (Time.time - SpawnTime) * InternalLifespan * (ScaleAnimation.Length - 1);
 			float Lerp = AnimationConstant % 1;
 	
 			int currentframe = (int)Mathf.Floor(AnimationConstant);
@@ -209,7 +209,7 @@ public class KZ_ParticleEmitterController : ExtendedBehaviour {
 		if (ColorAnimation.Length > 0){
 			// Uses Length, not Length-1, so each key holds an equal share of life and the last is
 			// never blended toward; at the last segment nothing changes.
-			float AnimationConstant = (Time.time - Lifetime) * InternalLifespan * ColorAnimation.Length;
+			float AnimationConstant = (Time.time - SpawnTime) * InternalLifespan * ColorAnimation.Length;
 			float Lerp = AnimationConstant % 1;
 	
 			int currentframe = (int)Mathf.Floor(AnimationConstant);
