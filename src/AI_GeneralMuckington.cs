@@ -212,7 +212,7 @@ public class AI_GeneralMuckington : AIController
 		// clearing Charging here is what ends that wait.
 		if (ActionState == ActionStates.USINGSKILL && Charging)
 		{
-			if ((bool)Target)
+			if (Target)
 			{
 				// A failed WallCheck stops the charge and knocks the boss down, so running into a
 				// wall leaves him open.
@@ -299,7 +299,7 @@ public class AI_GeneralMuckington : AIController
 			GoBiCuriousReady = true;
 		}
 		WaterCanister canister = Source.GetComponent<WaterCanister>();
-		if ((bool)canister)
+		if (canister)
 		{
 			GoBiCurious = true;
 		}
@@ -343,7 +343,7 @@ public class AI_GeneralMuckington : AIController
 				return true;
 			}
 			FindTarget();
-			if ((bool)Target)
+			if (Target)
 			{
 				SetActionState(ActionStates.FOLLOW);
 				// A new skill is only chosen once the previous one has cleared AbilityActive.
@@ -420,13 +420,13 @@ public class AI_GeneralMuckington : AIController
 						if (!(angle > 90f))
 						{
 							KZMainCharacter character = hit.gameObject.GetComponent<KZMainCharacter>();
-							if ((bool)character)
+							if (character)
 							{
 								character.Health -= BackhandDamage;
 								character.Knockback(CachedTransform.position, 5f);
 							}
 							AIController ai = hit.gameObject.GetComponent<AIController>();
-							if ((bool)ai)
+							if (ai)
 							{
 								ai.ApplyDamage(BackhandDamage, base.gameObject);
 								ai.Knockback(CachedTransform.position, 5f, 7f);
@@ -447,7 +447,7 @@ public class AI_GeneralMuckington : AIController
 					if (!(Mathf.Abs(Vector3.Angle(direction, CachedTransform.forward)) > 90f))
 					{
 						DestructibleObject destructible = hit.gameObject.GetComponent<DestructibleObject>();
-						if ((bool)destructible)
+						if (destructible)
 						{
 							// The large damage value breaks any destructible in the arc with one
 							// hit.
@@ -536,13 +536,13 @@ public class AI_GeneralMuckington : AIController
 					if (!(Mathf.Abs(Vector3.Angle(direction, CachedTransform.forward)) > 90f) && !ChargeTargets.Contains(hit.gameObject))
 					{
 						KZMainCharacter character = hit.gameObject.GetComponent<KZMainCharacter>();
-						if ((bool)character)
+						if (character)
 						{
 							character.Health -= ChargeDamage;
 							character.Knockback(CachedTransform.position, 8f);
 						}
 						AIController ai = hit.gameObject.GetComponent<AIController>();
-						if ((bool)ai)
+						if (ai)
 						{
 							ai.ApplyDamage(ChargeDamage, base.gameObject);
 							if (ai.ActionState != AIController.ActionStates.PROJECTILE)
@@ -566,7 +566,7 @@ public class AI_GeneralMuckington : AIController
 				if (!(Mathf.Abs(Vector3.Angle(direction, CachedTransform.forward)) > 90f))
 				{
 					DestructibleObject destructible = hit.gameObject.GetComponent<DestructibleObject>();
-					if ((bool)destructible)
+					if (destructible)
 					{
 						destructible.ApplyDamage(100000, hit.gameObject.transform.position);
 					}
@@ -651,7 +651,7 @@ public class AI_GeneralMuckington : AIController
 				AC.skillType = AnimController.eSkillType.ABILITY2;
 				PlayAudioClip(A_CritterBomb);
 				AbilityActive = true;
-				if ((bool)MuckCritterGrenadePrefab && (bool)TossHandJoint)
+				if (MuckCritterGrenadePrefab && TossHandJoint)
 				{
 					GameObject muck = (GameObject)UnityEngine.Object.Instantiate(MuckCritterGrenadePrefab);
 					MuckCritterGrenadeController ctrl = muck.GetComponent<MuckCritterGrenadeController>();
@@ -666,7 +666,7 @@ public class AI_GeneralMuckington : AIController
 					yield return new WaitForSeconds(2.1f);
 					// The pod may already be gone; if the throw was interrupted the held pod is
 					// destroyed instead of thrown.
-					if ((bool)ctrl)
+					if (ctrl)
 					{
 						if (ActionState == ActionStates.USINGSKILL)
 						{
@@ -741,7 +741,7 @@ public class AI_GeneralMuckington : AIController
 
 	private void BiFuriousToss()
 	{
-		if ((bool)MuckCritterGrenadePrefab && (bool)TossHandJoint)
+		if (MuckCritterGrenadePrefab && TossHandJoint)
 		{
 			GameObject grenade = (GameObject)UnityEngine.Object.Instantiate(MuckCritterGrenadePrefab);
 			MuckCritterGrenadeController controller = grenade.GetComponent<MuckCritterGrenadeController>();

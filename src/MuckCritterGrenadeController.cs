@@ -68,13 +68,13 @@ public class MuckCritterGrenadeController : ExtendedBehaviour
 			if (!Owner || hit.gameObject.tag != Owner.tag)
 			{
 				KZMainCharacter character = hit.gameObject.GetComponent<KZMainCharacter>();
-				if ((bool)character)
+				if (character)
 				{
 					character.Health -= Damage;
 					character.Pushback(CachedTransform.position, 1f);
 				}
 				AIController ai = hit.gameObject.GetComponent<AIController>();
-				if ((bool)ai)
+				if (ai)
 				{
 					ai.ApplyDamage(Damage, Owner);
 				}
@@ -84,7 +84,7 @@ public class MuckCritterGrenadeController : ExtendedBehaviour
 		foreach (Collider hit in hits)
 		{
 			DestructibleObject destructible = hit.gameObject.GetComponent<DestructibleObject>();
-			if ((bool)destructible)
+			if (destructible)
 			{
 				destructible.ApplyDamage(100000, hit.gameObject.transform.position);
 			}
@@ -109,14 +109,14 @@ public class MuckCritterGrenadeController : ExtendedBehaviour
 	{
 		// Critters only spawn while the owner boss exists, and are added to its list so it will
 		// not throw another pod until they are all dead.
-		if ((bool)Owner)
+		if (Owner)
 		{
 			AI_GeneralMuckington boss = Owner.GetComponent<AI_GeneralMuckington>();
-			if ((bool)boss)
+			if (boss)
 			{
 				GameObject critter = (GameObject)UnityEngine.Object.Instantiate(MuckCritterPrefab);
 				AI_MuckCritter critterAI = critter.GetComponent<AI_MuckCritter>();
-				if ((bool)critterAI)
+				if (critterAI)
 				{
 					critterAI.RedCrystalDropCount = 0;
 					critterAI.AggroRange = 1000f;
@@ -133,14 +133,14 @@ public class MuckCritterGrenadeController : ExtendedBehaviour
 
 	private void AddSpasticCritter(Vector3 pos)
 	{
-		if ((bool)Owner)
+		if (Owner)
 		{
 			AI_GeneralMuckington boss = Owner.GetComponent<AI_GeneralMuckington>();
-			if ((bool)boss)
+			if (boss)
 			{
 				GameObject critter = (GameObject)UnityEngine.Object.Instantiate(SpasticCritterPrefab);
 				AI_SpasticMuckCritter critterAI = critter.GetComponent<AI_SpasticMuckCritter>();
-				if ((bool)critterAI)
+				if (critterAI)
 				{
 					critterAI.RedCrystalDropCount = 0;
 					critterAI.AggroRange = 1000f;
