@@ -115,10 +115,10 @@ public class AI_GeneralMuckington : AIController
 		ChargeDelayCounter = Time.time - ChargeDelay;
 		// The fill and the stun overlay share one screen rect; OnLateUpdate trims both widths from
 		// this 284-pixel full width.
-		HealthBar = new KZSprite(HealthBarMaterial, new Rect((float)Screen.width * 0.5f - 99f, 39f, 284f, 23f), new Rect(553f, 94f, 284f, 23f));
-		HealthBarI = new KZSprite(HealthBarMaterial, new Rect((float)Screen.width * 0.5f - 99f, 39f, 284f, 23f), HealthBarIShow);
-		HealthBarBack = new KZSprite(HealthBarMaterial, new Rect((float)Screen.width * 0.5f - 185f, 20f, 373f, 88f), new Rect(467f, 4f, 373f, 88f));
-		HealthBarIcon = new KZSprite(HealthBarMaterial, new Rect((float)Screen.width * 0.5f - 178f, 24f, 83f, 70f), IconDMGState_1);
+		HealthBar = new KZSprite(HealthBarMaterial, new Rect(Screen.width * 0.5f - 99f, 39f, 284f, 23f), new Rect(553f, 94f, 284f, 23f));
+		HealthBarI = new KZSprite(HealthBarMaterial, new Rect(Screen.width * 0.5f - 99f, 39f, 284f, 23f), HealthBarIShow);
+		HealthBarBack = new KZSprite(HealthBarMaterial, new Rect(Screen.width * 0.5f - 185f, 20f, 373f, 88f), new Rect(467f, 4f, 373f, 88f));
+		HealthBarIcon = new KZSprite(HealthBarMaterial, new Rect(Screen.width * 0.5f - 178f, 24f, 83f, 70f), IconDMGState_1);
 		// Sprites are added back-to-front: frame, icon, then the stun overlay under the health
 		// fill, so the fill draws last.
 		KZSpriteCollection.AddSprite(HealthBarBack);
