@@ -28,11 +28,11 @@ public class WaterCanister : DestructibleObject
 					float distance = Vector3.Distance(transform.position, ai.CachedTransform.position);
 					if(distance < blastRange)
 					{
-						AI_GeneralMuckington glorp = enemy.GetComponent<AI_GeneralMuckington>();
-						if(glorp != null)
+						AI_GeneralMuckington muck = enemy.GetComponent<AI_GeneralMuckington>();
+						if(muck != null)
 						{
-							glorp.ApplyDamage(20, gameObject);
-							glorp.Stun(5f, 11);
+							muck.ApplyDamage(20, gameObject);
+							muck.Stun(5f, 11);
 						}
 						else
 						{
