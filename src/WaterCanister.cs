@@ -86,15 +86,15 @@ public class WaterCanister : DestructibleObject
 		}
 		
 		//affects all destructibles within range, chain reaction
-		Collider[] lifeforms = Physics.OverlapSphere(CachedTransform.position, blastRange, (1 << 11));
-		foreach (Collider lf in lifeforms) 
+		Collider[] colliders = Physics.OverlapSphere(CachedTransform.position, blastRange, (1 << 11));
+		foreach (Collider collide in colliders) 
 		{
-			if(lf.gameObject != gameObject)  //if the orginal object get hits not do damage again
+			if(collide.gameObject != gameObject)  //if the orginal object get hits not do damage again
 			{
-				DestructibleObject obj = lf.gameObject.GetComponent<DestructibleObject>();
+				DestructibleObject obj = collide.gameObject.GetComponent<DestructibleObject>();
 				if (obj)
 				{
-					obj.ApplyDamageDelayed(attackDamage, lf.gameObject.transform.position, 0.2f);
+					obj.ApplyDamageDelayed(attackDamage, collide.gameObject.transform.position, 0.2f);
 					
 				}
 			}
