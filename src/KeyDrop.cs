@@ -24,13 +24,13 @@ public class KeyDrop : ExtendedBehaviour {
 			}
 			
 		
-			DropableMover choppyMover = keyPickup.AddComponent<DropableMover>();
+			DropableMover dropMover = keyPickup.AddComponent<DropableMover>();
 			// The key only collides with the Ground and Scenery layers while it bounces.
-			choppyMover.collisionMask = (1<<LayerMask.NameToLayer("Ground"))|(1<<LayerMask.NameToLayer("Scenery"));
+			dropMover.collisionMask = (1<<LayerMask.NameToLayer("Ground"))|(1<<LayerMask.NameToLayer("Scenery"));
 			
 			// Bounce speed ranges from 0.8 to 4.8, since Random.value runs from 0 to 1, plus 0.2,
 			// times 4.
-			choppyMover.Bounce(direction * 4.0f * (UnityEngine.Random.value + 0.2f));
+			dropMover.Bounce(direction * 4.0f * (UnityEngine.Random.value + 0.2f));
 		}else{
 			Debug.Log ("Key object not defined!!!!");
 		}
