@@ -40,23 +40,23 @@ public class WaypointMeshController : ExtendedBehaviour
 
     public void DebugOn()
     {
-        foreach(MeshRenderer project in gameObject.GetComponentsInChildren<MeshRenderer>(true))
+        foreach(MeshRenderer meshRenderer in gameObject.GetComponentsInChildren<MeshRenderer>(true))
         {
             // The controller's own object is skipped so hiding meshes never disables this script.
-            if (project.gameObject != gameObject)
+            if (meshRenderer.gameObject != gameObject)
             {
-                project.gameObject.active = true;
+                meshRenderer.gameObject.active = true;
             }
         }
     }
 
     public void DebugOff()
     {
-        foreach (MeshRenderer project in gameObject.GetComponentsInChildren<MeshRenderer>())
+        foreach (MeshRenderer meshRenderer in gameObject.GetComponentsInChildren<MeshRenderer>())
         {
-            if (project.gameObject != gameObject)
+            if (meshRenderer.gameObject != gameObject)
             {
-                project.gameObject.active = false;
+                meshRenderer.gameObject.active = false;
             }
         }
     }
