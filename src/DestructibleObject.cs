@@ -27,13 +27,13 @@ public class DestructibleObject : ExtendedBehaviour
 			child.gameObject.layer = LayerMask.NameToLayer("DestructiblePieces");
 		}
 		
-		int rayCast	=	LayerMask.NameToLayer("DestructibleObject");
+		int destructibleObject	=	LayerMask.NameToLayer("DestructibleObject");
 		int noProjectileCollision = LayerMask.NameToLayer ("NoProjectileCollision");
 		int destructiblePieces = LayerMask.NameToLayer ("DestructiblePieces");
 		Physics.IgnoreLayerCollision (destructiblePieces, noProjectileCollision);
 		Physics.IgnoreLayerCollision (noProjectileCollision, destructiblePieces);
 		Physics.IgnoreLayerCollision (destructiblePieces, destructiblePieces);
-		Physics.IgnoreLayerCollision (destructiblePieces, rayCast);
+		Physics.IgnoreLayerCollision (destructiblePieces, destructibleObject);
 	}
 	
 	void FixedUpdate()
