@@ -486,13 +486,13 @@ public class SpawnFactory : ExtendedBehaviour
 		foreach(GameObject cw in waypointArray)
 		{
 			Vector3 difference = transform.position - cw.transform.position;
-			float diffy = (difference.x * difference.x) + (difference.y * difference.y) + (difference.z * difference.z);
+			float sqrDistance = (difference.x * difference.x) + (difference.y * difference.y) + (difference.z * difference.z);
 			
 			// Squared distances are compared with the squared best distance, so only one square
 			// root per improvement is needed.
-			if(diffy < (shortestDist * shortestDist))
+			if(sqrDistance < (shortestDist * shortestDist))
 			{
-				shortestDist = Mathf.Sqrt(diffy);
+				shortestDist = Mathf.Sqrt(sqrDistance);
 				waypoint = cw;
 			}
 		}
