@@ -156,7 +156,7 @@ public class DestructibleObject : ExtendedBehaviour
 			Vector3	forceDirection	=	impactPos - child.position;
 			forceDirection.Normalize ();		
 			
-			childRb.AddForce(Vector3.up * (float)Random.Range(200,600) );
+			childRb.AddForce(Vector3.up * Random.Range(200,600) );
 
 			Vector3	extraForceDir	=	Vector3.up;
 			if(downForceType == 0)
@@ -199,8 +199,8 @@ public class DestructibleObject : ExtendedBehaviour
 				extraForceDir	=	Vector3.back + Vector3.left;
 			}
 			
-			childRb.AddForce(extraForceDir * (float)Random.Range(150,350));
-			childRb.AddTorque(extraForceDir * (float)Random.Range(20, 70));
+			childRb.AddForce(extraForceDir * Random.Range(150,350));
+			childRb.AddTorque(extraForceDir * Random.Range(20, 70));
 			
 			// Each child takes the next direction in the eight-way cycle, so neighbouring pieces
 			// scatter apart.
