@@ -27,13 +27,13 @@ public class DestructibleObject : ExtendedBehaviour
 			child.gameObject.layer = LayerMask.NameToLayer("DestructiblePieces");
 		}
 		
-		int rayCast	=	LayerMask.NameToLayer("DestructibleObject");
+		int destructibleObject	=	LayerMask.NameToLayer("DestructibleObject");
 		int noProjectileCollision = LayerMask.NameToLayer ("NoProjectileCollision");
 		int destructiblePieces = LayerMask.NameToLayer ("DestructiblePieces");
 		Physics.IgnoreLayerCollision (destructiblePieces, noProjectileCollision);
 		Physics.IgnoreLayerCollision (noProjectileCollision, destructiblePieces);
 		Physics.IgnoreLayerCollision (destructiblePieces, destructiblePieces);
-		Physics.IgnoreLayerCollision (destructiblePieces, rayCast);
+		Physics.IgnoreLayerCollision (destructiblePieces, destructibleObject);
 	}
 	
 	void FixedUpdate()
@@ -156,7 +156,7 @@ public class DestructibleObject : ExtendedBehaviour
 			Vector3	forceDirection	=	impactPos - child.position;
 			forceDirection.Normalize ();		
 			
-			childRb.AddForce(Vector3.up * (float)Random.Range(200,600) );
+			childRb.AddForce(Vector3.up * Random.Range(200,600) );
 
 			Vector3	extraForceDir	=	Vector3.up;
 			if(downForceType == 0)
@@ -199,8 +199,8 @@ public class DestructibleObject : ExtendedBehaviour
 				extraForceDir	=	Vector3.back + Vector3.left;
 			}
 			
-			childRb.AddForce(extraForceDir * (float)Random.Range(150,350));
-			childRb.AddTorque(extraForceDir * (float)Random.Range(20, 70));
+			childRb.AddForce(extraForceDir * Random.Range(150,350));
+			childRb.AddTorque(extraForceDir * Random.Range(20, 70));
 			
 			// Each child takes the next direction in the eight-way cycle, so neighbouring pieces
 			// scatter apart.
