@@ -348,7 +348,7 @@ public class KZSpriteCamera : ExtendedBehaviour
 	/// </summary>
 	public static void ShowContinueScreen()
 	{
-    	(Camera.main.GetComponent<KZSpriteCamera>() as KZSpriteCamera).ContinueScreen();
+    	Camera.main.GetComponent<KZSpriteCamera>().ContinueScreen();
 	}
 	
 	/// <summary>

@@ -35,7 +35,7 @@ public class KZSpriteCollection
 		if ( m_nPrevScreenWidth != Screen.width || m_nPrevScreenHeight != Screen.height )
 		{
 			//Get the HUD and if found trigger the CHange event
-			MuckwarsHUD HUD = Camera.main.GetComponent<MuckwarsHUD>() as MuckwarsHUD;
+			MuckwarsHUD HUD = Camera.main.GetComponent<MuckwarsHUD>();
 			
 			if ( HUD != null )
 			{
