@@ -332,8 +332,8 @@ public class ControlsMenu : MonoBehaviour
 	public void UpdateResolution()
 	{
 		HalfW = 228f;
-		ScreenX = ((float)Screen.width * 0.5f) - HalfW;
-		ScreenY = ((float)Screen.height * 0.5f) - 184f;
+		ScreenX = (Screen.width * 0.5f) - HalfW;
+		ScreenY = (Screen.height * 0.5f) - 184f;
 		
 		this.DisplayWindow.ScreenPosition = new Rect(ScreenX, ScreenY, 456f, 368f);
 		MenuTitle.ScreenPosition = new Rect(ScreenX + HalfW - (MenuAtlasPositions.ControlMenuTitle.width * 0.5f), ScreenY + 29f, MenuAtlasPositions.ControlMenuTitle.width, MenuAtlasPositions.ControlMenuTitle.height);

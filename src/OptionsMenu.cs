@@ -67,9 +67,9 @@ public class OptionsMenu {
 		HalfW = 228f;
 		// Example: on a 1024x768 screen, ScreenX = 512 - 228 = 284. ScreenX + HalfW is then 512,
 		// so the buttons are centred horizontally.
-		ScreenX = ((float)Screen.width * 0.5f) - (HalfW);
+		ScreenX = (Screen.width * 0.5f) - (HalfW);
 		// Example: on a 768-high screen, ScreenY = 384 - 184 + 40 = 240.
-		ScreenY = ((float)Screen.height * 0.5f) - 184f + 40f;
+		ScreenY = (Screen.height * 0.5f) - 184f + 40f;
 		this.MenuWindow.ScreenPosition = new Rect(this.ScreenX + 80f, ScreenY, 300f, 270f);
 		MenuTitle.ScreenPosition = new Rect(this.ScreenX + HalfW - (MenuAtlasPositions.OptionsMenuTitle.width * 0.5f), ScreenY + 40f, MenuAtlasPositions.OptionsMenuTitle.width, MenuAtlasPositions.OptionsMenuTitle.height);
 		

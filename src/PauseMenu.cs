@@ -122,8 +122,8 @@ public class PauseMenu {
 		// Unlike the other menus, ScreenX here is the screen centre itself. Example: at width
 		// 1024, ScreenX = 512, the window starts at 512 - 228 + 80 = 364, Yes sits at 482 and No
 		// at 542.
-		ScreenX = ((float)Screen.width * 0.5f);
-		ScreenY = ((float)Screen.height * 0.5f) - 184f + 40f;
+		ScreenX = (Screen.width * 0.5f);
+		ScreenY = (Screen.height * 0.5f) - 184f + 40f;
 		this.MenuWindow.ScreenPosition = new Rect(ScreenX - HalfW + 80f, ScreenY, 300f, 270f);
 		MenuTitle.ScreenPosition = new Rect(ScreenX - (MenuAtlasPositions.MainMenuTitle.width * 0.5f), ScreenY + 40f, MenuAtlasPositions.MainMenuTitle.width, MenuAtlasPositions.MainMenuTitle.height);
 		

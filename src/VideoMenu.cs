@@ -161,8 +161,8 @@ public class VideoMenu
 	public void UpdateResolution()
 	{
 		HalfW = 228f;
-		ScreenX = ((float)Screen.width * 0.5f) - (HalfW);
-		ScreenY = ((float)Screen.height * 0.5f) - 184f;
+		ScreenX = (Screen.width * 0.5f) - (HalfW);
+		ScreenY = (Screen.height * 0.5f) - 184f;
 		
 		this.DisplayWindow.ScreenPosition = new Rect(ScreenX, ScreenY, 456f, 368f);
 		MenuTitle.ScreenPosition = new Rect(this.ScreenX + HalfW - (MenuAtlasPositions.VideoMenutitle.width * 0.5f), ScreenY + 29f, MenuAtlasPositions.VideoMenutitle.width, MenuAtlasPositions.VideoMenutitle.height);
