@@ -493,33 +493,33 @@ new Rect(677,68,69,69),new Rect(608,68,69,69),new Rect(539,68,69,69),new Rect(74
 		///Boxing Staff
 		else if(Player.CurrentWeapon == Player.BoxingStaff)
 			{
-			Sprite_WeaponCurrent.TexturePosition = CurrentWeapon[3];
+			Sprite_WeaponCurrent.TexturePosition = CurrentWeapon[BoxingStaff];
 			// Every weapon picture is centred on (657,46) whatever its size.
-			Sprite_WeaponCurrent.ScreenPosition = new Rect(657-CurrentWeapon[3].width*0.5f,46-CurrentWeapon[3].height*0.5f,CurrentWeapon[3].width,CurrentWeapon[3].height);
+			Sprite_WeaponCurrent.ScreenPosition = new Rect(657-CurrentWeapon[BoxingStaff].width*0.5f,46-CurrentWeapon[BoxingStaff].height*0.5f,CurrentWeapon[BoxingStaff].width,CurrentWeapon[BoxingStaff].height);
 			
 			Sprite_WeaponSelector.ScreenPosition = new Rect(694,56,18,6);
 			}
 		///Gak Blaster
 		else if(Player.CurrentWeapon == Player.GakBlaster)
 			{
-			Sprite_WeaponCurrent.TexturePosition = CurrentWeapon[2];
-			Sprite_WeaponCurrent.ScreenPosition = new Rect(657-CurrentWeapon[2].width*0.5f,46-CurrentWeapon[2].height*0.5f,CurrentWeapon[2].width,CurrentWeapon[2].height);
+			Sprite_WeaponCurrent.TexturePosition = CurrentWeapon[GakBlaster];
+			Sprite_WeaponCurrent.ScreenPosition = new Rect(657-CurrentWeapon[GakBlaster].width*0.5f,46-CurrentWeapon[GakBlaster].height*0.5f,CurrentWeapon[GakBlaster].width,CurrentWeapon[GakBlaster].height);
 			
 			Sprite_WeaponSelector.ScreenPosition = new Rect(715,56,18,6);
 			}
 		///Splash Gloves
 		else if(Player.CurrentWeapon == Player.SplashGloves)
 			{
-			Sprite_WeaponCurrent.TexturePosition = CurrentWeapon[1];
-			Sprite_WeaponCurrent.ScreenPosition = new Rect(657-CurrentWeapon[1].width*0.5f,46-CurrentWeapon[1].height*0.5f,CurrentWeapon[1].width,CurrentWeapon[1].height);
+			Sprite_WeaponCurrent.TexturePosition = CurrentWeapon[SplashGloves];
+			Sprite_WeaponCurrent.ScreenPosition = new Rect(657-CurrentWeapon[SplashGloves].width*0.5f,46-CurrentWeapon[SplashGloves].height*0.5f,CurrentWeapon[SplashGloves].width,CurrentWeapon[SplashGloves].height);
 			
 			Sprite_WeaponSelector.ScreenPosition = new Rect(737,56,18,6);
 			}
 		///Heatray
 		else if(Player.CurrentWeapon == Player.HeatrayGun)
 			{
-			Sprite_WeaponCurrent.TexturePosition = CurrentWeapon[0];
-			Sprite_WeaponCurrent.ScreenPosition = new Rect(657-CurrentWeapon[0].width*0.5f,46-CurrentWeapon[0].height*0.5f,CurrentWeapon[0].width,CurrentWeapon[0].height);
+			Sprite_WeaponCurrent.TexturePosition = CurrentWeapon[Heatray];
+			Sprite_WeaponCurrent.ScreenPosition = new Rect(657-CurrentWeapon[Heatray].width*0.5f,46-CurrentWeapon[Heatray].height*0.5f,CurrentWeapon[Heatray].width,CurrentWeapon[Heatray].height);
 			
 			Sprite_WeaponSelector.ScreenPosition = new Rect(759,56,18,6);
 			}
@@ -536,55 +536,55 @@ new Rect(677,68,69,69),new Rect(608,68,69,69),new Rect(539,68,69,69),new Rect(74
 		if(Player.BoxingStaff != null)
 			{
 			if( Player.CurrentWeapon == Player.BoxingStaff)
-				{Sprite_WeaponBoxingStaff.TexturePosition = WeaponIconsBlue[3];}
-			else{Sprite_WeaponBoxingStaff.TexturePosition = WeaponIconsWhite[3];}
+				{Sprite_WeaponBoxingStaff.TexturePosition = WeaponIconsBlue[BoxingStaff];}
+			else{Sprite_WeaponBoxingStaff.TexturePosition = WeaponIconsWhite[BoxingStaff];}
 			}
 		
 		if(Player.GakBlaster != null)
 			{
 			if( Player.CurrentWeapon == Player.GakBlaster)
 				{
-				Sprite_WeaponGakBlaster.TexturePosition =WeaponIconsBlue[2];
-				Sprite_WeaponGakBlaster.ScreenPosition = new Rect(718,64,WeaponIconsBlue[2].width,WeaponIconsBlue[2].height);
+				Sprite_WeaponGakBlaster.TexturePosition =WeaponIconsBlue[GakBlaster];
+				Sprite_WeaponGakBlaster.ScreenPosition = new Rect(718,64,WeaponIconsBlue[GakBlaster].width,WeaponIconsBlue[GakBlaster].height);
 				}
 			else if(Player.GakBlaster.CurrentAmo >0)
 				{
-				Sprite_WeaponGakBlaster.TexturePosition = WeaponIconsWhite[2];
-				Sprite_WeaponGakBlaster.ScreenPosition = new Rect(718,64,WeaponIconsWhite[2].width,WeaponIconsWhite[2].height);
+				Sprite_WeaponGakBlaster.TexturePosition = WeaponIconsWhite[GakBlaster];
+				Sprite_WeaponGakBlaster.ScreenPosition = new Rect(718,64,WeaponIconsWhite[GakBlaster].width,WeaponIconsWhite[GakBlaster].height);
 				}
 			else
 				{
-				Sprite_WeaponGakBlaster.TexturePosition = WeaponIconsDark[2];
-				Sprite_WeaponGakBlaster.ScreenPosition = new Rect(718,64,WeaponIconsDark[2].width,WeaponIconsDark[2].height);
+				Sprite_WeaponGakBlaster.TexturePosition = WeaponIconsDark[GakBlaster];
+				Sprite_WeaponGakBlaster.ScreenPosition = new Rect(718,64,WeaponIconsDark[GakBlaster].width,WeaponIconsDark[GakBlaster].height);
 				}
 			}
 		if(Player.SplashGloves != null)
 			{
 			if( Player.CurrentWeapon == Player.SplashGloves)
 				{
-				Sprite_WeaponSplashGloves.TexturePosition = WeaponIconsBlue[1];
-				Sprite_WeaponSplashGloves.ScreenPosition = new Rect(740,64,WeaponIconsBlue[1].width,WeaponIconsBlue[1].height);
+				Sprite_WeaponSplashGloves.TexturePosition = WeaponIconsBlue[SplashGloves];
+				Sprite_WeaponSplashGloves.ScreenPosition = new Rect(740,64,WeaponIconsBlue[SplashGloves].width,WeaponIconsBlue[SplashGloves].height);
 				}
 			else if(Player.SplashGloves.CurrentAmo >0)
 				{
-				Sprite_WeaponSplashGloves.TexturePosition = WeaponIconsWhite[1];
-				Sprite_WeaponSplashGloves.ScreenPosition = new Rect(740,64,WeaponIconsWhite[1].width,WeaponIconsWhite[1].height);
+				Sprite_WeaponSplashGloves.TexturePosition = WeaponIconsWhite[SplashGloves];
+				Sprite_WeaponSplashGloves.ScreenPosition = new Rect(740,64,WeaponIconsWhite[SplashGloves].width,WeaponIconsWhite[SplashGloves].height);
 				}
 			else
 				{
-				Sprite_WeaponSplashGloves.TexturePosition = WeaponIconsDark[1];
-				Sprite_WeaponSplashGloves.ScreenPosition = new Rect(740,64,WeaponIconsDark[1].width,WeaponIconsDark[1].height);
+				Sprite_WeaponSplashGloves.TexturePosition = WeaponIconsDark[SplashGloves];
+				Sprite_WeaponSplashGloves.ScreenPosition = new Rect(740,64,WeaponIconsDark[SplashGloves].width,WeaponIconsDark[SplashGloves].height);
 				}
 			}
 		if(Player.HeatrayGun != null)
 			{
 			if(Player.CurrentWeapon == Player.HeatrayGun)
-				{Sprite_WeaponHeatray.TexturePosition = WeaponIconsBlue[0];
+				{Sprite_WeaponHeatray.TexturePosition = WeaponIconsBlue[Heatray];
 				}
 			else if(Player.HeatrayGun.CurrentAmo >0)
-				{Sprite_WeaponHeatray.TexturePosition = WeaponIconsWhite[0];}
+				{Sprite_WeaponHeatray.TexturePosition = WeaponIconsWhite[Heatray];}
 			else
-				{Sprite_WeaponHeatray.TexturePosition =WeaponIconsDark[0];
+				{Sprite_WeaponHeatray.TexturePosition =WeaponIconsDark[Heatray];
 				}
 			}
 		}
