@@ -86,17 +86,17 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	public static void Init()
 	{
-		GameObject GameObject = UnityEngine.GameObject.Find("Player");
+		GameObject player = GameObject.Find("Player");
 		if (Initialized)
 		{
-			WeaponSplashGloves weaponSplashGloves = GameObject.GetComponent<WeaponSplashGloves>();
+			WeaponSplashGloves weaponSplashGloves = player.GetComponent<WeaponSplashGloves>();
 			weaponSplashGloves.Equip();
 		}
 		else
 		{
 			Initialized = true;
-			GameObject.AddComponent<WeaponSplashGloves>();
-			WeaponSplashGloves weaponSplashGloves2 = GameObject.GetComponent<WeaponSplashGloves>();
+			player.AddComponent<WeaponSplashGloves>();
+			WeaponSplashGloves weaponSplashGloves2 = player.GetComponent<WeaponSplashGloves>();
 			weaponSplashGloves2.StartingAmo = 30;
 			weaponSplashGloves2.MaxAmo = 60;
 			weaponSplashGloves2.Damage = 4;
@@ -110,7 +110,7 @@ public class WeaponSplashGloves : Weapon
 			weaponSplashGloves2.EnergyDrainStartTime = 8f;
 			weaponSplashGloves2.SkillDrainPrecentPerSecond = 10f;
 			weaponSplashGloves2.RequiredSkillEnergy = 100f;
-			weaponSplashGloves2.Parent = GameObject.GetComponent<KZMainCharacter>();
+			weaponSplashGloves2.Parent = player.GetComponent<KZMainCharacter>();
 			weaponSplashGloves2.ParticleManager = weaponSplashGloves2.Parent.ParticleManager;
 			weaponSplashGloves2.Parent.SplashGloves = weaponSplashGloves2;
 			weaponSplashGloves2.root_bone = weaponSplashGloves2.Parent.CachedTransform.Find("b_Root");
