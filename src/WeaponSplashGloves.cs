@@ -89,65 +89,65 @@ public class WeaponSplashGloves : Weapon
 		GameObject player = GameObject.Find("Player");
 		if (Initialized)
 		{
-			WeaponSplashGloves weaponSplashGloves = player.GetComponent<WeaponSplashGloves>();
-			weaponSplashGloves.Equip();
+			WeaponSplashGloves splashGloves = player.GetComponent<WeaponSplashGloves>();
+			splashGloves.Equip();
 		}
 		else
 		{
 			Initialized = true;
 			player.AddComponent<WeaponSplashGloves>();
-			WeaponSplashGloves weaponSplashGloves2 = player.GetComponent<WeaponSplashGloves>();
-			weaponSplashGloves2.StartingAmo = 30;
-			weaponSplashGloves2.MaxAmo = 60;
-			weaponSplashGloves2.Damage = 4;
-			weaponSplashGloves2.AttackRadious = 90f;
-			weaponSplashGloves2.AttackDistance = 2f;
-			weaponSplashGloves2.CooldownTime = 1.5f;
-			weaponSplashGloves2.EnergyGainPrecentPerHit = 5f;
+			WeaponSplashGloves splashGloves = player.GetComponent<WeaponSplashGloves>();
+			splashGloves.StartingAmo = 30;
+			splashGloves.MaxAmo = 60;
+			splashGloves.Damage = 4;
+			splashGloves.AttackRadious = 90f;
+			splashGloves.AttackDistance = 2f;
+			splashGloves.CooldownTime = 1.5f;
+			splashGloves.EnergyGainPrecentPerHit = 5f;
 			// Starts with StartingAmo, 30, out of a cap of 60.
-			weaponSplashGloves2.InternalAmo = weaponSplashGloves2.StartingAmo;
-			weaponSplashGloves2.InternalSkillEnergy = 0f;
-			weaponSplashGloves2.EnergyDrainStartTime = 8f;
-			weaponSplashGloves2.SkillDrainPrecentPerSecond = 10f;
-			weaponSplashGloves2.RequiredSkillEnergy = 100f;
-			weaponSplashGloves2.Parent = player.GetComponent<KZMainCharacter>();
-			weaponSplashGloves2.ParticleManager = weaponSplashGloves2.Parent.ParticleManager;
-			weaponSplashGloves2.Parent.SplashGloves = weaponSplashGloves2;
-			weaponSplashGloves2.root_bone = weaponSplashGloves2.Parent.CachedTransform.Find("b_Root");
-			Transform transform = weaponSplashGloves2.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_L_Clavicle/b_L_UpperArm/b_L_Elbow/b_L_Wrist");
-			weaponSplashGloves2.Left = transform;
+			splashGloves.InternalAmo = splashGloves.StartingAmo;
+			splashGloves.InternalSkillEnergy = 0f;
+			splashGloves.EnergyDrainStartTime = 8f;
+			splashGloves.SkillDrainPrecentPerSecond = 10f;
+			splashGloves.RequiredSkillEnergy = 100f;
+			splashGloves.Parent = player.GetComponent<KZMainCharacter>();
+			splashGloves.ParticleManager = splashGloves.Parent.ParticleManager;
+			splashGloves.Parent.SplashGloves = splashGloves;
+			splashGloves.root_bone = splashGloves.Parent.CachedTransform.Find("b_Root");
+			Transform transform = splashGloves.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_L_Clavicle/b_L_UpperArm/b_L_Elbow/b_L_Wrist");
+			splashGloves.Left = transform;
 			Vector3 position = transform.position;
 			Vector3 b = new Vector3(0f, 225f, 0f);
 			// Each glove is spawned at its wrist, nudged and rotated into place, then parented so
 			// it follows the bone.
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(weaponSplashGloves2.Parent.SplashGlovePrefab, position, transform.rotation);
-			weaponSplashGloves2.Parent.SplashGlovesInst_L = gameObject;
+			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(splashGloves.Parent.SplashGlovePrefab, position, transform.rotation);
+			splashGloves.Parent.SplashGlovesInst_L = gameObject;
 			gameObject.transform.Translate(new Vector3(0f, -0.01f, 0f));
 			gameObject.transform.Rotate(b);
 			gameObject.transform.parent = transform;
-			transform = weaponSplashGloves2.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_R_Clavicle/b_R_UpperArm/b_R_Elbow/b_R_Wrist");
-			weaponSplashGloves2.Right = transform;
+			transform = splashGloves.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_R_Clavicle/b_R_UpperArm/b_R_Elbow/b_R_Wrist");
+			splashGloves.Right = transform;
 			position = transform.position;
 			b = new Vector3(0f, 45f, 180f);
-			gameObject = (GameObject)UnityEngine.Object.Instantiate(weaponSplashGloves2.Parent.SplashGlovePrefab, position, transform.rotation);
-			weaponSplashGloves2.Parent.SplashGlovesInst_R = gameObject;
+			gameObject = (GameObject)UnityEngine.Object.Instantiate(splashGloves.Parent.SplashGlovePrefab, position, transform.rotation);
+			splashGloves.Parent.SplashGlovesInst_R = gameObject;
 			// Combo step lengths are the hold factor of the animation state times the clip length;
 			// AnimationSynch and CanMove time against them.
-			weaponSplashGloves2.anim1len = weaponSplashGloves2.Parent.AnimStateManager.GetState("wep_sg_attack1").hold * weaponSplashGloves2.Parent.animation["wep_sg_attack1"].length;
-			weaponSplashGloves2.anim2len = weaponSplashGloves2.Parent.AnimStateManager.GetState("wep_sg_attack2").hold * weaponSplashGloves2.Parent.animation["wep_sg_attack2"].length;
-			weaponSplashGloves2.anim3len = weaponSplashGloves2.Parent.AnimStateManager.GetState("wep_sg_attack3").hold * weaponSplashGloves2.Parent.animation["wep_sg_attack3"].length;
+			splashGloves.anim1len = splashGloves.Parent.AnimStateManager.GetState("wep_sg_attack1").hold * splashGloves.Parent.animation["wep_sg_attack1"].length;
+			splashGloves.anim2len = splashGloves.Parent.AnimStateManager.GetState("wep_sg_attack2").hold * splashGloves.Parent.animation["wep_sg_attack2"].length;
+			splashGloves.anim3len = splashGloves.Parent.AnimStateManager.GetState("wep_sg_attack3").hold * splashGloves.Parent.animation["wep_sg_attack3"].length;
 			gameObject.transform.Translate(new Vector3(0f, 0.01f, 0f));
 			gameObject.transform.Rotate(b);
 			gameObject.transform.parent = transform;
-			weaponSplashGloves2.Equip();
+			splashGloves.Equip();
 			// Debug mode overrides the ammo limits after Equip, so 9999 applies from then on.
 			if (Weapon.DebugMode)
 			{
-				weaponSplashGloves2.StartingAmo = 9999;
-				weaponSplashGloves2.InternalAmo = 9999;
-				weaponSplashGloves2.MaxAmo = 9999;
+				splashGloves.StartingAmo = 9999;
+				splashGloves.InternalAmo = 9999;
+				splashGloves.MaxAmo = 9999;
 			}
-			weaponSplashGloves2.Parent.HUD.UpdateAmo();
+			splashGloves.Parent.HUD.UpdateAmo();
 		}
 	}
 
