@@ -114,31 +114,31 @@ public class WeaponSplashGloves : Weapon
 			splashGloves.ParticleManager = splashGloves.Parent.ParticleManager;
 			splashGloves.Parent.SplashGloves = splashGloves;
 			splashGloves.root_bone = splashGloves.Parent.CachedTransform.Find("b_Root");
-			Transform transform = splashGloves.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_L_Clavicle/b_L_UpperArm/b_L_Elbow/b_L_Wrist");
-			splashGloves.Left = transform;
-			Vector3 position = transform.position;
-			Vector3 b = new Vector3(0f, 225f, 0f);
+			Transform wrist = splashGloves.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_L_Clavicle/b_L_UpperArm/b_L_Elbow/b_L_Wrist");
+			splashGloves.Left = wrist;
+			Vector3 position = wrist.position;
+			Vector3 desiredAngle = new Vector3(0f, 225f, 0f);
 			// Each glove is spawned at its wrist, nudged and rotated into place, then parented so
 			// it follows the bone.
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(splashGloves.Parent.SplashGlovePrefab, position, transform.rotation);
-			splashGloves.Parent.SplashGlovesInst_L = gameObject;
-			gameObject.transform.Translate(new Vector3(0f, -0.01f, 0f));
-			gameObject.transform.Rotate(b);
-			gameObject.transform.parent = transform;
-			transform = splashGloves.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_R_Clavicle/b_R_UpperArm/b_R_Elbow/b_R_Wrist");
-			splashGloves.Right = transform;
-			position = transform.position;
-			b = new Vector3(0f, 45f, 180f);
-			gameObject = (GameObject)UnityEngine.Object.Instantiate(splashGloves.Parent.SplashGlovePrefab, position, transform.rotation);
-			splashGloves.Parent.SplashGlovesInst_R = gameObject;
+			GameObject glove = (GameObject)UnityEngine.Object.Instantiate(splashGloves.Parent.SplashGlovePrefab, position, wrist.rotation);
+			splashGloves.Parent.SplashGlovesInst_L = glove;
+			glove.transform.Translate(new Vector3(0f, -0.01f, 0f));
+			glove.transform.Rotate(desiredAngle);
+			glove.transform.parent = wrist;
+			wrist = splashGloves.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_R_Clavicle/b_R_UpperArm/b_R_Elbow/b_R_Wrist");
+			splashGloves.Right = wrist;
+			position = wrist.position;
+			desiredAngle = new Vector3(0f, 45f, 180f);
+			glove = (GameObject)UnityEngine.Object.Instantiate(splashGloves.Parent.SplashGlovePrefab, position, wrist.rotation);
+			splashGloves.Parent.SplashGlovesInst_R = glove;
 			// Combo step lengths are the hold factor of the animation state times the clip length;
 			// AnimationSynch and CanMove time against them.
 			splashGloves.anim1len = splashGloves.Parent.AnimStateManager.GetState("wep_sg_attack1").hold * splashGloves.Parent.animation["wep_sg_attack1"].length;
 			splashGloves.anim2len = splashGloves.Parent.AnimStateManager.GetState("wep_sg_attack2").hold * splashGloves.Parent.animation["wep_sg_attack2"].length;
 			splashGloves.anim3len = splashGloves.Parent.AnimStateManager.GetState("wep_sg_attack3").hold * splashGloves.Parent.animation["wep_sg_attack3"].length;
-			gameObject.transform.Translate(new Vector3(0f, 0.01f, 0f));
-			gameObject.transform.Rotate(b);
-			gameObject.transform.parent = transform;
+			glove.transform.Translate(new Vector3(0f, 0.01f, 0f));
+			glove.transform.Rotate(desiredAngle);
+			glove.transform.parent = wrist;
 			splashGloves.Equip();
 			// Debug mode overrides the ammo limits after Equip, so 9999 applies from then on.
 			if (Weapon.DebugMode)
