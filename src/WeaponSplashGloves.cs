@@ -157,20 +157,20 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	public bool CanMove()
 	{
-		float num = 0f;
+		float duration = 0f;
 		if (attackNumber == 1)
 		{
-			num = anim1len;
+			duration = anim1len;
 		}
 		if (attackNumber == 2)
 		{
-			num = anim2len;
+			duration = anim2len;
 		}
 		if (attackNumber == 3)
 		{
-			num = anim3len;
+			duration = anim3len;
 		}
-		return Time.time - Parent.lastAttackTime > num + 0.2f;
+		return Time.time - Parent.lastAttackTime > duration + 0.2f;
 	}
 
 	/// <summary>
@@ -220,27 +220,27 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	protected bool AnimationSynch()
 	{
-		float num = 0f;
+		float duration = 0f;
 		if (attackNumber == 1)
 		{
-			num = anim1len;
+			duration = anim1len;
 		}
 		if (attackNumber == 2)
 		{
-			num = anim2len;
+			duration = anim2len;
 		}
 		if (attackNumber == 3)
 		{
-			num = anim3len;
+			duration = anim3len;
 		}
-		if (Time.time - Parent.lastAttackTime > num)
+		if (Time.time - Parent.lastAttackTime > duration)
 		{
 			attackNumber++;
 			if (attackNumber > 3)
 			{
 				attackNumber = 1;
 			}
-			if (Time.time - Parent.lastAttackTime > num + 0.5f)
+			if (Time.time - Parent.lastAttackTime > duration + 0.5f)
 			{
 				attackNumber = 1;
 			}
