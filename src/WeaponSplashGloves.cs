@@ -199,13 +199,13 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	private GameObject MakeTrail(ref Transform At)
 	{
-		GameObject gameObject = ParticleManager.InstantiateParticle(KZ_ParticleManager.Particles.sg_attack1_trail);
-		gameObject.transform.position = At.position;
-		gameObject.transform.rotation = At.rotation;
-		gameObject.transform.Translate(new Vector3(0f, 0f, 0f));
-		gameObject.transform.Rotate(new Vector3(0f, 0f, 0f));
-		gameObject.transform.parent = At;
-		return gameObject;
+		GameObject trail = ParticleManager.InstantiateParticle(KZ_ParticleManager.Particles.sg_attack1_trail);
+		trail.transform.position = At.position;
+		trail.transform.rotation = At.rotation;
+		trail.transform.Translate(new Vector3(0f, 0f, 0f));
+		trail.transform.Rotate(new Vector3(0f, 0f, 0f));
+		trail.transform.parent = At;
+		return trail;
 	}
 
 	private IEnumerator DestroyTrail(GameObject Trail, float t)
