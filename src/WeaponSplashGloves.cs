@@ -361,11 +361,11 @@ public class WeaponSplashGloves : Weapon
 		list.AddRange(GameObject.FindGameObjectsWithTag(DestructibleTag));
 		foreach (GameObject item in list)
 		{
-			Vector3 lhs = Parent.CachedTransform.position - item.transform.position;
+			Vector3 direction = Parent.CachedTransform.position - item.transform.position;
 			// Range check compares squared distance with AttackDistance squared plus the
 			// controller radius; e.g. 2 m and radius 0.5 gives 4.5. The facing check compares the
 			// dot product with HalfCosAngle.
-			if (LengthSquared(lhs) <= AttackDistance * AttackDistance + controller.radius && DotProduct(Parent.CachedTransform.forward, lhs) < HalfCosAngle)
+			if (LengthSquared(direction) <= AttackDistance * AttackDistance + controller.radius && DotProduct(Parent.CachedTransform.forward, direction) < HalfCosAngle)
 			{
 				DamageEnemy(item.GetComponent<AIController>());
 				DamageObject(item.GetComponent<DestructibleObject>(), Parent.CachedTransform.position);
@@ -426,9 +426,9 @@ public class WeaponSplashGloves : Weapon
 			{
 				continue;
 			}
-			Vector3 lhs = Parent.CachedTransform.position - transform.position;
+			Vector3 direction = Parent.CachedTransform.position - transform.position;
 			// Fixed 1.5 m radius, squared, plus the controller radius.
-			if (LengthSquared(lhs) <= 1.5f * 1.5f + controller.radius)
+			if (LengthSquared(direction) <= 1.5f * 1.5f + controller.radius)
 			{
 				HurricaneHitTime.Add(Time.time);
 				if (aIController != null)
@@ -492,8 +492,8 @@ public class WeaponSplashGloves : Weapon
 			{
 				continue;
 			}
-			Vector3 lhs = Parent.CachedTransform.position - transform.position;
-			if (LengthSquared(lhs) <= 1.5f * 1.5f + characterController.radius)
+			Vector3 direction = Parent.CachedTransform.position - transform.position;
+			if (LengthSquared(direction) <= 1.5f * 1.5f + characterController.radius)
 			{
 				// Hit less than 0.5 s ago: skip it this tick but still step to its slot in
 				// HurricaneHitTime.
