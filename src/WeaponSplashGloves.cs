@@ -407,12 +407,12 @@ public class WeaponSplashGloves : Weapon
 			{
 				continue;
 			}
-			AIController aIController = HurricaneObject.GetComponent<AIController>();
+			AIController ai = HurricaneObject.GetComponent<AIController>();
 			DestructibleObject destructibleObject = null;
 			Transform transform = null;
-			if (aIController != null)
+			if (ai != null)
 			{
-				transform = aIController.CachedTransform;
+				transform = ai.CachedTransform;
 			}
 			else
 			{
@@ -431,18 +431,18 @@ public class WeaponSplashGloves : Weapon
 			if (LengthSquared(direction) <= 1.5f * 1.5f + controller.radius)
 			{
 				HurricaneHitTime.Add(Time.time);
-				if (aIController != null)
+				if (ai != null)
 				{
-					if (aIController.GetType().ToString() == "AI_WelkGuardElite")
+					if (ai.GetType().ToString() == "AI_WelkGuardElite")
 					{
 						// The special breaks an elite guard's block before damaging it.
 						HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking = false;
 					}
-					DamageEnemy(aIController, Damage);
-					aIController.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
+					DamageEnemy(ai, Damage);
+					ai.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
 				}
 				DamageObject(destructibleObject, Parent.CachedTransform.position);
-				if ((bool)ParticleManager && (!(bool)HurricaneObject.GetComponent<AIController>() || aIController.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
+				if ((bool)ParticleManager && (!(bool)HurricaneObject.GetComponent<AIController>() || ai.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
 				{
 					ParticleManager.PlayMeleeHitParticle(base.gameObject, HurricaneObject, KZ_ParticleManager.Particles.sg_damage_1);
 				}
@@ -474,11 +474,11 @@ public class WeaponSplashGloves : Weapon
 				continue;
 			}
 			Transform transform = null;
-			AIController aIController = HurricaneObject.GetComponent<AIController>();
+			AIController ai = HurricaneObject.GetComponent<AIController>();
 			DestructibleObject destructibleObject = null;
-			if (aIController != null)
+			if (ai != null)
 			{
-				transform = aIController.CachedTransform;
+				transform = ai.CachedTransform;
 			}
 			else
 			{
@@ -503,17 +503,17 @@ public class WeaponSplashGloves : Weapon
 					continue;
 				}
 				HurricaneHitTime[num] = Time.time;
-				if (aIController != null)
+				if (ai != null)
 				{
-					if (aIController.GetType().ToString() == "AI_WelkGuardElite")
+					if (ai.GetType().ToString() == "AI_WelkGuardElite")
 					{
 						HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking = false;
 					}
-					DamageEnemy(aIController, Damage);
-					aIController.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
+					DamageEnemy(ai, Damage);
+					ai.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
 				}
 				DamageObject(destructibleObject, Parent.CachedTransform.position);
-				if ((bool)ParticleManager && (!(bool)HurricaneObject.GetComponent<AIController>() || aIController.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
+				if ((bool)ParticleManager && (!(bool)HurricaneObject.GetComponent<AIController>() || ai.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
 				{
 					ParticleManager.PlayMeleeHitParticle(base.gameObject, HurricaneObject, KZ_ParticleManager.Particles.sg_damage_1);
 				}
