@@ -409,24 +409,24 @@ public class WeaponSplashGloves : Weapon
 			}
 			AIController ai = HurricaneObject.GetComponent<AIController>();
 			DestructibleObject destructibleObject = null;
-			Transform transform = null;
+			Transform target = null;
 			if (ai != null)
 			{
-				transform = ai.CachedTransform;
+				target = ai.CachedTransform;
 			}
 			else
 			{
 				destructibleObject = HurricaneObject.GetComponent<DestructibleObject>();
 				if (destructibleObject != null)
 				{
-					transform = destructibleObject.CachedTransform;
+					target = destructibleObject.CachedTransform;
 				}
 			}
-			if (transform == null)
+			if (target == null)
 			{
 				continue;
 			}
-			Vector3 direction = Parent.CachedTransform.position - transform.position;
+			Vector3 direction = Parent.CachedTransform.position - target.position;
 			// Fixed 1.5 m radius, squared, plus the controller radius.
 			if (LengthSquared(direction) <= 1.5f * 1.5f + controller.radius)
 			{
@@ -473,26 +473,26 @@ public class WeaponSplashGloves : Weapon
 				num++;
 				continue;
 			}
-			Transform transform = null;
+			Transform target = null;
 			AIController ai = HurricaneObject.GetComponent<AIController>();
 			DestructibleObject destructibleObject = null;
 			if (ai != null)
 			{
-				transform = ai.CachedTransform;
+				target = ai.CachedTransform;
 			}
 			else
 			{
 				destructibleObject = HurricaneObject.GetComponent<DestructibleObject>();
 				if (destructibleObject != null)
 				{
-					transform = destructibleObject.CachedTransform;
+					target = destructibleObject.CachedTransform;
 				}
 			}
-			if (transform == null)
+			if (target == null)
 			{
 				continue;
 			}
-			Vector3 direction = Parent.CachedTransform.position - transform.position;
+			Vector3 direction = Parent.CachedTransform.position - target.position;
 			if (LengthSquared(direction) <= 1.5f * 1.5f + characterController.radius)
 			{
 				// Hit less than 0.5 s ago: skip it this tick but still step to its slot in
