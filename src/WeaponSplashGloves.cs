@@ -465,12 +465,12 @@ public class WeaponSplashGloves : Weapon
 		CharacterController characterController = Parent.GetController();
 		int damage = Damage;
 		Damage = 6;
-		int num = 0;
+		int index = 0;
 		foreach (GameObject HurricaneObject in HurricaneObjects)
 		{
 			if (HurricaneObject == null)
 			{
-				num++;
+				index++;
 				continue;
 			}
 			Transform target = null;
@@ -497,12 +497,12 @@ public class WeaponSplashGloves : Weapon
 			{
 				// Hit less than 0.5 s ago: skip it this tick but still step to its slot in
 				// HurricaneHitTime.
-				if (Time.time - HurricaneHitTime[num] <= 0.5f)
+				if (Time.time - HurricaneHitTime[index] <= 0.5f)
 				{
-					num++;
+					index++;
 					continue;
 				}
-				HurricaneHitTime[num] = Time.time;
+				HurricaneHitTime[index] = Time.time;
 				if (ai != null)
 				{
 					if (ai.GetType().ToString() == "AI_WelkGuardElite")
@@ -518,7 +518,7 @@ public class WeaponSplashGloves : Weapon
 					ParticleManager.PlayMeleeHitParticle(base.gameObject, HurricaneObject, KZ_ParticleManager.Particles.sg_damage_1);
 				}
 			}
-			num++;
+			index++;
 		}
 		Damage = damage;
 		// Growth fraction: at 0.175 s of a 0.35 s whirlwind the scale is half of TargetScale. A
