@@ -523,12 +523,12 @@ public class WeaponSplashGloves : Weapon
 		Damage = damage;
 		// Growth fraction: at 0.175 s of a 0.35 s whirlwind the scale is half of TargetScale. A
 		// zero elapsed time is raised to 0.01.
-		float num2 = Mathf.Min(WhirlwindLength, Time.time - SpecialAttackStart);
-		if (num2 <= 0f)
+		float elapsed = Mathf.Min(WhirlwindLength, Time.time - SpecialAttackStart);
+		if (elapsed <= 0f)
 		{
-			num2 = 0.01f;
+			elapsed = 0.01f;
 		}
-		CurrentScale = TargetScale * (num2 / WhirlwindLength);
+		CurrentScale = TargetScale * (elapsed / WhirlwindLength);
 		if (Cone != null)
 		{
 			Cone.transform.localScale = new Vector3(CurrentScale, CurrentScale, CurrentScale);
