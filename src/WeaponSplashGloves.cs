@@ -370,7 +370,7 @@ public class WeaponSplashGloves : Weapon
 				DamageEnemy(item.GetComponent<AIController>());
 				DamageObject(item.GetComponent<DestructibleObject>(), Parent.CachedTransform.position);
 				// No hit particle on an elite guard that is blocking.
-				if ((bool)ParticleManager && (!(bool)item.GetComponent<AIController>() || item.GetComponent<AIController>().GetType().ToString() != "AI_WelkGuardElite" || !item.GetComponent<AI_WelkGuardElite>().Blocking))
+				if (ParticleManager && (!item.GetComponent<AIController>() || item.GetComponent<AIController>().GetType().ToString() != "AI_WelkGuardElite" || !item.GetComponent<AI_WelkGuardElite>().Blocking))
 				{
 					ParticleManager.PlayMeleeHitParticle(base.gameObject, item, KZ_ParticleManager.Particles.sg_damage_1);
 				}
@@ -442,7 +442,7 @@ public class WeaponSplashGloves : Weapon
 					ai.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
 				}
 				DamageObject(destructibleObject, Parent.CachedTransform.position);
-				if ((bool)ParticleManager && (!(bool)HurricaneObject.GetComponent<AIController>() || ai.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
+				if (ParticleManager && (!HurricaneObject.GetComponent<AIController>() || ai.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
 				{
 					ParticleManager.PlayMeleeHitParticle(base.gameObject, HurricaneObject, KZ_ParticleManager.Particles.sg_damage_1);
 				}
@@ -513,7 +513,7 @@ public class WeaponSplashGloves : Weapon
 					ai.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
 				}
 				DamageObject(destructibleObject, Parent.CachedTransform.position);
-				if ((bool)ParticleManager && (!(bool)HurricaneObject.GetComponent<AIController>() || ai.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
+				if (ParticleManager && (!HurricaneObject.GetComponent<AIController>() || ai.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
 				{
 					ParticleManager.PlayMeleeHitParticle(base.gameObject, HurricaneObject, KZ_ParticleManager.Particles.sg_damage_1);
 				}
@@ -578,27 +578,27 @@ public class WeaponSplashGloves : Weapon
 		{
 			return;
 		}
-		if ((bool)Parent.BoxingStaffInst)
+		if (Parent.BoxingStaffInst)
 		{
             Parent.BoxingStaffInst.SetActiveRecursively(false);
 		}
-		if ((bool)Parent.BoxingstaffTrail)
+		if (Parent.BoxingstaffTrail)
 		{
             Parent.BoxingstaffTrail.SetActiveRecursively(false);
 		}
-		if ((bool)Parent.HeatraygunInst)
+		if (Parent.HeatraygunInst)
 		{
             Parent.HeatraygunInst.SetActiveRecursively(false);
 		}
-		if ((bool)Parent.GakBlasterInst)
+		if (Parent.GakBlasterInst)
 		{
             Parent.GakBlasterInst.SetActiveRecursively(false);
 		}
-		if ((bool)Parent.SplashGlovesInst_L)
+		if (Parent.SplashGlovesInst_L)
 		{
             Parent.SplashGlovesInst_L.SetActiveRecursively(true);
 		}
-		if ((bool)Parent.SplashGlovesInst_R)
+		if (Parent.SplashGlovesInst_R)
 		{
             Parent.SplashGlovesInst_R.SetActiveRecursively(true);
 		}
@@ -628,7 +628,7 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	protected void DamageEnemy(AIController ai, int amt)
 	{
-		if ((bool)ai)
+		if (ai)
 		{
 			StartCoroutine(DellayAttackSound(ai.CachedTransform.position));
 			ai.ApplyDamage(Damage, Parent.gameObject);
