@@ -25,7 +25,7 @@ public class Weapon : ExtendedBehaviour {
 		SkillDrain = 1.0f/(SkillDrainPrecentPerSecond);
 		// With 5 percent per hit this gives 0.2, so each enemy hit adds 20 of 100 energy.
 		SkillGain = 1.0f/EnergyGainPrecentPerHit;
-		ParticleManager = ((GameObject)GameObject.Find("ParticleManager")).GetComponent<KZ_ParticleManager>();
+		ParticleManager = GameObject.Find("ParticleManager").GetComponent<KZ_ParticleManager>();
 		
 		// This throws if the Animation component or the clip is missing, and it runs in Start,
 		// after Init has already set the tuning fields.
