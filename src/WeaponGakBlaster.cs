@@ -274,7 +274,7 @@ public class WeaponGakBlaster : Weapon
 	{
         // The cast-to-bool uses Unity's object test, which also rejects destroyed components. The
         // amt argument is ignored; Damage is always applied.
-        if ((AIController)ai)
+        if (ai)
         {
             ai.ApplyDamage(Damage, Parent.gameObject);
         }

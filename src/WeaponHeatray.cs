@@ -473,7 +473,7 @@ public class WeaponHeatray : Weapon
 	protected void DamageEnemy(AIController ai, int amt)
 	{
         // The destroyed or missing check uses Unity's object bool. The amt argument is unused.
-        if ((AIController)ai)
+        if (ai)
         {
             ai.ApplyDamage(Damage, Parent.gameObject);
         }
