@@ -315,7 +315,7 @@ public class KZMainCharacter
         GlobalRegistry.TotalTimePlayed = 0.0f;
         
         // Cached reciprocal; MaxHealth must not be 0 here, or this yields infinity.
-        MaxHealthReciprical = 1.0f / (float)MaxHealth;
+        MaxHealthReciprical = 1.0f / MaxHealth;
         
         gameObject.name = "Player";
 
