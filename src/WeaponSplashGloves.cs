@@ -86,68 +86,68 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	public static void Init()
 	{
-		GameObject GameObject = UnityEngine.GameObject.Find("Player");
+		GameObject player = GameObject.Find("Player");
 		if (Initialized)
 		{
-			WeaponSplashGloves weaponSplashGloves = GameObject.GetComponent<WeaponSplashGloves>();
-			weaponSplashGloves.Equip();
+			WeaponSplashGloves splashGloves = player.GetComponent<WeaponSplashGloves>();
+			splashGloves.Equip();
 		}
 		else
 		{
 			Initialized = true;
-			GameObject.AddComponent<WeaponSplashGloves>();
-			WeaponSplashGloves weaponSplashGloves2 = GameObject.GetComponent<WeaponSplashGloves>();
-			weaponSplashGloves2.StartingAmo = 30;
-			weaponSplashGloves2.MaxAmo = 60;
-			weaponSplashGloves2.Damage = 4;
-			weaponSplashGloves2.AttackRadious = 90f;
-			weaponSplashGloves2.AttackDistance = 2f;
-			weaponSplashGloves2.CooldownTime = 1.5f;
-			weaponSplashGloves2.EnergyGainPrecentPerHit = 5f;
+			player.AddComponent<WeaponSplashGloves>();
+			WeaponSplashGloves splashGloves = player.GetComponent<WeaponSplashGloves>();
+			splashGloves.StartingAmo = 30;
+			splashGloves.MaxAmo = 60;
+			splashGloves.Damage = 4;
+			splashGloves.AttackRadious = 90f;
+			splashGloves.AttackDistance = 2f;
+			splashGloves.CooldownTime = 1.5f;
+			splashGloves.EnergyGainPrecentPerHit = 5f;
 			// Starts with StartingAmo, 30, out of a cap of 60.
-			weaponSplashGloves2.InternalAmo = weaponSplashGloves2.StartingAmo;
-			weaponSplashGloves2.InternalSkillEnergy = 0f;
-			weaponSplashGloves2.EnergyDrainStartTime = 8f;
-			weaponSplashGloves2.SkillDrainPrecentPerSecond = 10f;
-			weaponSplashGloves2.RequiredSkillEnergy = 100f;
-			weaponSplashGloves2.Parent = GameObject.GetComponent<KZMainCharacter>();
-			weaponSplashGloves2.ParticleManager = weaponSplashGloves2.Parent.ParticleManager;
-			weaponSplashGloves2.Parent.SplashGloves = weaponSplashGloves2;
-			weaponSplashGloves2.root_bone = weaponSplashGloves2.Parent.CachedTransform.Find("b_Root");
-			Transform transform = weaponSplashGloves2.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_L_Clavicle/b_L_UpperArm/b_L_Elbow/b_L_Wrist");
-			weaponSplashGloves2.Left = transform;
-			Vector3 position = transform.position;
-			Vector3 b = new Vector3(0f, 225f, 0f);
+			splashGloves.InternalAmo = splashGloves.StartingAmo;
+			splashGloves.InternalSkillEnergy = 0f;
+			splashGloves.EnergyDrainStartTime = 8f;
+			splashGloves.SkillDrainPrecentPerSecond = 10f;
+			splashGloves.RequiredSkillEnergy = 100f;
+			splashGloves.Parent = player.GetComponent<KZMainCharacter>();
+			splashGloves.ParticleManager = splashGloves.Parent.ParticleManager;
+			splashGloves.Parent.SplashGloves = splashGloves;
+			splashGloves.root_bone = splashGloves.Parent.CachedTransform.Find("b_Root");
+			Transform wrist = splashGloves.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_L_Clavicle/b_L_UpperArm/b_L_Elbow/b_L_Wrist");
+			splashGloves.Left = wrist;
+			Vector3 position = wrist.position;
+			Vector3 desiredAngle = new Vector3(0f, 225f, 0f);
 			// Each glove is spawned at its wrist, nudged and rotated into place, then parented so
 			// it follows the bone.
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(weaponSplashGloves2.Parent.SplashGlovePrefab, position, transform.rotation);
-			weaponSplashGloves2.Parent.SplashGlovesInst_L = gameObject;
-			gameObject.transform.Translate(new Vector3(0f, -0.01f, 0f));
-			gameObject.transform.Rotate(b);
-			gameObject.transform.parent = transform;
-			transform = weaponSplashGloves2.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_R_Clavicle/b_R_UpperArm/b_R_Elbow/b_R_Wrist");
-			weaponSplashGloves2.Right = transform;
-			position = transform.position;
-			b = new Vector3(0f, 45f, 180f);
-			gameObject = (GameObject)UnityEngine.Object.Instantiate(weaponSplashGloves2.Parent.SplashGlovePrefab, position, transform.rotation);
-			weaponSplashGloves2.Parent.SplashGlovesInst_R = gameObject;
+			GameObject glove = (GameObject)UnityEngine.Object.Instantiate(splashGloves.Parent.SplashGlovePrefab, position, wrist.rotation);
+			splashGloves.Parent.SplashGlovesInst_L = glove;
+			glove.transform.Translate(new Vector3(0f, -0.01f, 0f));
+			glove.transform.Rotate(desiredAngle);
+			glove.transform.parent = wrist;
+			wrist = splashGloves.Parent.CachedTransform.Find("b_Root/b_Spine01/b_Spine02/b_R_Clavicle/b_R_UpperArm/b_R_Elbow/b_R_Wrist");
+			splashGloves.Right = wrist;
+			position = wrist.position;
+			desiredAngle = new Vector3(0f, 45f, 180f);
+			glove = (GameObject)UnityEngine.Object.Instantiate(splashGloves.Parent.SplashGlovePrefab, position, wrist.rotation);
+			splashGloves.Parent.SplashGlovesInst_R = glove;
 			// Combo step lengths are the hold factor of the animation state times the clip length;
 			// AnimationSynch and CanMove time against them.
-			weaponSplashGloves2.anim1len = weaponSplashGloves2.Parent.AnimStateManager.GetState("wep_sg_attack1").hold * weaponSplashGloves2.Parent.animation["wep_sg_attack1"].length;
-			weaponSplashGloves2.anim2len = weaponSplashGloves2.Parent.AnimStateManager.GetState("wep_sg_attack2").hold * weaponSplashGloves2.Parent.animation["wep_sg_attack2"].length;
-			weaponSplashGloves2.anim3len = weaponSplashGloves2.Parent.AnimStateManager.GetState("wep_sg_attack3").hold * weaponSplashGloves2.Parent.animation["wep_sg_attack3"].length;
-			gameObject.transform.Translate(new Vector3(0f, 0.01f, 0f));
-			gameObject.transform.Rotate(b);
-			gameObject.transform.parent = transform;
-			weaponSplashGloves2.Equip();
+			splashGloves.anim1len = splashGloves.Parent.AnimStateManager.GetState("wep_sg_attack1").hold * splashGloves.Parent.animation["wep_sg_attack1"].length;
+			splashGloves.anim2len = splashGloves.Parent.AnimStateManager.GetState("wep_sg_attack2").hold * splashGloves.Parent.animation["wep_sg_attack2"].length;
+			splashGloves.anim3len = splashGloves.Parent.AnimStateManager.GetState("wep_sg_attack3").hold * splashGloves.Parent.animation["wep_sg_attack3"].length;
+			glove.transform.Translate(new Vector3(0f, 0.01f, 0f));
+			glove.transform.Rotate(desiredAngle);
+			glove.transform.parent = wrist;
+			splashGloves.Equip();
 			// Debug mode overrides the ammo limits after Equip, so 9999 applies from then on.
 			if (Weapon.DebugMode)
 			{
-				weaponSplashGloves2.StartingAmo = 9999;
-				weaponSplashGloves2.InternalAmo = 9999;
-				weaponSplashGloves2.MaxAmo = 9999;
+				splashGloves.StartingAmo = 9999;
+				splashGloves.InternalAmo = 9999;
+				splashGloves.MaxAmo = 9999;
 			}
-			weaponSplashGloves2.Parent.HUD.UpdateAmo();
+			splashGloves.Parent.HUD.UpdateAmo();
 		}
 	}
 
@@ -157,20 +157,20 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	public bool CanMove()
 	{
-		float num = 0f;
+		float duration = 0f;
 		if (attackNumber == 1)
 		{
-			num = anim1len;
+			duration = anim1len;
 		}
 		if (attackNumber == 2)
 		{
-			num = anim2len;
+			duration = anim2len;
 		}
 		if (attackNumber == 3)
 		{
-			num = anim3len;
+			duration = anim3len;
 		}
-		return Time.time - Parent.lastAttackTime > num + 0.2f;
+		return Time.time - Parent.lastAttackTime > duration + 0.2f;
 	}
 
 	/// <summary>
@@ -199,13 +199,13 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	private GameObject MakeTrail(ref Transform At)
 	{
-		GameObject gameObject = ParticleManager.InstantiateParticle(KZ_ParticleManager.Particles.sg_attack1_trail);
-		gameObject.transform.position = At.position;
-		gameObject.transform.rotation = At.rotation;
-		gameObject.transform.Translate(new Vector3(0f, 0f, 0f));
-		gameObject.transform.Rotate(new Vector3(0f, 0f, 0f));
-		gameObject.transform.parent = At;
-		return gameObject;
+		GameObject trail = ParticleManager.InstantiateParticle(KZ_ParticleManager.Particles.sg_attack1_trail);
+		trail.transform.position = At.position;
+		trail.transform.rotation = At.rotation;
+		trail.transform.Translate(new Vector3(0f, 0f, 0f));
+		trail.transform.Rotate(new Vector3(0f, 0f, 0f));
+		trail.transform.parent = At;
+		return trail;
 	}
 
 	private IEnumerator DestroyTrail(GameObject Trail, float t)
@@ -220,27 +220,27 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	protected bool AnimationSynch()
 	{
-		float num = 0f;
+		float duration = 0f;
 		if (attackNumber == 1)
 		{
-			num = anim1len;
+			duration = anim1len;
 		}
 		if (attackNumber == 2)
 		{
-			num = anim2len;
+			duration = anim2len;
 		}
 		if (attackNumber == 3)
 		{
-			num = anim3len;
+			duration = anim3len;
 		}
-		if (Time.time - Parent.lastAttackTime > num)
+		if (Time.time - Parent.lastAttackTime > duration)
 		{
 			attackNumber++;
 			if (attackNumber > 3)
 			{
 				attackNumber = 1;
 			}
-			if (Time.time - Parent.lastAttackTime > num + 0.5f)
+			if (Time.time - Parent.lastAttackTime > duration + 0.5f)
 			{
 				attackNumber = 1;
 			}
@@ -361,16 +361,16 @@ public class WeaponSplashGloves : Weapon
 		list.AddRange(GameObject.FindGameObjectsWithTag(DestructibleTag));
 		foreach (GameObject item in list)
 		{
-			Vector3 lhs = Parent.CachedTransform.position - item.transform.position;
+			Vector3 direction = Parent.CachedTransform.position - item.transform.position;
 			// Range check compares squared distance with AttackDistance squared plus the
 			// controller radius; e.g. 2 m and radius 0.5 gives 4.5. The facing check compares the
 			// dot product with HalfCosAngle.
-			if (LengthSquared(lhs) <= AttackDistance * AttackDistance + controller.radius && DotProduct(Parent.CachedTransform.forward, lhs) < HalfCosAngle)
+			if (LengthSquared(direction) <= AttackDistance * AttackDistance + controller.radius && DotProduct(Parent.CachedTransform.forward, direction) < HalfCosAngle)
 			{
 				DamageEnemy(item.GetComponent<AIController>());
 				DamageObject(item.GetComponent<DestructibleObject>(), Parent.CachedTransform.position);
 				// No hit particle on an elite guard that is blocking.
-				if ((bool)ParticleManager && (!(bool)item.GetComponent<AIController>() || item.GetComponent<AIController>().GetType().ToString() != "AI_WelkGuardElite" || !item.GetComponent<AI_WelkGuardElite>().Blocking))
+				if (ParticleManager && (!item.GetComponent<AIController>() || item.GetComponent<AIController>().GetType().ToString() != "AI_WelkGuardElite" || !item.GetComponent<AI_WelkGuardElite>().Blocking))
 				{
 					ParticleManager.PlayMeleeHitParticle(base.gameObject, item, KZ_ParticleManager.Particles.sg_damage_1);
 				}
@@ -407,42 +407,42 @@ public class WeaponSplashGloves : Weapon
 			{
 				continue;
 			}
-			AIController aIController = HurricaneObject.GetComponent<AIController>();
+			AIController ai = HurricaneObject.GetComponent<AIController>();
 			DestructibleObject destructibleObject = null;
-			Transform transform = null;
-			if (aIController != null)
+			Transform target = null;
+			if (ai != null)
 			{
-				transform = aIController.CachedTransform;
+				target = ai.CachedTransform;
 			}
 			else
 			{
 				destructibleObject = HurricaneObject.GetComponent<DestructibleObject>();
 				if (destructibleObject != null)
 				{
-					transform = destructibleObject.CachedTransform;
+					target = destructibleObject.CachedTransform;
 				}
 			}
-			if (transform == null)
+			if (target == null)
 			{
 				continue;
 			}
-			Vector3 lhs = Parent.CachedTransform.position - transform.position;
+			Vector3 direction = Parent.CachedTransform.position - target.position;
 			// Fixed 1.5 m radius, squared, plus the controller radius.
-			if (LengthSquared(lhs) <= 1.5f * 1.5f + controller.radius)
+			if (LengthSquared(direction) <= 1.5f * 1.5f + controller.radius)
 			{
 				HurricaneHitTime.Add(Time.time);
-				if (aIController != null)
+				if (ai != null)
 				{
-					if (aIController.GetType().ToString() == "AI_WelkGuardElite")
+					if (ai.GetType().ToString() == "AI_WelkGuardElite")
 					{
 						// The special breaks an elite guard's block before damaging it.
 						HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking = false;
 					}
-					DamageEnemy(aIController, Damage);
-					aIController.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
+					DamageEnemy(ai, Damage);
+					ai.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
 				}
 				DamageObject(destructibleObject, Parent.CachedTransform.position);
-				if ((bool)ParticleManager && (!(bool)HurricaneObject.GetComponent<AIController>() || aIController.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
+				if (ParticleManager && (!HurricaneObject.GetComponent<AIController>() || ai.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
 				{
 					ParticleManager.PlayMeleeHitParticle(base.gameObject, HurricaneObject, KZ_ParticleManager.Particles.sg_damage_1);
 				}
@@ -465,70 +465,70 @@ public class WeaponSplashGloves : Weapon
 		CharacterController characterController = Parent.GetController();
 		int damage = Damage;
 		Damage = 6;
-		int num = 0;
+		int index = 0;
 		foreach (GameObject HurricaneObject in HurricaneObjects)
 		{
 			if (HurricaneObject == null)
 			{
-				num++;
+				index++;
 				continue;
 			}
-			Transform transform = null;
-			AIController aIController = HurricaneObject.GetComponent<AIController>();
+			Transform target = null;
+			AIController ai = HurricaneObject.GetComponent<AIController>();
 			DestructibleObject destructibleObject = null;
-			if (aIController != null)
+			if (ai != null)
 			{
-				transform = aIController.CachedTransform;
+				target = ai.CachedTransform;
 			}
 			else
 			{
 				destructibleObject = HurricaneObject.GetComponent<DestructibleObject>();
 				if (destructibleObject != null)
 				{
-					transform = destructibleObject.CachedTransform;
+					target = destructibleObject.CachedTransform;
 				}
 			}
-			if (transform == null)
+			if (target == null)
 			{
 				continue;
 			}
-			Vector3 lhs = Parent.CachedTransform.position - transform.position;
-			if (LengthSquared(lhs) <= 1.5f * 1.5f + characterController.radius)
+			Vector3 direction = Parent.CachedTransform.position - target.position;
+			if (LengthSquared(direction) <= 1.5f * 1.5f + characterController.radius)
 			{
 				// Hit less than 0.5 s ago: skip it this tick but still step to its slot in
 				// HurricaneHitTime.
-				if (Time.time - HurricaneHitTime[num] <= 0.5f)
+				if (Time.time - HurricaneHitTime[index] <= 0.5f)
 				{
-					num++;
+					index++;
 					continue;
 				}
-				HurricaneHitTime[num] = Time.time;
-				if (aIController != null)
+				HurricaneHitTime[index] = Time.time;
+				if (ai != null)
 				{
-					if (aIController.GetType().ToString() == "AI_WelkGuardElite")
+					if (ai.GetType().ToString() == "AI_WelkGuardElite")
 					{
 						HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking = false;
 					}
-					DamageEnemy(aIController, Damage);
-					aIController.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
+					DamageEnemy(ai, Damage);
+					ai.Knockback(Parent.CachedTransform.position, 1.65f, 7f);
 				}
 				DamageObject(destructibleObject, Parent.CachedTransform.position);
-				if ((bool)ParticleManager && (!(bool)HurricaneObject.GetComponent<AIController>() || aIController.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
+				if (ParticleManager && (!HurricaneObject.GetComponent<AIController>() || ai.GetType().ToString() != "AI_WelkGuardElite" || !HurricaneObject.GetComponent<AI_WelkGuardElite>().Blocking))
 				{
 					ParticleManager.PlayMeleeHitParticle(base.gameObject, HurricaneObject, KZ_ParticleManager.Particles.sg_damage_1);
 				}
 			}
-			num++;
+			index++;
 		}
 		Damage = damage;
 		// Growth fraction: at 0.175 s of a 0.35 s whirlwind the scale is half of TargetScale. A
 		// zero elapsed time is raised to 0.01.
-		float num2 = Mathf.Min(WhirlwindLength, Time.time - SpecialAttackStart);
-		if (num2 <= 0f)
+		float elapsed = Mathf.Min(WhirlwindLength, Time.time - SpecialAttackStart);
+		if (elapsed <= 0f)
 		{
-			num2 = 0.01f;
+			elapsed = 0.01f;
 		}
-		CurrentScale = TargetScale * (num2 / WhirlwindLength);
+		CurrentScale = TargetScale * (elapsed / WhirlwindLength);
 		if (Cone != null)
 		{
 			Cone.transform.localScale = new Vector3(CurrentScale, CurrentScale, CurrentScale);
@@ -578,27 +578,27 @@ public class WeaponSplashGloves : Weapon
 		{
 			return;
 		}
-		if ((bool)Parent.BoxingStaffInst)
+		if (Parent.BoxingStaffInst)
 		{
             Parent.BoxingStaffInst.SetActiveRecursively(false);
 		}
-		if ((bool)Parent.BoxingstaffTrail)
+		if (Parent.BoxingstaffTrail)
 		{
             Parent.BoxingstaffTrail.SetActiveRecursively(false);
 		}
-		if ((bool)Parent.HeatraygunInst)
+		if (Parent.HeatraygunInst)
 		{
             Parent.HeatraygunInst.SetActiveRecursively(false);
 		}
-		if ((bool)Parent.GakBlasterInst)
+		if (Parent.GakBlasterInst)
 		{
             Parent.GakBlasterInst.SetActiveRecursively(false);
 		}
-		if ((bool)Parent.SplashGlovesInst_L)
+		if (Parent.SplashGlovesInst_L)
 		{
             Parent.SplashGlovesInst_L.SetActiveRecursively(true);
 		}
-		if ((bool)Parent.SplashGlovesInst_R)
+		if (Parent.SplashGlovesInst_R)
 		{
             Parent.SplashGlovesInst_R.SetActiveRecursively(true);
 		}
@@ -628,7 +628,7 @@ public class WeaponSplashGloves : Weapon
 	/// </summary>
 	protected void DamageEnemy(AIController ai, int amt)
 	{
-		if ((bool)ai)
+		if (ai)
 		{
 			StartCoroutine(DellayAttackSound(ai.CachedTransform.position));
 			ai.ApplyDamage(Damage, Parent.gameObject);
