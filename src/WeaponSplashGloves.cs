@@ -551,12 +551,11 @@ public class WeaponSplashGloves : Weapon
 		UnityEngine.Object.Destroy(Swipe1);
 		UnityEngine.Object.Destroy(Swipe2);
 		UnityEngine.Object.Destroy(Swipe3);
-        GameObject gameObject = null;
-		Cone = gameObject;
-		Drips = gameObject;
-		Swipe1 = gameObject;
-		Swipe2 = gameObject;
-		Swipe3 = gameObject;
+		Cone = null;
+		Drips = null;
+		Swipe1 = null;
+		Swipe2 = null;
+		Swipe3 = null;
 	}
 
 	private IEnumerator HurricaneDamage()
