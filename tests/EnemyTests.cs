@@ -158,6 +158,8 @@ public class EnemyTests : LevelTest
 		Play("seconds 10.5");
 		GlobalRegistry.PlayerInvincible = true;
 		AI_WelkGuard guard = Place("AI_WelkGuard", Game.player).GetComponent<AI_WelkGuard>();
+		// Its baton charge, drawn at random, would knock the player out of smacking reach.
+		guard.BatonChargeDelay = float.MaxValue;
 		float last = -10f, shortest = 10f;
 		int smacks = 0;
 		for (int i = 0; i < 600; i++)
