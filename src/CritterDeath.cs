@@ -55,7 +55,7 @@ public class CritterDeath : ExtendedBehaviour {
 
 		startTime = Time.time;		
 		// Starting upward speed is 2, since the integer Random.Range excludes its upper bound.
-		velocity = (float)Random.Range(2,3);
+		velocity = Random.Range(2,3);
 
 	}
 	
@@ -79,7 +79,7 @@ public class CritterDeath : ExtendedBehaviour {
 			spawnedSplat = (GameObject)Instantiate(splatPrefab, hit.point, Quaternion.identity);
 			spawnedSplat.transform.rotation = Quaternion.FromToRotation(Vector3.up, hit.normal);
 			// Random spin around the surface normal so splats do not all look the same.
-			spawnedSplat.transform.Rotate(0, (float)Random.Range(-180, 180), 0);
+			spawnedSplat.transform.Rotate(0, Random.Range(-180, 180), 0);
 			Projector p = spawnedSplat.GetComponentInChildren<Projector>();
 			// Far plane reaches 50 units beyond the hit point so the projector covers the wall
 			// surface.
