@@ -272,7 +272,7 @@ public class WeaponGakBlaster : Weapon
 	
 	protected void DamageEnemy(AIController ai, int amt)
 	{
-        // The cast-to-bool uses Unity's object test, which also rejects destroyed components. The
+        // Testing it as a bool uses Unity's object test, which also rejects destroyed components. The
         // amt argument is ignored; Damage is always applied.
         if (ai)
         {
