@@ -204,7 +204,8 @@ public class VideoMenu
 		MenuTitle.Enable();
 		this.DisplayWindow.Enable();
 		System.Threading.Thread.Sleep(200);
-		// Makes MouseClicked ignore the next click that falls outside Apply and Cancel.
+		// Makes MouseClicked ignore the next click that falls outside Apply and Cancel, unless the
+		// click that opened the screen is held long enough to be dragged.
 		first_frame = true;
 		// Taken after the buttons are enabled but before any click can change the registry value.
 		VideoBackup = GlobalRegistry.VideoQuality;
@@ -321,7 +322,9 @@ public class VideoMenu
 	}
 	public void MouseDragged(float x, float y)
 	{
-		
+		// A later press reaches MouseClicked first, so while the guard is set a drag is the held
+		// click that opened the screen: it spends the guard without clicking a row.
+		first_frame = false;
 	}
 	public void MouseReleased(float x, float y)
 	{

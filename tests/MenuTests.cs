@@ -112,6 +112,19 @@ public class MenuTests : LevelTest
 	}
 
 	[Fact]
+	public void AHeldClickOpensTheVideoScreenWithNoRowAndTheFirstHeldClickOnARowSelectsIt()
+	{
+		const string Held = "press Mouse0\nframes 5\nrelease Mouse0\nframes 1\n";
+		string quality = GlobalRegistry.VideoQuality;
+		Play("mouse 204 140\n" + Held + "mouse 400 169\n" + Held);
+		Assert.Equal("video", MenuDisplay.CurrentMenu);
+		Assert.Equal(quality, GlobalRegistry.VideoQuality);
+		Play("mouse 400 215\n" + Held);
+		Assert.Equal("medium", GlobalRegistry.VideoQuality);
+		Assert.Equal(QualityLevel.Simple, QualitySettings.currentLevel);
+	}
+
+	[Fact]
 	public void OnALargerScreenTheVideoRowsAreClickedWhereTheyAreDrawn()
 	{
 		Screen.width = 1000;
